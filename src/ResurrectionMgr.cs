@@ -162,7 +162,7 @@ public class ResurrectionMgr : ScrollPopup<ResurrectionMgr>
         // ad calls back.
         _IsAdsReward = 1;
 
-        SingleTon<ADColonyMgr>.Instance.ShowAD(ResurrectionOK);
+        SingleTon<ADColonyMgr>.Instance.ShowAD(ResurrectionOK, 0);
     }
 
     public void ResurrectionOK()

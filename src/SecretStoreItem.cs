@@ -116,7 +116,7 @@ public class SecretStoreItem : DynamicScrollItem
                 break;
             case 2:
                 // For the ad price, the item is granted in the ad callback.
-                SingleTon<ADColonyMgr>.Instance.ShowAD(Provide);
+                SingleTon<ADColonyMgr>.Instance.ShowAD(Provide, 1);
                 break;
             case 3:
                 if (SingleTon<PlayerMgr>.Instance.UseResource((int)ResourceID.Crystal, _ItemPrice))

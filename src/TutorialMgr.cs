@@ -493,7 +493,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 					LvUp,
 					2,
 					778,
-					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1771), SingleTon<SystemMgr>.Instance.GetDateTime(3600)),
+					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1771), SingleTon<SystemMgr>.Instance.GetDateTime(3600, 1)),
 					3,
 					3,
 					3600

@@ -1,6 +1,10 @@
 // Stand-in for the scene and prefab files, which are not written: for each scene, the components
-// it starts with, and the few inspector values the code reads and nothing computes.
+// it starts with, and the few inspector values the code reads and nothing computes (the AES keys,
+// the version, the language list, the array lengths loops depend on, the row type of each scroll
+// list). Everything else a scene would hold is made by SingleTon when first used.
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Player
@@ -8,10 +12,42 @@ namespace Player
 	public static class SceneTable
 	{
 		/// <summary>
+		/// The port of the server stand-in, which src/Resources/Config names in every IP slot.
+		/// </summary>
+		public const int ServerPort = 18741;
+
+		/// <summary>
+		/// NetworkMgr's AES key (the server stand-in's too); ConfigMgr's key for the Config resource.
+		/// </summary>
+		public const string NetworkKey = "net-9f2c61d4b7a84e03";
+		public const string ConfigKey = "cfg-5be0a3d17c294f68";
+
+		/// <summary>
 		/// Builds the named scene's objects.
 		/// </summary>
 		public static void Build(string _Scene)
 		{
+			switch (_Scene)
+			{
+				case "Ready":
+					// The managers that live for the whole run sit in the boot scene.
+					foreach (Type kept in new Type[] { typeof(SystemMgr), typeof(ConfigMgr), typeof(NetworkMgr), typeof(PrefsMgr), typeof(TableMgr), typeof(PlayerMgr), typeof(ResourceMgr), typeof(PopupMgr), typeof(ADColonyMgr) })
+						new GameObject(kept.Name, typeof(DontDestroyObject), kept);
+					Make(typeof(ReadyUIMgr));
+					break;
+				case "Title":
+					Make(typeof(TitleUIMgr));
+					break;
+				case "Prologue":
+					Make(typeof(PrologueMgr));
+					Make(typeof(PrologueTextMgr));
+					break;
+			}
+		}
+
+		private static Component Make(Type _Type)
+		{
+			return new GameObject(_Type.Name).AddComponent(_Type);
 		}
 
 		/// <summary>
@@ -19,6 +55,32 @@ namespace Player
 		/// </summary>
 		public static void Inspect(Component _Component)
 		{
+			switch (_Component)
+			{
+				case ConfigMgr config:
+					config._Key = ConfigKey;
+					break;
+				case NetworkMgr network:
+					network._Key = NetworkKey;
+					break;
+				case ServerTableTool tool:
+					tool._Key = NetworkKey;
+					break;
+				case SystemMgr system:
+					system._LanguageList = new List<SystemLanguage> { SystemLanguage.English, SystemLanguage.Korean };
+					system._Version = 1;
+					break;
+				case TermMgr term:
+					// The tick's colours: unticked, ticked.
+					term._Color = new Color[] { Color.white, new Color(0.3f, 0.8f, 0.3f, 1) };
+					break;
+			}
+
+			// A popup starts closed.
+			FieldInfo visible = _Component.GetType().GetField("_Visible");
+			if (visible != null && visible.GetValue(_Component) is GameObject[] panels)
+				foreach (GameObject panel in panels)
+					panel.SetActive(false);
 		}
 
 		/// <summary>
@@ -26,6 +88,13 @@ namespace Player
 		/// </summary>
 		public static int? ArrayLength(Type _Owner, string _Field)
 		{
+			switch (_Owner.Name + "." + _Field)
+			{
+				case "PrologueMgr._Elements":
+					return 6;
+			}
+			if (_Field == "_Visible")
+				return 1;
 			return null;
 		}
 

@@ -195,7 +195,6 @@ namespace UnityEngine
 		{
 			Component c = _Copy ?? (Component)Activator.CreateInstance(_Type, true);
 			c._GameObject = _Obj;
-			c.name = _Obj.name;
 			_Obj._Components.Add(c);
 			if (c is Behaviour b && !_Obj._IsAsset)
 				_Behaviours.Add(b);
@@ -517,7 +516,7 @@ namespace UnityEngine
 		{
 			for (Type t = _Type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(HideInInspector), false) && !f.IsNotSerialized && !f.IsInitOnly)
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(HideInInspector), false) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly)
 						yield return f;
 		}
 

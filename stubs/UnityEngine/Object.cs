@@ -7,8 +7,14 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		private string _Name;
 		internal bool _Destroyed;
+
+		public virtual string name
+		{
+			get { return _Name; }
+			set { _Name = value; }
+		}
 
 		internal Object ShallowCopy()
 		{
@@ -102,6 +108,18 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return _GameObject.transform; }
+		}
+
+		public override string name
+		{
+			get { return _GameObject == null ? base.name : _GameObject.name; }
+			set
+			{
+				if (_GameObject == null)
+					base.name = value;
+				else
+					_GameObject.name = value;
+			}
 		}
 
 		public string tag

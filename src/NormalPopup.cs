@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// A popup: Open shows its panels and puts it on top of PopupMgr's stack, Close hides them and
+/// takes it off.
+/// </summary>
+public class NormalPopup<T> : SingleTon<T>
+{
+	public GameObject[] _Visible;
+
+	public void Open()
+	{
+		for (int i = 0; i < _Visible.Length; i++)
+			_Visible[i].SetActive(true);
+
+		SingleTon<PopupMgr>.Instance.AddPopup(gameObject);
+	}
+
+	public void Close()
+	{
+		for (int i = 0; i < _Visible.Length; i++)
+			_Visible[i].SetActive(false);
+
+		SingleTon<PopupMgr>.Instance.RemovePopup(gameObject);
+	}
+}

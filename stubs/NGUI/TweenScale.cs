@@ -1,0 +1,13 @@
+// Stand-in for NGUI's TweenScale: scales the object from `from` to `to`.
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+	public Vector3 from = Vector3.one;
+	public Vector3 to = Vector3.one;
+
+	protected override void OnUpdate(float _Factor)
+	{
+		transform.localScale = from * (1f - _Factor) + to * _Factor;
+	}
+}

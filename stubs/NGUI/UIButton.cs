@@ -1,0 +1,35 @@
+// Stand-in for NGUI's UIButton: holds whether the button is enabled and its normal sprite.
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+	public bool isEnabled = true;
+
+	string mNormalSprite;
+
+	// As in NGUI, the normal sprite starts as the name of the button's own sprite, and setting it
+	// shows it on that sprite.
+	public string normalSprite
+	{
+		get
+		{
+			if (mNormalSprite == null)
+			{
+				UISprite _Sprite = GetComponent<UISprite>();
+
+				if (_Sprite != null)
+					return _Sprite.spriteName;
+			}
+			return mNormalSprite;
+		}
+		set
+		{
+			mNormalSprite = value;
+
+			UISprite _Sprite = GetComponent<UISprite>();
+
+			if (_Sprite != null)
+				_Sprite.spriteName = value;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIGrid: the game only names the type.
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour
+{
+}

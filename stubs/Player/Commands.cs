@@ -1,0 +1,164 @@
+// Stand-in for the phone's touch screen and back key: the console's commands, and the print of
+// what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+	public static class Commands
+	{
+		/// <summary>
+		/// Runs one console line; false ends the program.
+		/// </summary>
+		public static bool Execute(string _Line)
+		{
+			string[] words = _Line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				return true;
+
+			switch (words[0])
+			{
+				case "quit":
+					return false;
+				case "screen":
+					Console.WriteLine(Screen());
+					return true;
+				case "wait":
+					Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+					Console.WriteLine(Screen());
+					return true;
+				case "back":
+					Input.Press(KeyCode.Escape);
+					break;
+				default:
+					string error = Tap(words);
+					if (error != null)
+					{
+						Console.WriteLine(error);
+						return true;
+					}
+					break;
+			}
+
+			Engine.Run(Program.CommandSpan);
+			Console.WriteLine(Screen());
+			return true;
+		}
+
+		/// <summary>
+		/// `Manager Method [argument]`, `Manager row Method [argument]` or `Manager input n text`;
+		/// returns an error text, or null.
+		/// </summary>
+		public static string Tap(string[] _Words)
+		{
+			MonoBehaviour manager = Engine.FindAll<MonoBehaviour>(false).FirstOrDefault(c => c.GetType().Name == _Words[0]);
+			if (manager == null)
+				return "Nothing called " + _Words[0] + " is on the screen.";
+			if (_Words.Length < 2)
+				return "Usage: " + _Words[0] + " <Method> [argument]";
+
+			if (_Words[1] == "input" && _Words.Length >= 3)
+			{
+				UIInput[] inputs = manager.GetComponentsInChildren<UIInput>();
+				int n = int.Parse(_Words[2]);
+				if (n >= inputs.Length)
+					return _Words[0] + " has no input " + n + ".";
+				inputs[n].value = string.Join(" ", _Words.Skip(3));
+				return null;
+			}
+
+			GameObject target = manager.gameObject;
+			int first = 1;
+			if (int.TryParse(_Words[1], out int row) && _Words.Length >= 3)
+			{
+				string method = _Words[2];
+				List<Component> rows = manager.GetComponentsInChildren<MonoBehaviour>()
+					.Where(c => c != manager && HasMethod(c.GetType(), method)).Cast<Component>().ToList();
+				if (row >= rows.Count)
+					return _Words[0] + " has no row " + row + " with " + method + ".";
+				target = rows[row].gameObject;
+				first = 2;
+			}
+
+			if (_Words.Length > first + 1)
+				target.SendMessage(_Words[first], string.Join(" ", _Words.Skip(first + 1)));
+			else
+				target.SendMessage(_Words[first]);
+			return null;
+		}
+
+		private static bool HasMethod(Type _Type, string _Name)
+		{
+			for (Type t = _Type; t != null; t = t.BaseType)
+				if (t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(m => m.Name == _Name))
+					return true;
+			return false;
+		}
+
+		/// <summary>
+		/// The scene's name, then each open screen (the scene's own objects, then each open popup,
+		/// top last) with the text of its visible labels and its visible sprites and buttons.
+		/// </summary>
+		public static string Screen()
+		{
+			StringBuilder sb = new StringBuilder();
+			sb.AppendLine("[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "]");
+
+			List<GameObject> popups = OpenPopups();
+			foreach (GameObject root in Engine.Roots())
+				if (!popups.Contains(root) && !IsPopup(root))
+					Print(sb, root);
+			foreach (GameObject popup in popups)
+				Print(sb, popup);
+			return sb.ToString().TrimEnd();
+		}
+
+		private static List<GameObject> OpenPopups()
+		{
+			PopupMgr popupMgr = Engine.FindAll<PopupMgr>(false).FirstOrDefault();
+			if (popupMgr == null)
+				return new List<GameObject>();
+			FieldInfo f = typeof(PopupMgr).GetField("_PopupList", BindingFlags.Instance | BindingFlags.NonPublic);
+			return ((List<GameObject>)f.GetValue(popupMgr)).Where(go => go != null).ToList();
+		}
+
+		private static bool IsPopup(GameObject _Obj)
+		{
+			foreach (MonoBehaviour c in _Obj.GetComponents<MonoBehaviour>())
+				for (Type t = c.GetType(); t != null; t = t.BaseType)
+					if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(NormalPopup<>))
+						return true;
+			return false;
+		}
+
+		private static void Print(StringBuilder _Sb, GameObject _Obj)
+		{
+			List<string> lines = new List<string>();
+			foreach (MonoBehaviour c in _Obj.GetComponentsInChildren<MonoBehaviour>())
+			{
+				switch (c)
+				{
+					case UILabel label when !string.IsNullOrWhiteSpace(label.text):
+						lines.Add("  " + label.text.Trim().Replace("\n", " / "));
+						break;
+					case UIButton button:
+						lines.Add("  [" + button.name + (button.isEnabled ? "" : ": off") + "]");
+						break;
+					case UISprite sprite when !string.IsNullOrEmpty(sprite.spriteName) && sprite.spriteName != "Empty":
+						lines.Add("  <" + sprite.spriteName + ">");
+						break;
+				}
+			}
+			if (lines.Count == 0)
+				return;
+			_Sb.AppendLine("== " + _Obj.name);
+			foreach (string line in lines)
+				_Sb.AppendLine(line);
+		}
+	}
+}
