@@ -61,6 +61,7 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 	private Dictionary<int, int> _AchievementPackage = new Dictionary<int, int>();
 	private int _PlaySpeed;
 	private double _PlaySpeedTime;
+	private const int _SecretStoreSlotCnt = 20;
 
 	// Heroes and slots
 	private Dictionary<int, int> _HeroLv = new Dictionary<int, int>();
@@ -554,44 +555,62 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		}
 	}
 
+	/// <summary>
+	/// A fresh stock for tab _Tab: each of the tab's slots (SecretStoreMgr lists 20) gets a product
+	/// drawn from the tab's rows of the secret store table, with the row's limit flag and count,
+	/// and the server is told of each slot.
+	/// </summary>
 	public void ResetSecret_Store(int _Tab)
 	{
-		throw new System.NotImplementedException("issue 3");
+		int _Cnt = SingleTon<TableMgr>.Instance.GetSecret_StoreTabCnt(_Tab);
+
+		if (_Cnt <= 0)
+			return;
+
+		for (int i = 0; i < _SecretStoreSlotCnt; i++)
+		{
+			int _S_Num = Random.Range(0, _Cnt);
+
+			SetSecret_Store(_Tab, i, _S_Num, SingleTon<TableMgr>.Instance.GetSecret_StoreLimit(_Tab, _S_Num), SingleTon<TableMgr>.Instance.GetSecret_StoreCnt(_Tab, _S_Num));
+			SingleTon<NetworkMgr>.Instance.UpdateSecret_Store(_Tab, i);
+		}
 	}
+
+	// The product in slot _Num of tab _Tab, from its row of the secret store table.
 
 	public string GetSecret_StoreName(UILabel _Label, int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return SingleTon<TableMgr>.Instance.GetSecret_StoreName(_Label, _Tab, GetSecret_StoreSNum(_Tab, _Num));
 	}
 
 	public int GetSecret_StorePriceType(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return SingleTon<TableMgr>.Instance.GetSecret_StorePriceType(_Tab, GetSecret_StoreSNum(_Tab, _Num));
 	}
 
 	public int GetSecret_StorePriceValue(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return SingleTon<TableMgr>.Instance.GetSecret_StorePriceValue(_Tab, GetSecret_StoreSNum(_Tab, _Num));
 	}
 
 	public int GetSecret_StoreProductCount(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return SingleTon<TableMgr>.Instance.GetSecret_StoreProductCount(_Tab, GetSecret_StoreSNum(_Tab, _Num));
 	}
 
 	public int GetSecret_StoreProductID(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return SingleTon<TableMgr>.Instance.GetSecret_StoreProductID(_Tab, GetSecret_StoreSNum(_Tab, _Num));
 	}
 
 	public int GetSecret_StoreProductSort(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return SingleTon<TableMgr>.Instance.GetSecret_StoreProductSort(_Tab, GetSecret_StoreSNum(_Tab, _Num));
 	}
 
 	public int GetSecret_StoreProductType(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return SingleTon<TableMgr>.Instance.GetSecret_StoreProductType(_Tab, GetSecret_StoreSNum(_Tab, _Num));
 	}
 
 	// Heroes: a hero the player does not own has level, grade and awaken -1.
@@ -736,9 +755,13 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		return _TeamColor;
 	}
 
+	/// <summary>
+	/// Works out the team colour: the party effects the party in the hero slots has.
+	/// </summary>
 	public void CheckTeamColor()
 	{
-		throw new System.NotImplementedException("issue 3");
+		_TeamColor.Clear();
+		_TeamColor.AddRange(SingleTon<TableMgr>.Instance.GetActivePartyEffects((int[])_HeroSlot.Clone()));
 	}
 
 	public int GetTowerHeroSlot(int _Slot)
@@ -815,14 +838,17 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		return SingleTon<TableMgr>.Instance.GetPlayerSkillEnchantPriceValue(_IDX) + SingleTon<TableMgr>.Instance.GetPlayerSkillEnchantAddPriceValue(_IDX) * (GetPlayerSkillEnchant(_IDX) + 1);
 	}
 
+	/// <summary>
+	/// The player skills of the table, which the rebirth screen lists.
+	/// </summary>
 	public int GetPlayerSkillCount()
 	{
-		throw new System.NotImplementedException("issue 10");
+		return SingleTon<TableMgr>.Instance.GetPlayerSkillCnt();
 	}
 
 	public int GetPlayerSkillIDX(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return SingleTon<TableMgr>.Instance.GetPlayerSkillIDX(_Num);
 	}
 
 	/// <summary>
@@ -833,9 +859,21 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		return _PlayerSkillBuff[(int)_Type];
 	}
 
+	/// <summary>
+	/// Adds up every learned player skill at its enchant, per ability.
+	/// </summary>
 	public void UpdatePlayerSkillBuff()
 	{
-		throw new System.NotImplementedException("issue 3");
+		System.Array.Clear(_PlayerSkillBuff, 0, _PlayerSkillBuff.Length);
+
+		for (int i = 0; i < GetPlayerSkillCount(); i++)
+		{
+			int _IDX = GetPlayerSkillIDX(i);
+			int _Enchant = GetPlayerSkillEnchant(_IDX);
+
+			if (_Enchant >= 0)
+				_PlayerSkillBuff[(int)SingleTon<TableMgr>.Instance.GetPlayerSkillAbilityType(_IDX)] += SingleTon<TableMgr>.Instance.GetPlayerSkillAbilityValue(_IDX, _Enchant);
+		}
 	}
 
 	// Artifacts, by their A_IDX
@@ -1034,24 +1072,60 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		SingleTon<NetworkMgr>.Instance.UpdatePlayerFairyWork();
 	}
 
+	/// <summary>
+	/// Seconds of one work cycle of the chosen fairy, shortened by the player skills.
+	/// </summary>
 	public double GetFairyTime()
 	{
-		throw new System.NotImplementedException("issue 5");
+		return System.Math.Round(SingleTon<TableMgr>.Instance.GetFairyTime(_Fairy) * (1000f - GetPlayerSkillBuff(AbilityType.ReduceFairyTimeRate)) / 1000f);
 	}
 
+	/// <summary>
+	/// Gold of one work cycle at the fairy's level, raised by the player skills.
+	/// </summary>
 	public double GetFairyReward()
 	{
-		throw new System.NotImplementedException("issue 5");
+		return SingleTon<TableMgr>.Instance.GetFairyReward(_Fairy, _FairyLv) * (1000f + GetPlayerSkillBuff(AbilityType.AddGetFairyGoldRate)) / 1000f;
 	}
 
+	/// <summary>
+	/// Gold for _Up more levels, or for those left below the top level, lowered by the player
+	/// skills.
+	/// </summary>
 	public double GetFairyLvUpCost(int _Up)
 	{
-		throw new System.NotImplementedException("issue 5");
+		double _Cost = 0;
+		int _MaxLv = SingleTon<TableMgr>.Instance.GetFairyMaxLv();
+
+		for (int _Lv = _FairyLv; _Lv < _FairyLv + _Up && _Lv < _MaxLv; _Lv++)
+			_Cost += SingleTon<TableMgr>.Instance.GetFairyLvUpCost(_Fairy, _Lv);
+
+		return System.Math.Floor(_Cost * (1000f - GetPlayerSkillBuff(AbilityType.ReduceFairyLvUpCostRate)) / 1000f);
 	}
 
+	/// <summary>
+	/// Pays the gold of every work cycle the fairy has finished since its work began and moves
+	/// the start on by those cycles, keeping the unfinished one. Before any work began (time 0)
+	/// nothing is paid.
+	/// </summary>
 	public void AutoCollectFairy()
 	{
-		throw new System.NotImplementedException("issue 3");
+		if (_FairyLv < 0 || _FairyWorkTime == 0)
+			return;
+
+		double _Time = GetFairyTime();
+
+		if (_Time <= 0)
+			return;
+
+		int _Cycles = (int)System.Math.Floor((SingleTon<SystemMgr>.Instance.GetTimestamp() - _FairyWorkTime) / _Time);
+
+		if (_Cycles <= 0)
+			return;
+
+		AddResource((int)E_Resource.Gold, GetFairyReward() * _Cycles, true);
+		_FairyWorkTime += _Cycles * _Time;
+		SingleTon<NetworkMgr>.Instance.UpdatePlayerFairyWork();
 	}
 
 	public int GetFairyAlbumCount()
@@ -1327,9 +1401,26 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		_AchievementChecker[(_Category, _Num)] = _Checker;
 	}
 
+	/// <summary>
+	/// Sets _AchieveChecks, one flag a category of the achievement table: true when one of its
+	/// achievements can be claimed. Achievement _Num of a category pays each time its counter
+	/// reaches another multiple of its value, and its checker counts the times claimed, so the
+	/// next claim needs the value times (checker + 1).
+	/// </summary>
 	public void UpdateAchiveCheck()
 	{
-		throw new System.NotImplementedException("issue 3");
+		_AchieveChecks = new bool[SingleTon<TableMgr>.Instance.GetAchievementCategoryCnt()];
+
+		for (int c = 0; c < _AchieveChecks.Length; c++)
+		{
+			for (int n = 0; n < SingleTon<TableMgr>.Instance.GetAchievementCnt(c); n++)
+			{
+				double _Goal = (double)SingleTon<TableMgr>.Instance.GetAchievementValue(c, n) * (GetAchievementChecker(c, n) + 1);
+
+				if (GetAchievementValue(c, SingleTon<TableMgr>.Instance.GetAchievementType(c, n)) >= _Goal)
+					_AchieveChecks[c] = true;
+			}
+		}
 	}
 
 	// Events: values by achievement type, checks (claimed) by event index, days 0 (the final

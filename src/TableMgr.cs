@@ -20,6 +20,24 @@ public class TableMgr : SingleTon<TableMgr>
 	// Language rows by ID; each row holds a cell per column of Table/Language.
 	private Dictionary<int, Dictionary<string, string>> _Language = new Dictionary<int, Dictionary<string, string>>();
 
+	// Rows by ID: Table/Hero, Table/Episode, Table/PartyEffect, Table/PlayerSkill, Table/Fairy,
+	// Table/Event. The lists keep the file's order.
+	private Dictionary<int, Dictionary<string, string>> _Hero = new Dictionary<int, Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Episode = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _PartyEffect = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _PlayerSkill = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Fairy = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Event = new List<Dictionary<string, string>>();
+
+	// Rows grouped by a column (the achievement's category, the event's day, the store's tab); the
+	// position in a group is the row's number there.
+	private List<List<Dictionary<string, string>>> _Achievement = new List<List<Dictionary<string, string>>>();
+	private List<List<Dictionary<string, string>>> _EventDay = new List<List<Dictionary<string, string>>>();
+	private List<List<Dictionary<string, string>>> _Secret_Store = new List<List<Dictionary<string, string>>>();
+	private List<List<Dictionary<string, string>>> _Store_Normal = new List<List<Dictionary<string, string>>>();
+	private List<List<Dictionary<string, string>>> _Store_Daily = new List<List<Dictionary<string, string>>>();
+	private List<List<Dictionary<string, string>>> _Store_Achieve = new List<List<Dictionary<string, string>>>();
+
 	// **** Loading
 
 	/// <summary>
@@ -32,6 +50,23 @@ public class TableMgr : SingleTon<TableMgr>
 
 		foreach (Dictionary<string, string> row in ReadTable("Table/Language"))
 			_Language[int.Parse(row["ID"])] = row;
+
+		_Hero.Clear();
+
+		foreach (Dictionary<string, string> row in ReadTable("Table/Hero"))
+			_Hero[ToInt(row, "ID")] = row;
+
+		_Episode = ReadTable("Table/Episode");
+		_PartyEffect = ReadTable("Table/PartyEffect");
+		_PlayerSkill = ReadTable("Table/PlayerSkill");
+		_Fairy = ReadTable("Table/Fairy");
+		_Event = ReadTable("Table/Event");
+		_EventDay = GroupRows(_Event, "Day");
+		_Achievement = GroupRows(ReadTable("Table/Achievement"), "Category");
+		_Secret_Store = GroupRows(ReadTable("Table/Secret_Store"), "Tab");
+		_Store_Normal = GroupRows(ReadTable("Table/Store_Normal"), "Tab");
+		_Store_Daily = GroupRows(ReadTable("Table/Store_Daily"), "Tab");
+		_Store_Achieve = GroupRows(ReadTable("Table/Store_Achieve"), "Tab");
 	}
 
 	/// <summary>
@@ -77,6 +112,65 @@ public class TableMgr : SingleTon<TableMgr>
 
 		Resources.UnloadAsset(asset);
 		return rows;
+	}
+
+	/// <summary>
+	/// Groups rows by the number in a column, in the file's order: group n holds the rows whose
+	/// column reads n, and a number no row has gives an empty group.
+	/// </summary>
+	private List<List<Dictionary<string, string>>> GroupRows(List<Dictionary<string, string>> _Rows, string _Column)
+	{
+		List<List<Dictionary<string, string>>> groups = new List<List<Dictionary<string, string>>>();
+
+		foreach (Dictionary<string, string> row in _Rows)
+		{
+			int group = ToInt(row, _Column);
+
+			while (groups.Count <= group)
+				groups.Add(new List<Dictionary<string, string>>());
+
+			groups[group].Add(row);
+		}
+
+		return groups;
+	}
+
+	/// <summary>
+	/// Row _Num of group _Group, or null when there is none.
+	/// </summary>
+	private Dictionary<string, string> GetRow(List<List<Dictionary<string, string>>> _Groups, int _Group, int _Num)
+	{
+		if (_Group < 0 || _Group >= _Groups.Count || _Num < 0 || _Num >= _Groups[_Group].Count)
+			return null;
+
+		return _Groups[_Group][_Num];
+	}
+
+	/// <summary>
+	/// The row whose ID column reads _ID, or null.
+	/// </summary>
+	private Dictionary<string, string> FindRow(List<Dictionary<string, string>> _Rows, int _ID)
+	{
+		return _Rows.Find((Dictionary<string, string> _Row) => { return ToInt(_Row, "ID") == _ID; });
+	}
+
+	// A cell as a number; an empty cell reads 0. Numbers are written with a dot.
+	private static int ToInt(Dictionary<string, string> _Row, string _Column)
+	{
+		string cell = _Row[_Column].Trim();
+		return (cell.Length > 0 ? int.Parse(cell, System.Globalization.CultureInfo.InvariantCulture) : 0);
+	}
+
+	private static float ToFloat(Dictionary<string, string> _Row, string _Column)
+	{
+		string cell = _Row[_Column].Trim();
+		return (cell.Length > 0 ? float.Parse(cell, System.Globalization.CultureInfo.InvariantCulture) : 0f);
+	}
+
+	// A cell naming an AbilityType member, e.g. "AddAttackRate".
+	private static AbilityType ToAbilityType(Dictionary<string, string> _Row, string _Column)
+	{
+		return (AbilityType)System.Enum.Parse(typeof(AbilityType), _Row[_Column].Trim());
 	}
 
 	// **** Language / text
@@ -224,17 +318,23 @@ public class TableMgr : SingleTon<TableMgr>
 		throw new System.NotImplementedException("issue 4");
 	}
 
+	/// <summary>
+	/// The race of a hero (Table/Hero), as party effects of type 0 match it; -1 for no such hero.
+	/// </summary>
 	public int GetRace(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row;
+		return (_Hero.TryGetValue(_TableNum, out row) ? ToInt(row, "Race") : -1);
 	}
 
 	/// <summary>
-	/// The class of a hero or enemy; an overload beside object.GetType().
+	/// The class of a hero or enemy; an overload beside object.GetType(). Party effects of type 1
+	/// match it; -1 for no such hero.
 	/// </summary>
 	public int GetType(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row;
+		return (_Hero.TryGetValue(_TableNum, out row) ? ToInt(row, "Type") : -1);
 	}
 
 	public int GetAwaken(int _TableNum)
@@ -336,9 +436,18 @@ public class TableMgr : SingleTon<TableMgr>
 
 	// **** Stage, boss and episode (issue 4)
 
+	/// <summary>
+	/// The name of the player's episode (PlayerMgr.GetEpisodeInTable). Past the last row of
+	/// Table/Episode the episodes come round again, as the boss comes back stronger
+	/// (GetBossHpMultiply).
+	/// </summary>
 	public string GetEpisodeName(UILabel _Label)
 	{
-		throw new System.NotImplementedException("issue 4");
+		if (_Episode.Count == 0)
+			return string.Empty;
+
+		int episode = SingleTon<PlayerMgr>.Instance.GetEpisodeInTable() % _Episode.Count;
+		return GetLanguage(_Label, ToInt(_Episode[episode], "Name"));
 	}
 
 	public int GetBossIDX()
@@ -403,68 +512,180 @@ public class TableMgr : SingleTon<TableMgr>
 		throw new System.NotImplementedException("issue 5");
 	}
 
-	// **** Fairy (issue 5)
+	// **** Fairy: Table/Fairy, one row a fairy of the album, by its number _Num (the album's
+	// order). A fairy works cycles of Time seconds, each paying Reward + AddReward * level gold; a
+	// level costs Cost + AddCost * level gold, up to MaxLv.
 
 	public int GetFairyAlbumCount()
 	{
-		throw new System.NotImplementedException("issue 5");
+		return _Fairy.Count;
 	}
 
+	/// <summary>
+	/// The top level (0-based) of the fairy the player has chosen.
+	/// </summary>
 	public int GetFairyMaxLv()
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = GetFairyRow(SingleTon<PlayerMgr>.Instance.GetFairy());
+		return (row != null ? ToInt(row, "MaxLv") : 0);
 	}
 
 	public string GetFairyName(UILabel _Label, int _Num)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
+	/// <summary>
+	/// How the fairy is found, shown while the player does not have it.
+	/// </summary>
 	public string GetFairyDescription(UILabel _Label, int _Num)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
 	public string GetFairySkillDescription(UILabel _Label, int _Num)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "SkillDescription")) : string.Empty);
 	}
 
-	// **** Party effects: team colour and connection (issue 5)
+	/// <summary>
+	/// Seconds of one work cycle of fairy _Num, before player skills.
+	/// </summary>
+	public double GetFairyTime(int _Num)
+	{
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? ToInt(row, "Time") : 0);
+	}
+
+	/// <summary>
+	/// Gold of one work cycle of fairy _Num at level _Lv, before player skills.
+	/// </summary>
+	public double GetFairyReward(int _Num, int _Lv)
+	{
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? ToInt(row, "Reward") + (double)ToInt(row, "AddReward") * _Lv : 0);
+	}
+
+	/// <summary>
+	/// Gold that takes fairy _Num from level _Lv to the next, before player skills.
+	/// </summary>
+	public double GetFairyLvUpCost(int _Num, int _Lv)
+	{
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? ToInt(row, "Cost") + (double)ToInt(row, "AddCost") * _Lv : 0);
+	}
+
+	private Dictionary<string, string> GetFairyRow(int _Num)
+	{
+		return (_Num >= 0 && _Num < _Fairy.Count ? _Fairy[_Num] : null);
+	}
+
+	// **** Party effects: team colour and connection. Table/PartyEffect, by ID: Type 0 targets
+	// races, 1 classes, 2 heroes; Target lists them, comma-separated, one per party member the
+	// effect asks for ("0,0" = two heroes of race 0); Ability and Value are the buff (Value per
+	// mille for a rate); a hero team (type 2) pays RewardCount of resource RewardIDX once, when the
+	// player has all its heroes.
 
 	public string GetPartyEffectName(UILabel _Label, int _PE_IDX)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = FindRow(_PartyEffect, _PE_IDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public string GetPartyEffectDescription(UILabel _Label, int _PE_IDX)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = FindRow(_PartyEffect, _PE_IDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
 	public int GetPartyEffectType(int _PE_IDX)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = FindRow(_PartyEffect, _PE_IDX);
+		return (row != null ? ToInt(row, "Type") : -1);
 	}
 
 	public int GetPartyEffectTargetCnt(int _PE_IDX)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetPartyEffectTargets(_PE_IDX).Length;
 	}
 
 	public int GetPartyEffectTarget(int _PE_IDX, int _Num)
 	{
-		throw new System.NotImplementedException("issue 5");
+		int[] targets = GetPartyEffectTargets(_PE_IDX);
+		return (_Num >= 0 && _Num < targets.Length ? targets[_Num] : -1);
 	}
 
 	public int GetPartyEffectRewardIDX(int _PE_IDX)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = FindRow(_PartyEffect, _PE_IDX);
+		return (row != null ? ToInt(row, "RewardIDX") : -1);
 	}
 
 	public double GetPartyEffectRewardCount(int _PE_IDX)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = FindRow(_PartyEffect, _PE_IDX);
+		return (row != null ? ToInt(row, "RewardCount") : 0);
+	}
+
+	private int[] GetPartyEffectTargets(int _PE_IDX)
+	{
+		Dictionary<string, string> row = FindRow(_PartyEffect, _PE_IDX);
+
+		if (row == null || row["Target"].Trim().Length == 0)
+			return new int[0];
+
+		string[] cells = row["Target"].Split(',');
+		int[] targets = new int[cells.Length];
+
+		for (int i = 0; i < cells.Length; i++)
+			targets[i] = int.Parse(cells[i].Trim());
+
+		return targets;
+	}
+
+	/// <summary>
+	/// The party effects a party of these heroes (-1 = empty slot) has: each target is met by a
+	/// hero of its own, so "0,0" needs two heroes of race 0.
+	/// </summary>
+	public List<int> GetActivePartyEffects(int[] _Heros)
+	{
+		List<int> active = new List<int>();
+
+		foreach (Dictionary<string, string> row in _PartyEffect)
+		{
+			int id = ToInt(row, "ID");
+			int type = ToInt(row, "Type");
+			int[] targets = GetPartyEffectTargets(id);
+			bool[] used = new bool[_Heros.Length];
+			bool met = targets.Length > 0;
+
+			for (int t = 0; t < targets.Length && met; t++)
+			{
+				met = false;
+
+				for (int h = 0; h < _Heros.Length && !met; h++)
+				{
+					if (used[h] || _Heros[h] < 0)
+						continue;
+
+					int value = (type == 0 ? GetRace(_Heros[h]) : (type == 1 ? GetType(_Heros[h]) : _Heros[h]));
+
+					if (value == targets[t])
+					{
+						used[h] = true;
+						met = true;
+					}
+				}
+			}
+
+			if (met)
+				active.Add(id);
+		}
+
+		return active;
 	}
 
 	// **** Artifacts (issue 6)
@@ -556,186 +777,260 @@ public class TableMgr : SingleTon<TableMgr>
 		throw new System.NotImplementedException("issue 6");
 	}
 
-	// **** Store: normal tab (issue 7)
+	// **** Store: normal tab. Table/Store_Normal, rows grouped by Tab: PackageID is what the row
+	// grants (Table/Package), TextureIDX its picture, BuyTextIDX the text shown once bought (-1 =
+	// none), RI_IDX its purchase limit and CI_IDX its charged item (-1 = none), Up its badge.
 
+	/// <summary>
+	/// The number of tabs.
+	/// </summary>
 	public int GetStore_NormalCnt()
 	{
-		throw new System.NotImplementedException("issue 7");
+		return _Store_Normal.Count;
 	}
 
 	public int GetStore_NormalTabCnt(int _Tab)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return (_Tab >= 0 && _Tab < _Store_Normal.Count ? _Store_Normal[_Tab].Count : 0);
 	}
 
 	public string GetStore_NormalName(UILabel _Label, int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public string GetStore_NormalDescription(UILabel _Label, int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
+	/// <summary>
+	/// The market's product id of a real-money row; empty for a row paid otherwise.
+	/// </summary>
 	public string GetStore_NormalProductID(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? row["ProductID"].Trim() : string.Empty);
 	}
 
+	/// <summary>
+	/// -2 a rewarded ad, -1 real money, otherwise the resource paid.
+	/// </summary>
 	public int GetStore_NormalPriceIDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? ToInt(row, "PriceIDX") : 0);
 	}
 
+	/// <summary>
+	/// The price in column _PriceColumn: 0 in won, 1 in dollars; a resource price is the same in
+	/// both.
+	/// </summary>
 	public float GetStore_NormalPriceValue(int _Tab, int _Num, int _PriceColumn)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? ToFloat(row, "PriceValue" + _PriceColumn) : 0f);
 	}
 
 	public int GetStore_NormalPackageID(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? ToInt(row, "PackageID") : -1);
 	}
 
 	public int GetStore_NormalTextureIDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? ToInt(row, "TextureIDX") : 0);
 	}
 
 	public int GetStore_NormalBuyTextIDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? ToInt(row, "BuyTextIDX") : -1);
 	}
 
 	public int GetStore_NormalRI_IDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? ToInt(row, "RI_IDX") : -1);
 	}
 
 	public int GetStore_NormalCI_IDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null ? ToInt(row, "CI_IDX") : -1);
 	}
 
 	public bool GetStore_NormalUp(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Normal, _Tab, _Num);
+		return (row != null && ToInt(row, "Up") != 0);
 	}
 
-	// **** Store: daily tab (issue 7)
+	// **** Store: daily tab. Table/Store_Daily, rows grouped by Tab: the package of PackageID is
+	// paid each day for DailyCount days.
 
+	/// <summary>
+	/// The number of tabs.
+	/// </summary>
 	public int GetStore_DailyCnt()
 	{
-		throw new System.NotImplementedException("issue 7");
+		return _Store_Daily.Count;
 	}
 
 	public int GetStore_DailyTabCnt(int _Tab)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return (_Tab >= 0 && _Tab < _Store_Daily.Count ? _Store_Daily[_Tab].Count : 0);
 	}
 
 	public string GetStore_DailyName(UILabel _Label, int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Daily, _Tab, _Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public string GetStore_DailyDescription(UILabel _Label, int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Daily, _Tab, _Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
+	/// <summary>
+	/// The market's product id of a real-money row; empty for a row paid otherwise.
+	/// </summary>
 	public string GetStore_DailyProductID(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Daily, _Tab, _Num);
+		return (row != null ? row["ProductID"].Trim() : string.Empty);
 	}
 
+	/// <summary>
+	/// -2 a rewarded ad, -1 real money, otherwise the resource paid.
+	/// </summary>
 	public int GetStore_DailyPriceIDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Daily, _Tab, _Num);
+		return (row != null ? ToInt(row, "PriceIDX") : 0);
 	}
 
+	/// <summary>
+	/// The price in column _PriceColumn: 0 in won, 1 in dollars; a resource price is the same in
+	/// both.
+	/// </summary>
 	public float GetStore_DailyPriceValue(int _Tab, int _Num, int _PriceColumn)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Daily, _Tab, _Num);
+		return (row != null ? ToFloat(row, "PriceValue" + _PriceColumn) : 0f);
 	}
 
 	public int GetStore_DailyPackageID(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Daily, _Tab, _Num);
+		return (row != null ? ToInt(row, "PackageID") : -1);
 	}
 
 	public int GetStore_DailyTextureIDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Daily, _Tab, _Num);
+		return (row != null ? ToInt(row, "TextureIDX") : 0);
 	}
 
 	public int GetStore_DailyBuyTextIDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Daily, _Tab, _Num);
+		return (row != null ? ToInt(row, "BuyTextIDX") : -1);
 	}
 
 	public int GetStore_DailyDailyCount(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Daily, _Tab, _Num);
+		return (row != null ? ToInt(row, "DailyCount") : 0);
 	}
 
-	// **** Store: achievement tab and achievement packages (issue 7)
+	// **** Store: achievement tab. Table/Store_Achieve, rows grouped by Tab: buying sets reset
+	// item RI_IDX, which opens achievement package APackageID (Table/Achievement_Package).
 
+	/// <summary>
+	/// The number of tabs.
+	/// </summary>
 	public int GetStore_AchieveCnt()
 	{
-		throw new System.NotImplementedException("issue 7");
+		return _Store_Achieve.Count;
 	}
 
 	public int GetStore_AchieveTabCnt(int _Tab)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return (_Tab >= 0 && _Tab < _Store_Achieve.Count ? _Store_Achieve[_Tab].Count : 0);
 	}
 
 	public string GetStore_AchieveName(UILabel _Label, int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Achieve, _Tab, _Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public string GetStore_AchieveDescription(UILabel _Label, int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Achieve, _Tab, _Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
+	/// <summary>
+	/// The market's product id of a real-money row; empty for a row paid otherwise.
+	/// </summary>
 	public string GetStore_AchieveProductID(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Achieve, _Tab, _Num);
+		return (row != null ? row["ProductID"].Trim() : string.Empty);
 	}
 
+	/// <summary>
+	/// -2 a rewarded ad, -1 real money, otherwise the resource paid.
+	/// </summary>
 	public int GetStore_AchievePriceIDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Achieve, _Tab, _Num);
+		return (row != null ? ToInt(row, "PriceIDX") : 0);
 	}
 
+	/// <summary>
+	/// The price in column _PriceColumn: 0 in won, 1 in dollars; a resource price is the same in
+	/// both.
+	/// </summary>
 	public float GetStore_AchievePriceValue(int _Tab, int _Num, int _PriceColumn)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Achieve, _Tab, _Num);
+		return (row != null ? ToFloat(row, "PriceValue" + _PriceColumn) : 0f);
 	}
 
 	public int GetStore_AchieveAPackageID(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Achieve, _Tab, _Num);
+		return (row != null ? ToInt(row, "APackageID") : -1);
 	}
 
 	public int GetStore_AchieveTextureIDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Achieve, _Tab, _Num);
+		return (row != null ? ToInt(row, "TextureIDX") : 0);
 	}
 
 	public int GetStore_AchieveBuyTextIDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Achieve, _Tab, _Num);
+		return (row != null ? ToInt(row, "BuyTextIDX") : -1);
 	}
 
 	public int GetStore_AchieveRI_IDX(int _Tab, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Store_Achieve, _Tab, _Num);
+		return (row != null ? ToInt(row, "RI_IDX") : -1);
 	}
+
+	// **** Achievement packages (issue 7)
 
 	public int GetAchievement_PackageCnt(int _ID)
 	{
@@ -841,56 +1136,164 @@ public class TableMgr : SingleTon<TableMgr>
 		throw new System.NotImplementedException("issue 8");
 	}
 
-	// **** Events (issue 8)
+	// **** Events: Table/Event, by ID. Day 0 holds the final prize, days 1 to the last are the
+	// event's days; an event's goal is Value of the counter Type (PlayerMgr.GetEventValueFromType),
+	// its reward RewardCount of RewardIDX, of RewardType 0 resource, 1 artifact, 2 hero, 3 exp,
+	// 4 reward box.
 
+	/// <summary>
+	/// The number of event days, the final prize's day 0 not counted.
+	/// </summary>
 	public int GetEventDailyTypeCount()
 	{
-		throw new System.NotImplementedException("issue 8");
+		return Mathf.Max(0, _EventDay.Count - 1);
 	}
 
 	public int GetEventCount(int _Day)
 	{
-		throw new System.NotImplementedException("issue 8");
+		return (_Day >= 0 && _Day < _EventDay.Count ? _EventDay[_Day].Count : 0);
 	}
 
 	public int GetEventIDX(int _Day, int _Num)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = GetRow(_EventDay, _Day, _Num);
+		return (row != null ? ToInt(row, "ID") : -1);
 	}
 
 	public string GetEventName(UILabel _Label, int _EventIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_Event, _EventIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
+	/// <summary>
+	/// A text whose {0} the callers fill with the goal.
+	/// </summary>
 	public string GetEventDescription(UILabel _Label, int _EventIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_Event, _EventIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
 	public int GetEventAchivementType(int _EventIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_Event, _EventIDX);
+		return (row != null ? ToInt(row, "Type") : -1);
 	}
 
 	public int GetEventAchivementValue(int _EventIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_Event, _EventIDX);
+		return (row != null ? ToInt(row, "Value") : 0);
 	}
 
 	public int GetEventRewardType(int _EventIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_Event, _EventIDX);
+		return (row != null ? ToInt(row, "RewardType") : -1);
 	}
 
 	public int GetEventRewardIDX(int _EventIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_Event, _EventIDX);
+		return (row != null ? ToInt(row, "RewardIDX") : -1);
 	}
 
 	public double GetEventRewardCount(int _EventIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_Event, _EventIDX);
+		return (row != null ? ToInt(row, "RewardCount") : 0);
+	}
+
+	// **** Achievements: Table/Achievement, rows grouped by Category; the position in a category
+	// is the achievement's number (PlayerMgr's checker key). Each watches counter Type of its
+	// category (PlayerMgr.GetAchievementValue(Category, Type)) and pays at every Value of it.
+
+	public int GetAchievementCategoryCnt()
+	{
+		return _Achievement.Count;
+	}
+
+	public int GetAchievementCnt(int _Category)
+	{
+		return (_Category >= 0 && _Category < _Achievement.Count ? _Achievement[_Category].Count : 0);
+	}
+
+	public int GetAchievementType(int _Category, int _Num)
+	{
+		Dictionary<string, string> row = GetRow(_Achievement, _Category, _Num);
+		return (row != null ? ToInt(row, "Type") : -1);
+	}
+
+	public int GetAchievementValue(int _Category, int _Num)
+	{
+		Dictionary<string, string> row = GetRow(_Achievement, _Category, _Num);
+		return (row != null ? ToInt(row, "Value") : 0);
+	}
+
+	// **** Secret store: Table/Secret_Store, rows grouped by Tab; PlayerMgr draws each stock slot
+	// from its tab's rows and keeps the row's number (S_Num). A row sells ProductCount of
+	// ProductID, of ProductType 1 resource or 2 artifact, for PriceValue of PriceType (0 diamond,
+	// 2 an ad, 3 crystal, 4 battle coin); Limit 1 allows Cnt purchases a stock, Limit 0 any
+	// number; Sort 1 marks it with an effect.
+
+	public int GetSecret_StoreTabCnt(int _Tab)
+	{
+		return (_Tab >= 0 && _Tab < _Secret_Store.Count ? _Secret_Store[_Tab].Count : 0);
+	}
+
+	public string GetSecret_StoreName(UILabel _Label, int _Tab, int _S_Num)
+	{
+		Dictionary<string, string> row = GetRow(_Secret_Store, _Tab, _S_Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
+	}
+
+	public int GetSecret_StoreProductType(int _Tab, int _S_Num)
+	{
+		Dictionary<string, string> row = GetRow(_Secret_Store, _Tab, _S_Num);
+		return (row != null ? ToInt(row, "ProductType") : 0);
+	}
+
+	public int GetSecret_StoreProductID(int _Tab, int _S_Num)
+	{
+		Dictionary<string, string> row = GetRow(_Secret_Store, _Tab, _S_Num);
+		return (row != null ? ToInt(row, "ProductID") : -1);
+	}
+
+	public int GetSecret_StoreProductCount(int _Tab, int _S_Num)
+	{
+		Dictionary<string, string> row = GetRow(_Secret_Store, _Tab, _S_Num);
+		return (row != null ? ToInt(row, "ProductCount") : 0);
+	}
+
+	public int GetSecret_StorePriceType(int _Tab, int _S_Num)
+	{
+		Dictionary<string, string> row = GetRow(_Secret_Store, _Tab, _S_Num);
+		return (row != null ? ToInt(row, "PriceType") : -1);
+	}
+
+	public int GetSecret_StorePriceValue(int _Tab, int _S_Num)
+	{
+		Dictionary<string, string> row = GetRow(_Secret_Store, _Tab, _S_Num);
+		return (row != null ? ToInt(row, "PriceValue") : 0);
+	}
+
+	public int GetSecret_StoreProductSort(int _Tab, int _S_Num)
+	{
+		Dictionary<string, string> row = GetRow(_Secret_Store, _Tab, _S_Num);
+		return (row != null ? ToInt(row, "Sort") : 0);
+	}
+
+	public int GetSecret_StoreLimit(int _Tab, int _S_Num)
+	{
+		Dictionary<string, string> row = GetRow(_Secret_Store, _Tab, _S_Num);
+		return (row != null ? ToInt(row, "Limit") : 0);
+	}
+
+	public int GetSecret_StoreCnt(int _Tab, int _S_Num)
+	{
+		Dictionary<string, string> row = GetRow(_Secret_Store, _Tab, _S_Num);
+		return (row != null ? ToInt(row, "Cnt") : 0);
 	}
 
 	// **** Reward boxes and reward groups (issue 8)
@@ -1008,9 +1411,23 @@ public class TableMgr : SingleTon<TableMgr>
 
 	// **** Colosseum opponents (issue 10)
 
+	/// <summary>
+	/// One row a party effect these heroes have, indexed by (int)AbilityType and holding the
+	/// effect's value at its ability, as the colosseum and tower heroes add them up.
+	/// </summary>
 	public List<int[]> CalcPartyEffectBuffs(int[] _Heros)
 	{
-		throw new System.NotImplementedException("issue 10");
+		List<int[]> buffs = new List<int[]>();
+
+		foreach (int id in GetActivePartyEffects(_Heros))
+		{
+			Dictionary<string, string> row = FindRow(_PartyEffect, id);
+			int[] buff = new int[System.Enum.GetValues(typeof(AbilityType)).Length];
+			buff[(int)ToAbilityType(row, "Ability")] = ToInt(row, "Value");
+			buffs.Add(buff);
+		}
+
+		return buffs;
 	}
 
 	public int GetTargetType(int _Type)
@@ -1075,35 +1492,75 @@ public class TableMgr : SingleTon<TableMgr>
 		throw new System.NotImplementedException("issue 10");
 	}
 
-	// **** Player skills (issue 10)
+	// **** Player skills: Table/PlayerSkill, by ID, in the order the rebirth screen lists them.
+	// Each level (enchant 0 to MaxEnchant) adds Value to Ability (per mille for a rate); the next
+	// level costs PriceValue + AddPriceValue * level of resource PriceType.
+
+	public int GetPlayerSkillCnt()
+	{
+		return _PlayerSkill.Count;
+	}
+
+	public int GetPlayerSkillIDX(int _Num)
+	{
+		return (_Num >= 0 && _Num < _PlayerSkill.Count ? ToInt(_PlayerSkill[_Num], "ID") : -1);
+	}
 
 	public string GetPlayerSkillName(UILabel _Label, int _IDX)
 	{
-		throw new System.NotImplementedException("issue 10");
+		Dictionary<string, string> row = FindRow(_PlayerSkill, _IDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
+	/// <summary>
+	/// The description with {0} the skill's effect at enchant _Enchant and {1} at _MaxEnchant, in
+	/// percent: "Combat gold +5% (max +100%)".
+	/// </summary>
 	public string GetPlayerSkillDescription(UILabel _Label, int _IDX, int _Enchant, int _MaxEnchant)
 	{
-		throw new System.NotImplementedException("issue 10");
+		Dictionary<string, string> row = FindRow(_PlayerSkill, _IDX);
+
+		if (row == null)
+			return string.Empty;
+
+		return string.Format(GetLanguage(_Label, ToInt(row, "Description")), GetPlayerSkillAbilityValue(_IDX, _Enchant) / 10f, GetPlayerSkillAbilityValue(_IDX, _MaxEnchant) / 10f);
+	}
+
+	public AbilityType GetPlayerSkillAbilityType(int _IDX)
+	{
+		return ToAbilityType(FindRow(_PlayerSkill, _IDX), "Ability");
+	}
+
+	/// <summary>
+	/// What the skill adds to its ability at enchant _Enchant; 0 while not learned (-1).
+	/// </summary>
+	public float GetPlayerSkillAbilityValue(int _IDX, int _Enchant)
+	{
+		Dictionary<string, string> row = FindRow(_PlayerSkill, _IDX);
+		return (row != null && _Enchant >= 0 ? ToInt(row, "Value") * (_Enchant + 1f) : 0f);
 	}
 
 	public int GetPlayerSkillMaxEnchant(int _IDX)
 	{
-		throw new System.NotImplementedException("issue 10");
+		Dictionary<string, string> row = FindRow(_PlayerSkill, _IDX);
+		return (row != null ? ToInt(row, "MaxEnchant") : 0);
 	}
 
 	public int GetPlayerSkillEnchantPriceType(int _IDX)
 	{
-		throw new System.NotImplementedException("issue 10");
+		Dictionary<string, string> row = FindRow(_PlayerSkill, _IDX);
+		return (row != null ? ToInt(row, "PriceType") : 0);
 	}
 
 	public int GetPlayerSkillEnchantPriceValue(int _IDX)
 	{
-		throw new System.NotImplementedException("issue 10");
+		Dictionary<string, string> row = FindRow(_PlayerSkill, _IDX);
+		return (row != null ? ToInt(row, "PriceValue") : 0);
 	}
 
 	public int GetPlayerSkillEnchantAddPriceValue(int _IDX)
 	{
-		throw new System.NotImplementedException("issue 10");
+		Dictionary<string, string> row = FindRow(_PlayerSkill, _IDX);
+		return (row != null ? ToInt(row, "AddPriceValue") : 0);
 	}
 }

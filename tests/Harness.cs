@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,14 +10,102 @@ public class GameCollection
 }
 
 /// <summary>
-/// Starts the player afresh for a test: no objects, a clean PlayerPrefs file.
+/// Starts the player afresh for a test (no objects, a clean PlayerPrefs file, a new server
+/// stand-in), and drives it as the console does.
 /// </summary>
 public static class Harness
 {
+	public static GameServer.GameServer Server;
+
 	public static void Reset()
 	{
 		Engine.Reset();
+		Engine.NetworkWait = 0.05f;
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests-prefs.json");
 		PlayerPrefs.DeleteAll();
+		SystemInfo.deviceUniqueIdentifier = "test-device";
+		File.Delete(ServerData);
+		RestartServer();
+	}
+
+	static string ServerData = Path.Combine(Path.GetTempPath(), "game-tests-server.json");
+
+	/// <summary>
+	/// A new run of the server stand-in, on the accounts it kept in its data file.
+	/// </summary>
+	public static void RestartServer()
+	{
+		if (Server != null)
+			Server.Stop();
+		Server = new GameServer.GameServer(Player.SceneTable.ServerPort, Player.SceneTable.NetworkKey);
+		Server.DataFile = ServerData;
+		Server.Start();
+	}
+
+	/// <summary>
+	/// A new start of the program on the same device, prefs and server.
+	/// </summary>
+	public static void Boot()
+	{
+		Engine.Reset();
+		Engine.LoadScene("Ready");
+	}
+
+	public static string Scene
+	{
+		get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+	}
+
+	public static bool RunUntil(Func<bool> _Condition, float _MaxSeconds = 120)
+	{
+		return Engine.RunUntil(_Condition, _MaxSeconds);
+	}
+
+	/// <summary>
+	/// A console tap, e.g. "TermMgr Click_Term0", followed by the console's span of game time.
+	/// </summary>
+	public static void Tap(string _Line)
+	{
+		string error = Player.Commands.Tap(_Line.Split(' '));
+		Assert.Null(error);
+		Engine.Run(Player.Program.CommandSpan);
+	}
+
+	public static void Back()
+	{
+		Input.Press(KeyCode.Escape);
+		Engine.Run(Player.Program.CommandSpan);
+	}
+
+	/// <summary>
+	/// A text of the language table as the screen prints it.
+	/// </summary>
+	public static string Text(int _ID)
+	{
+		return SingleTon<TableMgr>.Instance.GetLanguage(null, _ID).Replace("\n", " / ");
+	}
+
+	public static bool IsOpen<T>() where T : NormalPopup<T>
+	{
+		T popup = Engine.FindAll<T>(false).FirstOrDefault();
+		return popup != null && popup._Visible[0].activeSelf;
+	}
+
+	/// <summary>
+	/// A new player's first start, up to the stage screen: the terms, a guest login, the prologue
+	/// skipped.
+	/// </summary>
+	public static void NewPlayerToStage()
+	{
+		Boot();
+		Assert.True(RunUntil(() => IsOpen<TermMgr>()));
+		Tap("TermMgr Click_Term0");
+		Tap("TermMgr Click_Term1");
+		Tap("LoginMgr Click_Guest");
+		Assert.True(RunUntil(() => Scene == "Prologue"));
+		Tap("PrologueMgr Click_Skip");
+		Tap("TwoButtonMgr Click_OK");
+		Assert.True(RunUntil(() => Scene == "Stage"));
+		Engine.Run(1);
 	}
 }

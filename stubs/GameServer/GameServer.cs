@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading;
 
@@ -51,6 +52,12 @@ namespace GameServer
 		public int EventDays = 1;
 		public string EventEnd = DateTime.UtcNow.AddDays(30).ToString("yyyy-MM-dd");
 
+		/// <summary>
+		/// Where the server keeps its accounts between runs of the program; null keeps them in
+		/// memory only, as a test wants.
+		/// </summary>
+		public string DataFile;
+
 		int _Port;
 		string _Key;
 		HttpListener _Listener;
@@ -64,6 +71,8 @@ namespace GameServer
 
 		public void Start()
 		{
+			Load();
+
 			HttpListener _Running = new HttpListener();
 			_Running.Prefixes.Add("http://127.0.0.1:" + _Port + "/");
 			_Running.Start();
@@ -137,7 +146,10 @@ namespace GameServer
 					JsonObject _Request = JsonNode.Parse(CryptUtil.AESDecryptString(FormField(_Body, "Data"), _Key)).AsObject();
 
 					lock (_Lock)
+					{
 						_Reply = Reply(_Endpoint, _Request);
+						Save();
+					}
 				}
 				catch (Exception)
 				{
@@ -155,6 +167,45 @@ namespace GameServer
 			{
 				// The client went away; nothing to answer.
 			}
+		}
+
+		/// <summary>
+		/// What the data file holds.
+		/// </summary>
+		class Saved
+		{
+			public List<Account> Accounts;
+			public Dictionary<string, int> Logins;
+			public int NextIDX;
+			public int NextMail;
+			public List<int[]> Gacha;
+		}
+
+		static readonly JsonSerializerOptions _FileOptions = new JsonSerializerOptions { IncludeFields = true };
+
+		void Load()
+		{
+			if (DataFile == null || !File.Exists(DataFile))
+				return;
+			Saved _Saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(DataFile), _FileOptions);
+			foreach (Account _Account in _Saved.Accounts)
+				_Accounts[_Account.IDX] = _Account;
+			foreach (KeyValuePair<string, int> _Login in _Saved.Logins)
+				_Logins[_Login.Key] = _Accounts[_Login.Value];
+			_NextIDX = _Saved.NextIDX;
+			_NextMail = _Saved.NextMail;
+			Gacha = _Saved.Gacha;
+		}
+
+		void Save()
+		{
+			if (DataFile == null)
+				return;
+			Saved _Saved = new Saved { Accounts = new List<Account>(_Accounts.Values), Logins = new Dictionary<string, int>(), NextIDX = _NextIDX, NextMail = _NextMail, Gacha = Gacha };
+			foreach (KeyValuePair<string, Account> _Login in _Logins)
+				_Saved.Logins[_Login.Key] = _Login.Value.IDX;
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(DataFile)));
+			File.WriteAllText(DataFile, JsonSerializer.Serialize(_Saved, _FileOptions));
 		}
 
 		/// <summary>

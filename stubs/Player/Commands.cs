@@ -112,9 +112,9 @@ namespace Player
 			List<GameObject> popups = OpenPopups();
 			foreach (GameObject root in Engine.Roots())
 				if (!popups.Contains(root) && !IsPopup(root))
-					Print(sb, root);
+					Print(sb, root, false);
 			foreach (GameObject popup in popups)
-				Print(sb, popup);
+				Print(sb, popup, true);
 			return sb.ToString().TrimEnd();
 		}
 
@@ -136,7 +136,7 @@ namespace Player
 			return false;
 		}
 
-		private static void Print(StringBuilder _Sb, GameObject _Obj)
+		private static void Print(StringBuilder _Sb, GameObject _Obj, bool _Always)
 		{
 			List<string> lines = new List<string>();
 			foreach (MonoBehaviour c in _Obj.GetComponentsInChildren<MonoBehaviour>())
@@ -154,7 +154,7 @@ namespace Player
 						break;
 				}
 			}
-			if (lines.Count == 0)
+			if (lines.Count == 0 && !_Always)
 				return;
 			_Sb.AppendLine("== " + _Obj.name);
 			foreach (string line in lines)

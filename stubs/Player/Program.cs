@@ -2,7 +2,7 @@
 // scene and runs the frames, and takes taps and the back key from a console, one command a line.
 using System;
 using System.Collections.Concurrent;
-using System.Globalization;
+using System.IO;
 using System.Threading;
 using UnityEngine;
 
@@ -18,6 +18,9 @@ namespace Player
 		public static int Main(string[] _Args)
 		{
 			GameServer.GameServer server = new GameServer.GameServer(SceneTable.ServerPort, SceneTable.NetworkKey);
+			// The server keeps its accounts beside the phone's prefs, so a second start finds them.
+			string prefs = PlayerPrefs.FilePath;
+			server.DataFile = Environment.GetEnvironmentVariable("GAME_SERVER_DATA") ?? Path.Combine(Path.GetDirectoryName(prefs), Path.GetFileNameWithoutExtension(prefs) + "-server.json");
 			server.Start();
 
 			BlockingCollection<string> commands = new BlockingCollection<string>();

@@ -42,6 +42,9 @@ namespace Player
 					Make(typeof(PrologueMgr));
 					Make(typeof(PrologueTextMgr));
 					break;
+				case "Stage":
+					Make(typeof(StageUIMgr));
+					break;
 			}
 		}
 
@@ -69,6 +72,15 @@ namespace Player
 				case SystemMgr system:
 					system._LanguageList = new List<SystemLanguage> { SystemLanguage.English, SystemLanguage.Korean };
 					system._Version = 1;
+					break;
+				case PrologueTextMgr prologue:
+					// The six captions of the prologue: text id, delay, fade in, hold, fade out.
+					prologue._Elements = new PrologueTextMgr.Element[6];
+					for (int i = 0; i < 6; i++)
+						prologue._Elements[i] = new PrologueTextMgr.Element { _LanguageIDX = 100 + i, _ShowDelay = 1, _ShowDuration = 1, _Duration = 6, _HideDuration = 1 };
+					break;
+				case InGameUIMgr hud:
+					hud._Fade.onFinished.Add(new EventDelegate(hud, "FadeEnd"));
 					break;
 				case TermMgr term:
 					// The tick's colours: unticked, ticked.

@@ -20,6 +20,12 @@ namespace UnityEngine
 		public static float Step = 0.05f;
 
 		/// <summary>
+		/// Real seconds a frame waits at most for a request that is out (a test of a silent server
+		/// shortens it).
+		/// </summary>
+		public static float NetworkWait = 0.05f;
+
+		/// <summary>
 		/// Length of a serialized array field that the scene table does not give.
 		/// </summary>
 		public static int DefaultArrayLength = 20;
@@ -141,14 +147,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Network replies come in real time: while a request is out, a frame waits up to its own
-		/// length of real time for it, so game time does not race past a live server.
+		/// Network replies come in real time: while a request is out, a frame waits up to
+		/// NetworkWait of real time for it, so game time does not race past a live server.
 		/// </summary>
 		private static void WaitForNetwork()
 		{
 			_PendingWWW.RemoveAll(w => w.isDone);
 			if (_PendingWWW.Count > 0)
-				Task.WaitAny(_PendingWWW.Select(w => (Task)w._Task).ToArray(), TimeSpan.FromSeconds(Step));
+				Task.WaitAny(_PendingWWW.Select(w => (Task)w._Task).ToArray(), TimeSpan.FromSeconds(NetworkWait));
 		}
 
 		private static void Broadcast(string _Message)
