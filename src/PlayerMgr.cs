@@ -273,9 +273,26 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		this._Exp = _Exp;
 	}
 
+	/// <summary>
+	/// Each level needs TableMgr.GetNeedExp(level) more; the spare experience carries over, and a
+	/// level reached shows the level-up popup. The server is told either way.
+	/// </summary>
 	public void AddEXP(int _Value)
 	{
-		throw new System.NotImplementedException("issue 4");
+		bool _LvUp = false;
+		_Exp += _Value;
+
+		while (SingleTon<TableMgr>.Instance.GetNeedExp(_Lv) > 0 && _Exp >= SingleTon<TableMgr>.Instance.GetNeedExp(_Lv))
+		{
+			_Exp -= SingleTon<TableMgr>.Instance.GetNeedExp(_Lv);
+			_Lv++;
+			_LvUp = true;
+		}
+
+		SingleTon<NetworkMgr>.Instance.UpdatePlayerExp();
+
+		if (_LvUp)
+			SingleTon<LvUPEffectMgr>.Instance.Show();
 	}
 
 	public void SetFirstAccess(int _FirstAccess)
@@ -316,17 +333,34 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		return _Stage / 10;
 	}
 
+	/// <summary>
+	/// A stage beyond the best one reached becomes the best (achievement type 7 of each category,
+	/// which the rankings, the challenge gates and the offline jump read).
+	/// </summary>
 	public void SetStage(int _Stage, bool _Update)
 	{
 		this._Stage = _Stage;
 
 		if (_Update)
 			SingleTon<NetworkMgr>.Instance.UpdatePlayerStage();
+
+		if (_Stage > GetAchievementValue(2, 7))
+		{
+			for (int c = 0; c < 3; c++)
+			{
+				SetAchievementValue(c, 7, _Stage);
+
+				if (_Update)
+					SingleTon<NetworkMgr>.Instance.UpdateAchievementValue(c, 7);
+			}
+
+			UpdateAchiveCheck();
+		}
 	}
 
 	public void AddStage(bool _Update, int _Value)
 	{
-		throw new System.NotImplementedException("issue 4");
+		SetStage(_Stage + _Value, _Update);
 	}
 
 	// Resources
@@ -371,9 +405,29 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 
 	// Charged items
 
+	/// <summary>
+	/// Charges come back one every TableMgr.GetChargedItemTime seconds after GetChargedTime, up to
+	/// the table's maximum; an item never used is full.
+	/// </summary>
 	public int GetChargedItem(int _Num)
 	{
-		return GetValue(_ChargedItem, _Num, 0);
+		int _Cnt = GetValue(_ChargedItem, _Num, 0);
+		int _Max = SingleTon<TableMgr>.Instance.GetChargedItemMax(_Num);
+		double _Interval = SingleTon<TableMgr>.Instance.GetChargedItemTime(_Num);
+
+		if (_Cnt < _Max && _Interval > 0)
+		{
+			int _Add = (int)((SingleTon<SystemMgr>.Instance.GetTimestamp() - GetChargedTime(_Num)) / _Interval);
+
+			if (_Add > 0)
+			{
+				_Cnt = Mathf.Min(_Max, _Cnt + _Add);
+				_ChargedItem[_Num] = _Cnt;
+				_ChargedTime[_Num] = GetChargedTime(_Num) + _Add * _Interval;
+			}
+		}
+
+		return _Cnt;
 	}
 
 	/// <summary>
@@ -417,8 +471,14 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		return 1;
 	}
 
+	/// <summary>
+	/// The game's speed: the bought speed, unless the option turns it off.
+	/// </summary>
 	public float GetPlaySpeed()
 	{
+		if (SingleTon<PrefsMgr>.Instance.GetSpeedOnOff() != 0)
+			return 1;
+
 		return GetBoughtPlaySpeed();
 	}
 
@@ -442,12 +502,22 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 
 	public void ChangeSpeed(int _Speed, int _Time)
 	{
-		throw new System.NotImplementedException("issue 4");
+		ChangeSpeed(_Speed, (double)_Time, false);
 	}
 
+	/// <summary>
+	/// Buys _Speed for _Time seconds: from now, or added to the time left when _Extend is set (the
+	/// callers pass it when the speed is the one already running). The game speeds up at once.
+	/// </summary>
 	public void ChangeSpeed(int _Speed, double _Time, bool _Extend)
 	{
-		throw new System.NotImplementedException("issue 4");
+		double _Now = SingleTon<SystemMgr>.Instance.GetTimestamp();
+
+		_PlaySpeedTime = (_Extend && _PlaySpeedTime > _Now ? _PlaySpeedTime : _Now) + _Time;
+		_PlaySpeed = _Speed;
+		SingleTon<NetworkMgr>.Instance.UpdatePlayerPlaySpeed(_Speed);
+
+		Time.timeScale = GetPlaySpeed();
 	}
 
 	// Store
@@ -1359,9 +1429,12 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		SingleTon<NetworkMgr>.Instance.UpdatePlayerResurrection();
 	}
 
+	/// <summary>
+	/// Rebirth opens once ten episodes (stage 100) are reached.
+	/// </summary>
 	public bool GetEnableResurrection()
 	{
-		throw new System.NotImplementedException("issue 10");
+		return _Stage >= 100;
 	}
 
 	public void GetReceivableResurrectionStone(out int _BaseValue, out int _BonusValue)
@@ -1386,9 +1459,21 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		_AchievementValue[(_Category, _Type)] = _Value;
 	}
 
+	/// <summary>
+	/// Counts _Value on type _Type of every category (0 to 2), as the game counts kills, wins and
+	/// ads; the badge of a category lights when one of its achievements is reached.
+	/// </summary>
 	public void AddAchievementValue(int _Type, double _Value, bool _Update = false)
 	{
-		throw new System.NotImplementedException("issue 4");
+		for (int c = 0; c < 3; c++)
+		{
+			SetAchievementValue(c, _Type, GetValue(_AchievementValue, (c, _Type), 0d) + _Value);
+
+			if (_Update)
+				SingleTon<NetworkMgr>.Instance.UpdateAchievementValue(c, _Type);
+		}
+
+		UpdateAchiveCheck();
 	}
 
 	public int GetAchievementChecker(int _Category, int _Num)

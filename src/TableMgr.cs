@@ -20,7 +20,7 @@ public class TableMgr : SingleTon<TableMgr>
 	// Language rows by ID; each row holds a cell per column of Table/Language.
 	private Dictionary<int, Dictionary<string, string>> _Language = new Dictionary<int, Dictionary<string, string>>();
 
-	// Rows by ID: Table/Hero, Table/Episode, Table/PartyEffect, Table/PlayerSkill, Table/Fairy,
+	// Rows by ID: Table/Hero (heroes, enemies and bosses), Table/Episode, Table/PartyEffect, Table/PlayerSkill, Table/Fairy,
 	// Table/Event. The lists keep the file's order.
 	private Dictionary<int, Dictionary<string, string>> _Hero = new Dictionary<int, Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Episode = new List<Dictionary<string, string>>();
@@ -29,8 +29,16 @@ public class TableMgr : SingleTon<TableMgr>
 	private List<Dictionary<string, string>> _Fairy = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Event = new List<Dictionary<string, string>>();
 
+	// Rows in the file's order, whose position is the ID: Table/Skill by skill ID, Table/Stage by
+	// the stage in the episode, Table/Level by player level.
+	private List<Dictionary<string, string>> _Skill = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _StageTable = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Level = new List<Dictionary<string, string>>();
+
 	// Rows grouped by a column (the achievement's category, the event's day, the store's tab); the
 	// position in a group is the row's number there.
+	private List<Dictionary<string, string>> _RewardGroup = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _ChargedItem = new List<Dictionary<string, string>>();
 	private List<List<Dictionary<string, string>>> _Achievement = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _EventDay = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Secret_Store = new List<List<Dictionary<string, string>>>();
@@ -61,6 +69,11 @@ public class TableMgr : SingleTon<TableMgr>
 		_PlayerSkill = ReadTable("Table/PlayerSkill");
 		_Fairy = ReadTable("Table/Fairy");
 		_Event = ReadTable("Table/Event");
+		_Skill = ReadTable("Table/Skill");
+		_StageTable = ReadTable("Table/Stage");
+		_Level = ReadTable("Table/Level");
+		_RewardGroup = ReadTable("Table/RewardGroup");
+		_ChargedItem = ReadTable("Table/ChargedItem");
 		_EventDay = GroupRows(_Event, "Day");
 		_Achievement = GroupRows(ReadTable("Table/Achievement"), "Category");
 		_Secret_Store = GroupRows(ReadTable("Table/Secret_Store"), "Tab");
@@ -236,86 +249,138 @@ public class TableMgr : SingleTon<TableMgr>
 		return _Language.Count;
 	}
 
-	// **** Heroes and enemies: stats (issue 4)
+	// **** Units: Table/Hero, by ID, one row a unit of the battle. Kind 0 is a hero (the heroes are
+	// IDs 0 to GetHeroCnt() - 1), 1 an enemy of the stages, 2 the boss of an episode; the model is
+	// Prefab/hero, enemy or boss by the kind, numbered by the ID. A stat at level _LV is the base
+	// column plus the Add column times _LV. Critical, Penetration, HitRate and Avoid are per mille,
+	// CriticalATK the per mille a critical hit adds. Skill0 to Skill4 are the skill slots (-1 =
+	// none): 0 the active skill, 2 the auto skill, 1 and 3 passive skills, 4 the active skill from
+	// awakening 4. HitEffect and HitSound belong to the normal attack.
 
+	private Dictionary<string, string> GetUnitRow(int _TableNum)
+	{
+		Dictionary<string, string> row;
+		return (_Hero.TryGetValue(_TableNum, out row) ? row : null);
+	}
+
+	private int GetUnitInt(int _TableNum, string _Column, int _Default)
+	{
+		Dictionary<string, string> row = GetUnitRow(_TableNum);
+		return (row != null ? ToInt(row, _Column) : _Default);
+	}
+
+	private float GetUnitFloat(int _TableNum, string _Column)
+	{
+		Dictionary<string, string> row = GetUnitRow(_TableNum);
+		return (row != null ? ToFloat(row, _Column) : 0f);
+	}
+
+	/// <summary>
+	/// The number of heroes (Kind 0), whose IDs run from 0.
+	/// </summary>
 	public int GetHeroCnt()
 	{
-		throw new System.NotImplementedException("issue 4");
+		int _Cnt = 0;
+
+		foreach (Dictionary<string, string> row in _Hero.Values)
+		{
+			if (ToInt(row, "Kind") == 0)
+				_Cnt++;
+		}
+
+		return _Cnt;
+	}
+
+	/// <summary>
+	/// 0 a hero, 1 an enemy, 2 a boss; -1 for no such unit.
+	/// </summary>
+	public int GetUnitKind(int _TableNum)
+	{
+		return GetUnitInt(_TableNum, "Kind", -1);
 	}
 
 	public double GetATK(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitFloat(_TableNum, "ATK");
 	}
 
 	public double GetDEF(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitFloat(_TableNum, "DEF");
 	}
 
 	public double GetHP(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitFloat(_TableNum, "HP");
 	}
 
+	/// <summary>
+	/// What each level adds to the attack.
+	/// </summary>
 	public int GetAddATK(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitInt(_TableNum, "AddATK", 0);
 	}
 
 	public int GetAddDEF(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitInt(_TableNum, "AddDEF", 0);
 	}
 
 	public int GetAddHP(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitInt(_TableNum, "AddHP", 0);
 	}
 
+	/// <summary>
+	/// The attack at level _LV (0-based): ATK + AddATK * _LV.
+	/// </summary>
 	public double GetTotalATK(int _TableNum, int _LV)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetATK(_TableNum) + (double)GetAddATK(_TableNum) * Mathf.Max(0, _LV);
 	}
 
 	public double GetTotalDEF(int _TableNum, int _LV)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetDEF(_TableNum) + (double)GetAddDEF(_TableNum) * Mathf.Max(0, _LV);
 	}
 
 	public double GetTotalHP(int _TableNum, int _LV)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetHP(_TableNum) + (double)GetAddHP(_TableNum) * Mathf.Max(0, _LV);
 	}
 
+	/// <summary>
+	/// How near a target must be to be attacked, in world units.
+	/// </summary>
 	public float GetRange(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitFloat(_TableNum, "Range");
 	}
 
 	public float GetCritical(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitFloat(_TableNum, "Critical");
 	}
 
 	public int GetCriticalATK(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitInt(_TableNum, "CriticalATK", 0);
 	}
 
 	public float GetPenetration(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitFloat(_TableNum, "Penetration");
 	}
 
 	public float GetHitRate(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitFloat(_TableNum, "HitRate");
 	}
 
 	public float GetAvoid(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitFloat(_TableNum, "Avoid");
 	}
 
 	/// <summary>
@@ -337,104 +402,307 @@ public class TableMgr : SingleTon<TableMgr>
 		return (_Hero.TryGetValue(_TableNum, out row) ? ToInt(row, "Type") : -1);
 	}
 
+	/// <summary>
+	/// The unit's star tier, which a new hero starts at.
+	/// </summary>
 	public int GetAwaken(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitInt(_TableNum, "Awaken", 0);
 	}
 
+	/// <summary>
+	/// The hit effect (Prefab/effect/hiteffect n) of the unit's normal attack.
+	/// </summary>
 	public int GetNormalHitEffect(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitInt(_HeroNum, "HitEffect", -1);
 	}
 
+	/// <summary>
+	/// The sound (SystemMgr._FX) of the unit's normal attack.
+	/// </summary>
 	public int GetNormalHitSound(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		return GetUnitInt(_HeroNum, "HitSound", -1);
 	}
 
-	// **** Skills (issue 4)
+	// **** Skills: Table/Skill, by ID, the IDs running from 0 (EffectMgr keeps an effect pool for
+	// each). Type 0 active, 1 passive, 2 auto. Target 0 the caster, 1 every ally, 2 every enemy,
+	// 3 one enemy (the caster's target). Effect is the AbilityType the skill works by and Value its
+	// amount: per mille of the attack for DamageRate and HealRate, per mille for a rate, the amount
+	// for a value; a buff lasts Duration seconds. CoolDown in seconds; TargetEffect and HitSound are
+	// the hit effect and sound on each target; Name and Description are text ids.
+
+	private Dictionary<string, string> GetSkillRow(int _SkillID)
+	{
+		return (_SkillID >= 0 && _SkillID < _Skill.Count ? _Skill[_SkillID] : null);
+	}
 
 	public int GetSkillCount()
 	{
-		throw new System.NotImplementedException("issue 4");
+		return _Skill.Count;
 	}
 
+	/// <summary>
+	/// The skill in slot _Slot (0 to 4) of the unit, or -1. A hero without an awakened skill of its
+	/// own keeps its active skill at awakening 4, so slot 4 then gives slot 0's.
+	/// </summary>
 	public int GetSkillID(int _TableNum, int _Slot)
 	{
-		throw new System.NotImplementedException("issue 4");
+		int _ID = GetSkillSlot(_TableNum, _Slot);
+
+		if (_ID < 0 && _Slot == 4)
+			_ID = GetSkillSlot(_TableNum, 0);
+
+		return _ID;
 	}
 
+	// The skill column of the slot as the table writes it.
+	private int GetSkillSlot(int _TableNum, int _Slot)
+	{
+		if (_Slot < 0 || _Slot >= 5)
+			return -1;
+
+		return GetUnitInt(_TableNum, "Skill" + _Slot, -1);
+	}
+
+	/// <summary>
+	/// The number of skills the hero's slots hold.
+	/// </summary>
 	public int GetValidSkillCount(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		int _Cnt = 0;
+
+		for (int i = 0; i < 5; i++)
+		{
+			if (GetSkillSlot(_HeroNum, i) >= 0)
+				_Cnt++;
+		}
+
+		return _Cnt;
 	}
 
+	/// <summary>
+	/// The _Num-th skill of the hero's slots, in slot order; -1 past the last.
+	/// </summary>
 	public int GetValidSkillID(int _HeroNum, int _Num)
 	{
-		throw new System.NotImplementedException("issue 4");
+		for (int i = 0; i < 5; i++)
+		{
+			int _ID = GetSkillSlot(_HeroNum, i);
+
+			if (_ID < 0)
+				continue;
+
+			if (_Num == 0)
+				return _ID;
+
+			_Num--;
+		}
+
+		return -1;
 	}
 
+	/// <summary>
+	/// The slot of the skill among the hero's skills, which is also the awakening that unlocks it;
+	/// -1 when the hero does not have it.
+	/// </summary>
 	public int IndexOfHeroSkill(int _HeroNum, int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		for (int i = 0; i < 5; i++)
+		{
+			if (_SkillID >= 0 && GetSkillSlot(_HeroNum, i) == _SkillID)
+				return i;
+		}
+
+		return -1;
 	}
 
+	/// <summary>
+	/// Fills the passive buffs of the hero unit in party slot _SlotNum from the passive skills of
+	/// hero _TableNum: one row of _PassiveBuff a skill slot, each passive skill adding its value to
+	/// its ability once the player's hero has reached the awakening of its slot.
+	/// </summary>
 	public void SetPassiveSkill(int _SlotNum, int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 4");
+		UnitMgr _Units = SingleTon<UnitMgr>.Instance;
+
+		if (_Units == null || _Units._HeroMgr == null || _SlotNum < 0 || _SlotNum >= _Units.GetHeroMgrCnt() || _Units.GetHeroMgr(_SlotNum) == null)
+			return;
+
+		float[,] _Buff = _Units.GetHeroMgr(_SlotNum)._PassiveBuff;
+		System.Array.Clear(_Buff, 0, _Buff.Length);
+
+		int _Awaken = SingleTon<PlayerMgr>.Instance.GetHeroAwaken(_TableNum);
+
+		for (int i = 0; i < _Buff.GetLength(0); i++)
+		{
+			int _ID = GetSkillSlot(_TableNum, i);
+
+			if (_ID < 0 || GetSkillType(_ID) != 1 || _Awaken < i)
+				continue;
+
+			_Buff[i, (int)GetSkillEffectType(_ID)] += GetSkillEffectValue(_ID);
+		}
 	}
 
+	/// <summary>
+	/// 0 active, 1 passive, 2 auto; -1 for no such skill.
+	/// </summary>
 	public int GetSkillType(int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? ToInt(row, "Type") : -1);
 	}
 
 	public string GetSkillName(UILabel _Label, int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public string GetSkillDescription(UILabel _Label, int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
+	/// <summary>
+	/// 0 the caster, 1 every ally, 2 every enemy, 3 one enemy; -1 for no such skill.
+	/// </summary>
 	public int GetSkillTarget(int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? ToInt(row, "Target") : -1);
 	}
 
+	/// <summary>
+	/// Seconds; 0 for no such skill.
+	/// </summary>
 	public int GetSkillCoolDown(int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? ToInt(row, "CoolDown") : 0);
 	}
 
 	public float GetSkillDurationTime(int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? ToFloat(row, "Duration") : 0f);
 	}
 
 	public AbilityType GetSkillEffectType(int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? ToAbilityType(row, "Effect") : AbilityType.DamageRate);
 	}
 
 	public float GetSkillEffectValue(int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? ToFloat(row, "Value") : 0f);
 	}
 
 	public int GetSkillHitSound(int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? ToInt(row, "HitSound") : -1);
 	}
 
 	public int GetSkillTargetEffect(int _SkillID)
 	{
-		throw new System.NotImplementedException("issue 4");
+		Dictionary<string, string> row = GetSkillRow(_SkillID);
+		return (row != null ? ToInt(row, "TargetEffect") : -1);
 	}
 
-	// **** Stage, boss and episode (issue 4)
+	// **** Stages: Table/Stage, one row a stage of the episode (PlayerMgr.GetStageInEpisode), the
+	// same in every episode. Wave0 to Wave2 list the enemies (unit IDs, comma-separated, at most
+	// five) of each wave, an empty cell ending the waves; the enemies' level is the stage's. A
+	// clear pays Gold + AddGold * stage gold and Exp + AddExp * stage experience (stage = full
+	// stage number, 0-based).
+
+	private Dictionary<string, string> GetStageRow(int _Stage)
+	{
+		if (_Stage < 0 || _StageTable.Count == 0)
+			return null;
+
+		return _StageTable[_Stage % _StageTable.Count];
+	}
+
+	private int[] GetStageWave(int _Stage, int _Wave)
+	{
+		Dictionary<string, string> row = GetStageRow(_Stage);
+		string cell;
+
+		if (row == null || !row.TryGetValue("Wave" + _Wave, out cell) || cell.Trim().Length == 0)
+			return new int[0];
+
+		string[] cells = cell.Split(',');
+		int[] enemies = new int[cells.Length];
+
+		for (int i = 0; i < cells.Length; i++)
+			enemies[i] = int.Parse(cells[i].Trim());
+
+		return enemies;
+	}
+
+	/// <summary>
+	/// The number of waves of stage _Stage (full stage number).
+	/// </summary>
+	public int GetStageWaveCount(int _Stage)
+	{
+		int _Cnt = 0;
+
+		while (GetStageWave(_Stage, _Cnt).Length > 0)
+			_Cnt++;
+
+		return _Cnt;
+	}
+
+	public int GetStageEnemyCount(int _Stage, int _Wave)
+	{
+		return GetStageWave(_Stage, _Wave).Length;
+	}
+
+	/// <summary>
+	/// The unit ID of enemy _Num of the wave, or -1.
+	/// </summary>
+	public int GetStageEnemy(int _Stage, int _Wave, int _Num)
+	{
+		int[] enemies = GetStageWave(_Stage, _Wave);
+		return (_Num >= 0 && _Num < enemies.Length ? enemies[_Num] : -1);
+	}
+
+	/// <summary>
+	/// The gold a clear of stage _Stage pays, before gold buffs.
+	/// </summary>
+	public double GetStageGold(int _Stage)
+	{
+		Dictionary<string, string> row = GetStageRow(_Stage);
+		return (row != null ? ToInt(row, "Gold") + (double)ToInt(row, "AddGold") * _Stage : 0);
+	}
+
+	public int GetStageExp(int _Stage)
+	{
+		Dictionary<string, string> row = GetStageRow(_Stage);
+		return (row != null ? ToInt(row, "Exp") + ToInt(row, "AddExp") * _Stage : 0);
+	}
+
+	// **** Player level: Table/Level, one row a level (0-based): Exp is the experience from that
+	// level to the next. The last row's level is the top one.
+
+	/// <summary>
+	/// The experience from level _Lv to the next; 0 at the top level.
+	/// </summary>
+	public int GetNeedExp(int _Lv)
+	{
+		return (_Lv >= 0 && _Lv < _Level.Count ? ToInt(_Level[_Lv], "Exp") : 0);
+	}
+
+	// **** Episodes and bosses: Table/Episode, one row an episode: Name (a text id), Boss (the unit
+	// ID of its boss) and BossHpMultiply (per mille HP the boss gets on top). Past the last row the
+	// episodes come round again, and each round adds 1000 more, so the boss has its table HP times
+	// (1 + round) at least.
 
 	/// <summary>
 	/// The name of the player's episode (PlayerMgr.GetEpisodeInTable). Past the last row of
@@ -450,21 +718,35 @@ public class TableMgr : SingleTon<TableMgr>
 		return GetLanguage(_Label, ToInt(_Episode[episode], "Name"));
 	}
 
+	/// <summary>
+	/// The boss of the player's episode; -1 without an episode table.
+	/// </summary>
 	public int GetBossIDX()
 	{
-		throw new System.NotImplementedException("issue 4");
+		if (_Episode.Count == 0)
+			return -1;
+
+		int episode = SingleTon<PlayerMgr>.Instance.GetEpisodeInTable() % _Episode.Count;
+		return ToInt(_Episode[episode], "Boss");
 	}
 
+	/// <summary>
+	/// The per mille HP the boss of the player's episode gets on top of its table HP.
+	/// </summary>
 	public int GetBossHpMultiply()
 	{
-		throw new System.NotImplementedException("issue 4");
+		if (_Episode.Count == 0)
+			return 0;
+
+		int episode = SingleTon<PlayerMgr>.Instance.GetEpisodeInTable();
+		return ToInt(_Episode[episode % _Episode.Count], "BossHpMultiply") + 1000 * (episode / _Episode.Count);
 	}
 
 	// **** Heroes: names, grades, items and level-up costs (issue 5)
 
 	public string GetHeroName(UILabel _Label, int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetLanguage(_Label, GetUnitInt(_HeroNum, "Name", -1));
 	}
 
 	public string GetHeroDescription(UILabel _Label, int _HeroNum)
@@ -1104,19 +1386,25 @@ public class TableMgr : SingleTon<TableMgr>
 		throw new System.NotImplementedException("issue 7");
 	}
 
+	// Charged items (Table/ChargedItem): 0 colosseum tickets, 1 opponent refreshes, 2 raid
+	// tickets, 3 the secret store's free change, 4 event plays, 5 exploration ads; each holds up
+	// to Max and gets one back every Time seconds.
+
 	public int GetChargedItemCnt()
 	{
-		throw new System.NotImplementedException("issue 7");
+		return _ChargedItem.Count;
 	}
 
 	public int GetChargedItemMax(int _CI_IDX)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = FindRow(_ChargedItem, _CI_IDX);
+		return (row != null ? ToInt(row, "Max") : 0);
 	}
 
 	public double GetChargedItemTime(int _CI_IDX)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = FindRow(_ChargedItem, _CI_IDX);
+		return (row != null ? ToInt(row, "Time") : 0);
 	}
 
 	// **** Attendance (issue 8)
@@ -1308,9 +1596,21 @@ public class TableMgr : SingleTon<TableMgr>
 		throw new System.NotImplementedException("issue 8");
 	}
 
+	/// <summary>
+	/// The rewards of a group, of which a result or a reward box pays one (type 0 resource, 1 hero,
+	/// 2 artifact).
+	/// </summary>
 	public List<TableMgr.RewardGroup> GetRewardGroup(int _GroupIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		List<TableMgr.RewardGroup> list = new List<TableMgr.RewardGroup>();
+
+		foreach (Dictionary<string, string> row in _RewardGroup)
+		{
+			if (ToInt(row, "Group") == _GroupIDX)
+				list.Add(new TableMgr.RewardGroup { _RewardType = ToInt(row, "Type"), _RewardID = ToInt(row, "ID"), _RewardCount = ToFloat(row, "Count") });
+		}
+
+		return list;
 	}
 
 	// **** Dungeon (issue 9)

@@ -59,6 +59,20 @@ public class UnitMgr : SingleTon<UnitMgr>
 	}
 
 	/// <summary>
+	/// The live heroes of the battle, in a list of their own, as a skill on every hero takes them.
+	/// </summary>
+	public List<Unit> GetLiveHeroes()
+	{
+		List<Unit> _Units = new List<Unit>();
+		for(int ii = 0; ii < _HeroList.Count; ii++)
+		{
+			if(IsAlive(_HeroList[ii]))
+				_Units.Add(_HeroList[ii]);
+		}
+		return _Units;
+	}
+
+	/// <summary>
 	/// Starts handing out the party offsets again from the first slot.
 	/// </summary>
 	public void SetHeroPosition()
@@ -138,6 +152,20 @@ public class UnitMgr : SingleTon<UnitMgr>
 	}
 
 	/// <summary>
+	/// The live enemies of the battle, in a list of their own, as a skill on every enemy takes them.
+	/// </summary>
+	public List<Unit> GetLiveEnemies()
+	{
+		List<Unit> _Units = new List<Unit>();
+		for(int ii = 0; ii < _EnemyList.Count; ii++)
+		{
+			if(IsAlive(_EnemyList[ii]))
+				_Units.Add(_EnemyList[ii]);
+		}
+		return _Units;
+	}
+
+	/// <summary>
 	/// The nearest live enemy to the hero, or null when none is left.
 	/// </summary>
 	public EnemyMgr FindEnemy(HeroMgr _Hero)
@@ -176,6 +204,6 @@ public class UnitMgr : SingleTon<UnitMgr>
 
 	private bool IsAlive(Unit _Unit)
 	{
-		return _Unit != null && _Unit.GetState() != Unit.NPCState.Dead && _Unit.GetRemainHP() > 0;
+		return Unit.IsAlive(_Unit);
 	}
 }

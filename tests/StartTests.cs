@@ -73,7 +73,12 @@ public class StartTests
 	[Fact]
 	public void BackClosesTheTopPopupThenAsksToQuit()
 	{
-		Harness.NewPlayerToStage();
+		Harness.Boot();
+		Assert.True(Harness.RunUntil(() => Harness.IsOpen<TermMgr>()));
+		Harness.Tap("TermMgr Click_Term0");
+		Harness.Tap("TermMgr Click_Term1");
+		Harness.Tap("LoginMgr Click_Guest");
+		Assert.True(Harness.RunUntil(() => Harness.Scene == "Prologue"));
 
 		Harness.Back();
 		Assert.True(Harness.IsOpen<TwoButtonMgr>());

@@ -4,6 +4,7 @@
 // list). Everything else a scene would hold is made by SingleTon when first used.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -43,7 +44,10 @@ namespace Player
 					Make(typeof(PrologueTextMgr));
 					break;
 				case "Stage":
-					Make(typeof(StageUIMgr));
+					Battle(typeof(StageUIMgr), typeof(StageMgr));
+					break;
+				case "Boss":
+					Battle(typeof(BossUIMgr), typeof(BossMgr));
 					break;
 			}
 		}
@@ -51,6 +55,73 @@ namespace Player
 		private static Component Make(Type _Type)
 		{
 			return new GameObject(_Type.Name).AddComponent(_Type);
+		}
+
+		/// <summary>
+		/// A battle scene: its HUD, the units, camera and effects, then the battle manager, whose
+		/// Start begins the fight.
+		/// </summary>
+		private static void Battle(Type _HUD, Type _Manager)
+		{
+			Make(_HUD);
+			Make(typeof(UnitMgr));
+			Make(typeof(CameraMgr));
+			Make(typeof(EffectMgr));
+			Make(_Manager);
+		}
+
+		/// <summary>
+		/// The hero and enemy units each battle scene holds: four hero slots and its enemy slots.
+		/// </summary>
+		private static void Units(UnitMgr _Units)
+		{
+			Type hero = typeof(HeroMgr);
+			Type enemy = typeof(EnemyMgr);
+			int enemies = 5;
+			switch (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name)
+			{
+				case "Boss":
+					hero = typeof(BossHeroMgr);
+					enemy = typeof(BossEnemyMgr);
+					enemies = 1;
+					break;
+			}
+			_Units._HeroMgr = new HeroMgr[4];
+			for (int i = 0; i < _Units._HeroMgr.Length; i++)
+				_Units._HeroMgr[i] = (HeroMgr)new GameObject("Hero" + i).AddComponent(hero);
+			_Units._EnemyMgr = new EnemyMgr[enemies];
+			for (int i = 0; i < _Units._EnemyMgr.Length; i++)
+				_Units._EnemyMgr[i] = (EnemyMgr)new GameObject("Enemy" + i).AddComponent(enemy);
+		}
+
+		/// <summary>
+		/// The row of each scroll list: the list's owner, its index in _DynamicScroll, the row type.
+		/// </summary>
+		private static readonly Dictionary<string, Type> _RowTypes = new Dictionary<string, Type>
+		{
+			{ "AchievePackageMgr0", typeof(AchievePackageItem) }, { "ArtifactMgr0", typeof(ArtifactItem) },
+			{ "DungeonContentMgr0", typeof(DungeonContentItem) }, { "DungeonDifficultyMgr0", typeof(DungeonDifficultyItem) },
+			{ "EventContentMgr0", typeof(EventContentItem) }, { "EventMgr0", typeof(EventItem) },
+			{ "ExplorationListMgr0", typeof(ExplorationListItem) }, { "FairyAlbumMgr0", typeof(FairyAlbumItem) },
+			{ "HeroInfoMgr0", typeof(HeroInfoSkillItem) }, { "HeroListMgr0", typeof(HeroListItem) },
+			{ "MailMgr0", typeof(MailItem) }, { "OpponentListMgr0", typeof(OpponentListItem) },
+			{ "RaidContentMgr0", typeof(RaidContentItem) }, { "RaidDifficultyMgr0", typeof(RaidDifficultyItem) },
+			{ "RankingMgr0", typeof(RankingItem) }, { "ResurrectionMgr0", typeof(ResurrectionItem) },
+			{ "SecretStoreMgr0", typeof(StoreBannerItem) }, { "SecretStoreMgr1", typeof(SecretStoreItem) },
+			{ "StoreMgr0", typeof(StoreNormalItem) }, { "StoreMgr1", typeof(StoreDailyItem) }, { "StoreMgr2", typeof(StoreAchieveItem) },
+			{ "InventoryMgr0", typeof(InventoryItem) }, { "EquipMgr0", typeof(EquipItem) }, { "TeamColorMgr0", typeof(TeamColorItem) },
+		};
+
+		private static void Rows(DynamicScroll _Scroll)
+		{
+			// A scroll list is a clipped NGUI panel.
+			_Scroll.gameObject.AddComponent<UIPanel>();
+			Transform owner = _Scroll.transform.parent;
+			MonoBehaviour popup = owner == null ? null : owner.GetComponent<MonoBehaviour>();
+			if (popup == null || !_RowTypes.TryGetValue(popup.GetType().Name + _Scroll.name.Replace("_DynamicScroll", ""), out Type row))
+				return;
+			UnityEngine.Object.Destroy(_Scroll._Item);
+			_Scroll._Item = Prefab("Prefab/row/" + row.Name);
 		}
 
 		/// <summary>
@@ -81,6 +152,20 @@ namespace Player
 					break;
 				case InGameUIMgr hud:
 					hud._Fade.onFinished.Add(new EventDelegate(hud, "FadeEnd"));
+					if (hud is StageUIMgr stage)
+						stage._BossEffect.onFinished.Add(new EventDelegate(stage, "BossEffectEnd"));
+					break;
+				case BottomUIMgr bottom:
+					bottom._BottomBackground.onFinished.Add(new EventDelegate(bottom, "BottomBackgroundEnd"));
+					break;
+				case UnitMgr units:
+					Units(units);
+					break;
+				case DynamicScroll scroll:
+					Rows(scroll);
+					break;
+				case DamageEffect damage:
+					damage._TweenPosition.onFinished.Add(new EventDelegate(damage, "TweenEnd"));
 					break;
 				case TermMgr term:
 					// The tick's colours: unticked, ticked.
@@ -88,11 +173,28 @@ namespace Player
 					break;
 			}
 
-			// A popup starts closed.
+			// A popup starts closed, on the UI root that lives for the whole run (a boss result or a
+			// tutorial stays up across a scene change).
 			FieldInfo visible = _Component.GetType().GetField("_Visible");
 			if (visible != null && visible.GetValue(_Component) is GameObject[] panels)
+			{
 				foreach (GameObject panel in panels)
 					panel.SetActive(false);
+				if (_Component.transform.parent == null)
+					UnityEngine.Object.DontDestroyOnLoad(_Component.gameObject);
+			}
+		}
+
+		/// <summary>
+		/// Where the placeholders of a component's fields go: a popup's widgets sit on its first
+		/// panel, so they are hidden, and stop, while the popup is closed.
+		/// </summary>
+		public static Transform PlaceholderParent(Component _Owner)
+		{
+			FieldInfo visible = _Owner.GetType().GetField("_Visible");
+			if (visible != null && visible.GetValue(_Owner) is GameObject[] panels && panels.Length > 0 && panels[0] != null)
+				return panels[0].transform;
+			return null;
 		}
 
 		/// <summary>
@@ -104,18 +206,63 @@ namespace Player
 			{
 				case "PrologueMgr._Elements":
 					return 6;
+				case "UnitMgr._HeroMgr":
+				case "UnitMgr._EnemyMgr":
+					return 0;
+				case "CameraMgr._Camera":
+					return 2;
+				case "BottomUIMgr._HeroBtn":
+				case "BottomUIMgr._SmallGear":
+				case "ColosseumInfoMgr._HeroEmpty":
+				case "TowerInfoMgr._HeroEmpty":
+				case "OpponentListItem._Empty":
+				case "HeroAndFairyMgr._HeroLvUpItems":
+					return 4;
+				case "BottomUIMgr._BottomButton":
+					return 5;
+				case "StoreMgr._DynamicScroll":
+					return 3;
+				case "SecretStoreMgr._DynamicScroll":
+					return 2;
 			}
-			if (_Field == "_Visible")
+			if (_Field == "_Visible" || _Field == "_DynamicScroll")
 				return 1;
 			return null;
 		}
 
+		private static readonly Dictionary<string, GameObject> _Prefabs = new Dictionary<string, GameObject>();
+
 		/// <summary>
-		/// The placeholder prefab at a Prefab/ path, or null.
+		/// The placeholder prefab at a Prefab/ path: a blank object carrying the script its name
+		/// names (Prefab/effect/hiteffect3 carries HitEffect with _Num 3; Prefab/ScrollObj/ScrollObj1
+		/// carries ScrollObj1), a model (hero, boss, enemy) an Animation, anything else nothing.
 		/// </summary>
 		public static GameObject Prefab(string _Path)
 		{
-			return null;
+			if (_Prefabs.TryGetValue(_Path, out GameObject found) && found != null)
+				return found;
+
+			string[] parts = _Path.Split('/');
+			string name = parts[parts.Length - 1];
+			string kind = name.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9');
+			int.TryParse(name.Substring(kind.Length), out int num);
+			Type script = typeof(SceneTable).Assembly.GetType(name) ?? typeof(SceneTable).Assembly.GetTypes()
+				.FirstOrDefault(t => typeof(MonoBehaviour).IsAssignableFrom(t) && string.Equals(t.Name, kind, StringComparison.OrdinalIgnoreCase));
+
+			GameObject prefab = Engine.MakeAsset(name, go =>
+			{
+				if (script != null)
+				{
+					Component c = go.AddComponent(script);
+					FieldInfo field = script.GetField("_Num");
+					if (field != null && field.FieldType == typeof(int))
+						field.SetValue(c, num);
+				}
+				else if (parts[1] == "hero" || parts[1] == "boss" || parts[1] == "enemy")
+					go.AddComponent<Animation>();
+			});
+			_Prefabs[_Path] = prefab;
+			return prefab;
 		}
 	}
 }

@@ -518,9 +518,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// Base classes' fields first, as Unity lists them.
+		/// </summary>
 		private static IEnumerable<FieldInfo> SerializedFields(Type _Type)
 		{
+			List<Type> types = new List<Type>();
 			for (Type t = _Type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+				types.Insert(0, t);
+			foreach (Type t in types)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(HideInInspector), false) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly)
 						yield return f;
@@ -539,7 +545,7 @@ namespace UnityEngine
 			{
 				GameObject go = new GameObject(_Name);
 				if (_Owner != null)
-					go.transform.AttachTo(_Owner.transform);
+					go.transform.AttachTo(Player.SceneTable.PlaceholderParent(_Owner) ?? _Owner.transform);
 				if (_Type == typeof(GameObject))
 					return go;
 				if (_Type == typeof(Transform))
