@@ -301,7 +301,8 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 	}
 
 	/// <summary>
-	/// Days attended, 0-based: day _Num is done when _Num is below it.
+	/// The day of the attendance calendar reached, 0-based: the server counts a new day's first
+	/// login and mails that day's reward; the days below it are past.
 	/// </summary>
 	public int GetAttendance()
 	{
@@ -1566,9 +1567,29 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		_EventCheck[_EventIDX] = _Check;
 	}
 
+	/// <summary>
+	/// Claims event _EventIDX: marks it claimed and pays its reward, a reward box by mail (opened in
+	/// the mailbox). The server keeps the claim and the counter it was reached with.
+	/// </summary>
 	public void CompleteEventCheck(int _EventIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		int _ID = SingleTon<TableMgr>.Instance.GetEventRewardIDX(_EventIDX);
+		double _Count = SingleTon<TableMgr>.Instance.GetEventRewardCount(_EventIDX);
+
+		SetEventCheck(_EventIDX, true);
+		SingleTon<NetworkMgr>.Instance.UpdateEventCheck(_EventIDX);
+		SingleTon<NetworkMgr>.Instance.UpdateEventValue(SingleTon<TableMgr>.Instance.GetEventAchivementType(_EventIDX));
+
+		switch (SingleTon<TableMgr>.Instance.GetEventRewardType(_EventIDX))
+		{
+		case 0: AddResource(_ID, _Count, true); break;
+		case 1: AddArtifact(_ID, (int)_Count, 0); break;
+		case 2: AddHero(_ID, 5, true); break;
+		case 3: AddEXP((int)_Count); break;
+		case 4: SingleTon<NetworkMgr>.Instance.InsertMail(215, 8011, 4, _ID, (int)_Count); break;
+		}
+
+		UpdateEventCheckable();
 	}
 
 	/// <summary>

@@ -34,6 +34,9 @@ public class TableMgr : SingleTon<TableMgr>
 	private List<Dictionary<string, string>> _Skill = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _StageTable = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Level = new List<Dictionary<string, string>>();
+	// Table/Attendance by the day of the calendar; Table/RewardBox by ID.
+	private List<Dictionary<string, string>> _Attendance = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _RewardBox = new List<Dictionary<string, string>>();
 
 	// Rows grouped by a column (the achievement's category, the event's day, the store's tab); the
 	// position in a group is the row's number there.
@@ -72,6 +75,8 @@ public class TableMgr : SingleTon<TableMgr>
 		_Skill = ReadTable("Table/Skill");
 		_StageTable = ReadTable("Table/Stage");
 		_Level = ReadTable("Table/Level");
+		_Attendance = ReadTable("Table/Attendance");
+		_RewardBox = ReadTable("Table/RewardBox");
 		_RewardGroup = ReadTable("Table/RewardGroup");
 		_ChargedItem = ReadTable("Table/ChargedItem");
 		_EventDay = GroupRows(_Event, "Day");
@@ -1407,21 +1412,23 @@ public class TableMgr : SingleTon<TableMgr>
 		return (row != null ? ToInt(row, "Time") : 0);
 	}
 
-	// **** Attendance (issue 8)
+	// **** Attendance: Table/Attendance, one row a day of the calendar in the file's order (day _Num
+	// is PlayerMgr.GetAttendance's count). The server mails the day's reward at its first login:
+	// RewardCount of RewardIDX, of RewardType 0 resource, 1 hero, 2 artifact, 4 reward box.
 
 	public int GetAttendanceRewardType(int _Num)
 	{
-		throw new System.NotImplementedException("issue 8");
+		return (_Num >= 0 && _Num < _Attendance.Count ? ToInt(_Attendance[_Num], "RewardType") : -1);
 	}
 
 	public int GetAttendanceRewardIDX(int _Num)
 	{
-		throw new System.NotImplementedException("issue 8");
+		return (_Num >= 0 && _Num < _Attendance.Count ? ToInt(_Attendance[_Num], "RewardIDX") : -1);
 	}
 
 	public int GetAttendanceRewardCount(int _Num)
 	{
-		throw new System.NotImplementedException("issue 8");
+		return (_Num >= 0 && _Num < _Attendance.Count ? ToInt(_Attendance[_Num], "RewardCount") : 0);
 	}
 
 	// **** Events: Table/Event, by ID. Day 0 holds the final prize, days 1 to the last are the
@@ -1495,7 +1502,8 @@ public class TableMgr : SingleTon<TableMgr>
 
 	// **** Achievements: Table/Achievement, rows grouped by Category; the position in a category
 	// is the achievement's number (PlayerMgr's checker key). Each watches counter Type of its
-	// category (PlayerMgr.GetAchievementValue(Category, Type)) and pays at every Value of it.
+	// category (PlayerMgr.GetAchievementValue(Category, Type)) and pays RewardCount of resource
+	// RewardIDX at every Value of it; Description is a text whose {0} is the goal.
 
 	public int GetAchievementCategoryCnt()
 	{
@@ -1517,6 +1525,24 @@ public class TableMgr : SingleTon<TableMgr>
 	{
 		Dictionary<string, string> row = GetRow(_Achievement, _Category, _Num);
 		return (row != null ? ToInt(row, "Value") : 0);
+	}
+
+	public int GetAchievementRewardIDX(int _Category, int _Num)
+	{
+		Dictionary<string, string> row = GetRow(_Achievement, _Category, _Num);
+		return (row != null ? ToInt(row, "RewardIDX") : -1);
+	}
+
+	public int GetAchievementRewardCount(int _Category, int _Num)
+	{
+		Dictionary<string, string> row = GetRow(_Achievement, _Category, _Num);
+		return (row != null ? ToInt(row, "RewardCount") : 0);
+	}
+
+	public string GetAchievementDescription(UILabel _Label, int _Category, int _Num)
+	{
+		Dictionary<string, string> row = GetRow(_Achievement, _Category, _Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
 	// **** Secret store: Table/Secret_Store, rows grouped by Tab; PlayerMgr draws each stock slot
@@ -1584,16 +1610,19 @@ public class TableMgr : SingleTon<TableMgr>
 		return (row != null ? ToInt(row, "Cnt") : 0);
 	}
 
-	// **** Reward boxes and reward groups (issue 8)
+	// **** Reward boxes and reward groups: a reward box is a reward group (Table/RewardGroup) by its
+	// ID, with the Name and Description of Table/RewardBox.
 
 	public string GetRewardBoxName(UILabel _Label, int _ItemIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_RewardBox, _ItemIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public string GetRewardBoxDescription(UILabel _Label, int _ItemIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_RewardBox, _ItemIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
 	/// <summary>

@@ -32,6 +32,10 @@ namespace GameServer
 		public int Stage;
 		public int Floor;
 		public int Attendance;
+		/// <summary>
+		/// The day (Unix days) of the last attendance counted; -1 before the first login.
+		/// </summary>
+		public long AttendanceDay = -1;
 		public int Dungeon;
 		public int Tower;
 		public int Resurrection;
@@ -107,8 +111,8 @@ namespace GameServer
 	public class Coupon
 	{
 		public string Code;
-		public int Title;
-		public int Info;
+		public int Title = 8000;
+		public int Info = 8001;
 		public int[] RewardType;
 		public int[] RewardIDX;
 		public int[] RewardValue;

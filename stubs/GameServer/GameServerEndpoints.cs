@@ -54,7 +54,8 @@ namespace GameServer
 		{
 			new Coupon("AWELCOME000000001", 0, 0, 1, 100, 0, 2, 10000),
 			new Coupon("BHEROGIFT00000002", 0, 1, 3, 1),
-			new Coupon("CEXPIRED000000003", 1500000000, 0, 1, 50)
+			new Coupon("CEXPIRED000000003", 1500000000, 0, 1, 50),
+			new Coupon("DGIFTBOX000000004", 0, 3, 2, 3600, 4, 15, 2, 5, 0, 500)
 		};
 
 		/// <summary>
@@ -145,7 +146,10 @@ namespace GameServer
 
 			case "Out":
 				if (_Account != null)
+				{
 					_Logins.Remove(_Account.Type + "\n" + _Account.ID);
+					_Accounts.Remove(_Account.IDX);
+				}
 				break;
 
 			case "UpdatePlayer":
@@ -271,10 +275,18 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Finds or makes the account of this login and sends every key LoginReceive reads.
+		/// Finds or makes the account of this login and sends every key LoginReceive reads. A game
+		/// service's first login on a device with a guest account links that account to it. The
+		/// first login of a day counts the next day of the attendance calendar and mails its reward.
 		/// </summary>
 		JsonObject Login(JsonObject _Request, Account _Account)
 		{
+			if (_Account == null && (string)_Request["Type"] != "UUID" && _Logins.Remove("UUID\n" + (string)_Request["UUID"], out _Account))
+			{
+				_Account.Type = (string)_Request["Type"];
+				_Account.ID = (string)_Request["ID"];
+				_Logins[_Account.Type + "\n" + _Account.ID] = _Account;
+			}
 			if (_Account == null)
 			{
 				_Account = new Account();
@@ -288,6 +300,16 @@ namespace GameServer
 			_Account.UUID = (string)_Request["UUID"];
 			// The login hands out the new season number, so a pending reset is already told.
 			_Account.SeasonEnded = false;
+			long _Today = Now() / 86400;
+			if (_Account.AttendanceDay != _Today)
+			{
+				List<int[]> _Rewards = AttendanceRewards();
+				if (_Account.AttendanceDay >= 0)
+					_Account.Attendance = (_Account.Attendance + 1) % Math.Max(1, _Rewards.Count);
+				_Account.AttendanceDay = _Today;
+				if (_Account.Attendance < _Rewards.Count)
+					InsertMail(_Account.IDX, 1, 804, 8010, _Rewards[_Account.Attendance][0], _Rewards[_Account.Attendance][1], _Rewards[_Account.Attendance][2]);
+			}
 
 			JsonObject _Data = new JsonObject();
 			_Data["IDX"] = _Account.IDX;
@@ -324,6 +346,19 @@ namespace GameServer
 			_Data["FirstAccess"] = _Account.FirstAccess;
 			_Account.FirstAccess = 0;
 			return _Data;
+		}
+
+		/// <summary>
+		/// The attendance calendar's rewards (type, id, count of each day), from the game's table.
+		/// </summary>
+		static List<int[]> AttendanceRewards()
+		{
+			List<int[]> _Rewards = new List<int[]>();
+			UnityEngine.TextAsset _Table = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Table/Attendance");
+			string[] _Lines = _Table == null ? new string[0] : _Table.text.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+			for (int i = 1; i < _Lines.Length; ++i)
+				_Rewards.Add(Array.ConvertAll(_Lines[i].Split('\t'), int.Parse));
+			return _Rewards;
 		}
 
 		/// <summary>
@@ -599,7 +634,8 @@ namespace GameServer
 
 		/// <summary>
 		/// "OK" with the rewards, which the client mails itself, or "Failed" with Error "0" unknown,
-		/// "1" already used by this player, "2" expired, "3" no such player.
+		/// "1" already used by this player, "2" no such player, "3" expired (the texts the client
+		/// shows for each).
 		/// </summary>
 		JsonObject CheckCoupon(string _Code, Account _Account)
 		{
@@ -608,13 +644,13 @@ namespace GameServer
 
 			string _Error = null;
 			if (_Account == null)
-				_Error = "3";
+				_Error = "2";
 			else if (_Coupon == null)
 				_Error = "0";
 			else if (_Account.Coupons.Contains(_Coupon.Code))
 				_Error = "1";
 			else if (_Coupon.Expire > 0 && _Coupon.Expire < Now())
-				_Error = "2";
+				_Error = "3";
 
 			if (_Error != null)
 			{

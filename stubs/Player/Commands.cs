@@ -51,8 +51,8 @@ namespace Player
 		}
 
 		/// <summary>
-		/// `Manager Method [argument]`, `Manager row Method [argument]` or `Manager input n text`;
-		/// returns an error text, or null.
+		/// `Manager Method [argument]`, `Manager row Method [argument]`, `Manager input n text` or
+		/// `Manager slider n value` (a drag to a value from 0 to 1); returns an error text, or null.
 		/// </summary>
 		public static string Tap(string[] _Words)
 		{
@@ -69,6 +69,16 @@ namespace Player
 				if (n >= inputs.Length)
 					return _Words[0] + " has no input " + n + ".";
 				inputs[n].value = string.Join(" ", _Words.Skip(3));
+				return null;
+			}
+
+			if (_Words[1] == "slider" && _Words.Length == 4)
+			{
+				UISlider[] sliders = manager.GetComponentsInChildren<UISlider>();
+				int n = int.Parse(_Words[2]);
+				if (n >= sliders.Length)
+					return _Words[0] + " has no slider " + n + ".";
+				sliders[n].value = float.Parse(_Words[3], CultureInfo.InvariantCulture);
 				return null;
 			}
 

@@ -99,6 +99,7 @@ namespace Player
 		/// </summary>
 		private static readonly Dictionary<string, Type> _RowTypes = new Dictionary<string, Type>
 		{
+			{ "AchieveMgr0", typeof(AchieveItem) },
 			{ "AchievePackageMgr0", typeof(AchievePackageItem) }, { "ArtifactMgr0", typeof(ArtifactItem) },
 			{ "DungeonContentMgr0", typeof(DungeonContentItem) }, { "DungeonDifficultyMgr0", typeof(DungeonDifficultyItem) },
 			{ "EventContentMgr0", typeof(EventContentItem) }, { "EventMgr0", typeof(EventItem) },
@@ -116,8 +117,10 @@ namespace Player
 		{
 			// A scroll list is a clipped NGUI panel.
 			_Scroll.gameObject.AddComponent<UIPanel>();
-			Transform owner = _Scroll.transform.parent;
-			MonoBehaviour popup = owner == null ? null : owner.GetComponent<MonoBehaviour>();
+			// The list sits on the popup's first panel, or on the popup itself.
+			MonoBehaviour popup = null;
+			for (Transform owner = _Scroll.transform.parent; owner != null && popup == null; owner = owner.parent)
+				popup = owner.GetComponent<MonoBehaviour>();
 			if (popup == null || !_RowTypes.TryGetValue(popup.GetType().Name + _Scroll.name.Replace("_DynamicScroll", ""), out Type row))
 				return;
 			UnityEngine.Object.Destroy(_Scroll._Item);
@@ -153,7 +156,13 @@ namespace Player
 				case InGameUIMgr hud:
 					hud._Fade.onFinished.Add(new EventDelegate(hud, "FadeEnd"));
 					if (hud is StageUIMgr stage)
+					{
 						stage._BossEffect.onFinished.Add(new EventDelegate(stage, "BossEffectEnd"));
+						// The badges on the HUD's buttons.
+						string[] badges = { "NewAchieve", "NewMail", "NewEvent", "NewInventory", "NewMonthlyCard", "NewConnection", "NewExploration" };
+						for (int i = 0; i < badges.Length; i++)
+							stage._NewPoint[i + 1].AddComponent<UISprite>().spriteName = badges[i];
+					}
 					break;
 				case BottomUIMgr bottom:
 					bottom._BottomBackground.onFinished.Add(new EventDelegate(bottom, "BottomBackgroundEnd"));
@@ -166,6 +175,27 @@ namespace Player
 					break;
 				case DamageEffect damage:
 					damage._TweenPosition.onFinished.Add(new EventDelegate(damage, "TweenEnd"));
+					break;
+				case OptionMgr option:
+					// The on/off switches' knob positions and colours (on, off); each slider calls its handler.
+					option._OnOffPosition = new Vector2[] { new Vector2(-30, 0), new Vector2(30, 0) };
+					option._OnOffColor = new Color[] { new Color(0.3f, 0.8f, 0.3f, 1), Color.gray };
+					option._Slider[0].onChange.Add(new EventDelegate(option, "Slider_FX"));
+					option._Slider[1].onChange.Add(new EventDelegate(option, "Slider_BGM"));
+					break;
+				case EventMgr events:
+					// Each day tab's lock and claimable badge.
+					for (int i = 0; i < 5; i++)
+					{
+						events._Locks[i].AddComponent<UISprite>().spriteName = "Lock";
+						events._NewIcons[i].AddComponent<UISprite>().spriteName = "New";
+					}
+					break;
+				case AttendanceItem day:
+					// A day's background (as it is, today) and its marks: received, past.
+					day._Color = new Color[] { Color.white, new Color(1, 0.9f, 0.4f, 1) };
+					day._Obj[0].AddComponent<UISprite>().spriteName = "Check";
+					day._Obj[1].AddComponent<UISprite>().spriteName = "Past";
 					break;
 				case TermMgr term:
 					// The tick's colours: unticked, ticked.
@@ -210,6 +240,7 @@ namespace Player
 				case "UnitMgr._EnemyMgr":
 					return 0;
 				case "CameraMgr._Camera":
+				case "OptionMgr._Slider":
 					return 2;
 				case "BottomUIMgr._HeroBtn":
 				case "BottomUIMgr._SmallGear":
@@ -219,7 +250,16 @@ namespace Player
 				case "HeroAndFairyMgr._HeroLvUpItems":
 					return 4;
 				case "BottomUIMgr._BottomButton":
+				case "EventMgr._Tabs":
+				case "EventMgr._Locks":
+				case "EventMgr._NewIcons":
 					return 5;
+				case "AttendanceMgr._AttendanceItem":
+					return 7;
+				case "OptionMgr._LoginButton":
+				case "OptionMgr._LoginLabel":
+				case "MailMgr._Tab":
+				case "RankingMgr._Tab":
 				case "StoreMgr._DynamicScroll":
 					return 3;
 				case "SecretStoreMgr._DynamicScroll":

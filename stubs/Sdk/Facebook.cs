@@ -1,5 +1,5 @@
-// Stand-in for the Facebook SDK: answers as a device with no Facebook account signed in, and pays
-// nothing.
+// Stand-in for the Facebook SDK: answers as a device with no Facebook account signed in, unless a
+// test sets FB.StandInUserID, and pays nothing.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -31,14 +31,15 @@ namespace Facebook.Unity
 	{
 	}
 
-	// What the stand-in hands to a callback: the user cancelled, with the reason in Error.
-	class CancelledResult : ILoginResult, IPayResult
+	// What the stand-in hands to a callback: the user cancelled, with the reason in Error, or (no
+	// Error) signed in.
+	class StandInResult : ILoginResult, IPayResult
 	{
 		public string Error { get; private set; }
-		public bool Cancelled { get { return true; } }
-		public string RawResult { get { return "{\"cancelled\":true}"; } }
+		public bool Cancelled { get { return Error != null; } }
+		public string RawResult { get { return Cancelled ? "{\"cancelled\":true}" : "{}"; } }
 
-		public CancelledResult(string _Error)
+		public StandInResult(string _Error)
 		{
 			Error = _Error;
 		}
@@ -46,15 +47,21 @@ namespace Facebook.Unity
 
 	public class AccessToken
 	{
-		// No one is logged in, so there is no token.
-		public static AccessToken CurrentAccessToken { get { return null; } }
+		// The token of the last sign-in; null while no one is logged in.
+		public static AccessToken CurrentAccessToken { get; internal set; }
 
-		public string UserId { get; private set; }
+		public string UserId { get; internal set; }
 	}
 
 	public static class FB
 	{
-		public static bool IsLoggedIn { get { return false; } }
+		/// <summary>
+		/// Only a test sets this: the Facebook account the device is signed in to, which a login
+		/// then answers; null is a device with no account.
+		/// </summary>
+		public static string StandInUserID = null;
+
+		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
 		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
 		{
@@ -64,8 +71,9 @@ namespace Facebook.Unity
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
 		{
+			AccessToken.CurrentAccessToken = StandInUserID == null ? null : new AccessToken { UserId = StandInUserID };
 			if (callback != null)
-				callback(new CancelledResult("No Facebook account on this device."));
+				callback(new StandInResult(StandInUserID == null ? "No Facebook account on this device." : null));
 		}
 
 		public static class Canvas
@@ -73,7 +81,7 @@ namespace Facebook.Unity
 			public static void Pay(string product, string action = "purchaseitem", int quantity = 1, int? quantityMin = null, int? quantityMax = null, string requestId = null, string pricepointId = null, string testCurrency = null, FacebookDelegate<IPayResult> callback = null)
 			{
 				if (callback != null)
-					callback(new CancelledResult("Facebook payments are not available."));
+					callback(new StandInResult("Facebook payments are not available."));
 			}
 		}
 	}

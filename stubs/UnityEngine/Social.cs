@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Social: the local user is a device with no game-service account, so
-// signing in always fails.
+// signing in fails, unless a test sets StandInUserID.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -16,7 +16,13 @@ namespace UnityEngine
 {
 	public static class Social
 	{
-		static ILocalUser mLocalUser = new NoAccountUser();
+		/// <summary>
+		/// Only a test sets this: the id of the account the device is signed in to, which signing in
+		/// then answers; null is a device with no account.
+		/// </summary>
+		public static string StandInUserID = null;
+
+		static ILocalUser mLocalUser = new StandInUser();
 
 		public static ILocalUser localUser
 		{
@@ -26,20 +32,20 @@ namespace UnityEngine
 			}
 		}
 
-		class NoAccountUser : ILocalUser
+		class StandInUser : ILocalUser
 		{
 			public string id
 			{
 				get
 				{
-					return string.Empty;
+					return StandInUserID ?? string.Empty;
 				}
 			}
 
 			public void Authenticate(Action<bool> callback)
 			{
 				if (callback != null)
-					callback(false);
+					callback(StandInUserID != null);
 			}
 		}
 	}
