@@ -10,11 +10,16 @@ using Facebook.Unity;
 /// </summary>
 public class LoginMgr : NormalPopup<LoginMgr>
 {
+	public UILabel[] _Labels;
+
 	List<string> _Permissions = new List<string>();
 
 	public void Show()
 	{
 		Open();
+		_Labels[0].text = SingleTon<TableMgr>.Instance.GetLanguage(_Labels[0], 8050);
+		_Labels[1].text = SingleTon<TableMgr>.Instance.GetLanguage(_Labels[1], 8051);
+		_Labels[2].text = SingleTon<TableMgr>.Instance.GetLanguage(_Labels[2], 8052);
 	}
 
 	/// <summary>

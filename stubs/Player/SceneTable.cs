@@ -158,10 +158,10 @@ namespace Player
 					if (hud is StageUIMgr stage)
 					{
 						stage._BossEffect.onFinished.Add(new EventDelegate(stage, "BossEffectEnd"));
-						// The badges on the HUD's buttons.
-						string[] badges = { "NewAchieve", "NewMail", "NewEvent", "NewInventory", "NewMonthlyCard", "NewConnection", "NewExploration" };
-						for (int i = 0; i < badges.Length; i++)
-							stage._NewPoint[i + 1].AddComponent<UISprite>().spriteName = badges[i];
+						// The badges on the achievement, mail and event buttons.
+						stage._NewPoint[1].AddComponent<UISprite>().spriteName = "NewAchieve";
+						stage._NewPoint[2].AddComponent<UISprite>().spriteName = "NewMail";
+						stage._NewPoint[3].AddComponent<UISprite>().spriteName = "NewEvent";
 					}
 					break;
 				case BottomUIMgr bottom:
