@@ -1583,8 +1583,8 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		switch (SingleTon<TableMgr>.Instance.GetEventRewardType(_EventIDX))
 		{
 		case 0: AddResource(_ID, _Count, true); break;
-		case 1: AddArtifact(_ID, (int)_Count, 0); break;
-		case 2: AddHero(_ID, 5, true); break;
+		case 1: AddHero(_ID, 5, true); break;
+		case 2: AddArtifact(_ID, (int)_Count, 0); break;
 		case 3: AddEXP((int)_Count); break;
 		case 4: SingleTon<NetworkMgr>.Instance.InsertMail(215, 8011, 4, _ID, (int)_Count); break;
 		}

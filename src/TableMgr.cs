@@ -1433,8 +1433,8 @@ public class TableMgr : SingleTon<TableMgr>
 
 	// **** Events: Table/Event, by ID. Day 0 holds the final prize, days 1 to the last are the
 	// event's days; an event's goal is Value of the counter Type (PlayerMgr.GetEventValueFromType),
-	// its reward RewardCount of RewardIDX, of RewardType 0 resource, 1 artifact, 2 hero, 3 exp,
-	// 4 reward box.
+	// its reward RewardCount of RewardIDX, of RewardType 0 resource, 1 hero, 2 artifact (the icons
+	// EventItem shows), 3 exp, 4 reward box.
 
 	/// <summary>
 	/// The number of event days, the final prize's day 0 not counted.

@@ -23,7 +23,6 @@ public class AccountTests : IDisposable
 
 	public AccountTests()
 	{
-		Dispose();
 		Harness.Reset();
 		Harness.NewPlayerToStage();
 	}
@@ -32,6 +31,7 @@ public class AccountTests : IDisposable
 	{
 		Social.StandInUserID = null;
 		Facebook.Unity.FB.StandInUserID = null;
+		Assert.Empty(Engine.Errors);
 	}
 
 	static string Screen()
