@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The bottom menu's artifact panel: a list of equip slots (EquipItem). GetSlotCnt is the last
 /// open slot, GetArtifactIDXCnt the number of equipped artifacts and GetArtifactIDX(n) the n-th
@@ -5,28 +7,67 @@
 /// </summary>
 public class EquipMgr : ScrollPopup<EquipMgr>
 {
+	public UILabel[] _Label;
+
+	// The rows of the list; row n opens at player level n * 5, as its locked label says.
+	private const int _SlotMax = 6;
+
 	public void Show()
 	{
-		throw new System.NotImplementedException("issue 6");
+		Open();
+		SetScreen();
 	}
 
 	public void SetScreen()
 	{
-		throw new System.NotImplementedException("issue 6");
+		_Label[0].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[0], 12);
+
+		_DynamicScroll[0].SetCnt(_SlotMax);
+		_DynamicScroll[0].SetList();
 	}
 
+	/// <summary>
+	/// The shown level is GetLv() + 1, so slot 0 is open from the start and slot 1 at level 5.
+	/// </summary>
 	public int GetSlotCnt()
 	{
-		throw new System.NotImplementedException("issue 6");
+		return Mathf.Min((SingleTon<PlayerMgr>.Instance.GetLv() + 1) / 5, _SlotMax - 1);
 	}
 
 	public int GetArtifactIDXCnt()
 	{
-		throw new System.NotImplementedException("issue 6");
+		int _Cnt = 0;
+
+		for (int i = 0; i < SingleTon<PlayerMgr>.Instance.GetArtifactCnt(); i++)
+		{
+			if (SingleTon<PlayerMgr>.Instance.GetArtifactEquip(SingleTon<PlayerMgr>.Instance.GetArtifactIDX(i)) > 0)
+				_Cnt++;
+		}
+
+		return _Cnt;
 	}
 
+	/// <summary>
+	/// The equipped artifacts fill the rows in the order the player got them.
+	/// </summary>
 	public int GetArtifactIDX(int _Num)
 	{
-		throw new System.NotImplementedException("issue 6");
+		for (int i = 0; i < SingleTon<PlayerMgr>.Instance.GetArtifactCnt(); i++)
+		{
+			int _A_IDX = SingleTon<PlayerMgr>.Instance.GetArtifactIDX(i);
+
+			if (SingleTon<PlayerMgr>.Instance.GetArtifactEquip(_A_IDX) > 0 && _Num-- == 0)
+				return _A_IDX;
+		}
+
+		return -1;
+	}
+
+	/// <summary>
+	/// The back key: the panel goes down with the bottom menu.
+	/// </summary>
+	public void Click_Close()
+	{
+		SingleTon<BottomUIMgr>.Instance.Click_Close();
 	}
 }

@@ -991,9 +991,12 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		return (_Item != null ? SingleTon<TableMgr>.Instance.GetArtifactGrade(_Item._Type) : -1);
 	}
 
+	/// <summary>
+	/// Each awaken level raises the cap the artifact's type gives.
+	/// </summary>
 	public int GetArtifactMaxEnchant(int _A_IDX)
 	{
-		throw new System.NotImplementedException("issue 6");
+		return SingleTon<TableMgr>.Instance.GetArtifactMaxEnchant(GetArtifactType(_A_IDX), GetArtifactAwaken(_A_IDX));
 	}
 
 	public string GetArtifactName(UILabel _Label, int _Num)

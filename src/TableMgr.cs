@@ -35,6 +35,16 @@ public class TableMgr : SingleTon<TableMgr>
 	private List<Dictionary<string, string>> _StageTable = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Level = new List<Dictionary<string, string>>();
 
+	// Rows by ID: Table/Artifact, Table/Awaken_Probability, Table/Grade_Probability and
+	// Table/Upgrade_Result (by grade), Table/Item, Table/Sell; Table/ArtifactAbility by type and slot.
+	private List<Dictionary<string, string>> _Artifact = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _ArtifactAbility = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Awaken_Probability = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Grade_Probability = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Upgrade_Result = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Item = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Sell = new List<Dictionary<string, string>>();
+
 	// Rows grouped by a column (the achievement's category, the event's day, the store's tab); the
 	// position in a group is the row's number there.
 	private List<Dictionary<string, string>> _RewardGroup = new List<Dictionary<string, string>>();
@@ -72,6 +82,13 @@ public class TableMgr : SingleTon<TableMgr>
 		_Skill = ReadTable("Table/Skill");
 		_StageTable = ReadTable("Table/Stage");
 		_Level = ReadTable("Table/Level");
+		_Artifact = ReadTable("Table/Artifact");
+		_ArtifactAbility = ReadTable("Table/ArtifactAbility");
+		_Awaken_Probability = ReadTable("Table/Awaken_Probability");
+		_Grade_Probability = ReadTable("Table/Grade_Probability");
+		_Upgrade_Result = ReadTable("Table/Upgrade_Result");
+		_Item = ReadTable("Table/Item");
+		_Sell = ReadTable("Table/Sell");
 		_RewardGroup = ReadTable("Table/RewardGroup");
 		_ChargedItem = ReadTable("Table/ChargedItem");
 		_EventDay = GroupRows(_Event, "Day");
@@ -970,93 +987,163 @@ public class TableMgr : SingleTon<TableMgr>
 		return active;
 	}
 
-	// **** Artifacts (issue 6)
+	// **** Artifacts: Table/Artifact, by ID (the artifact's type): Name and Description are text
+	// ids, the description's {0} and {1} the two abilities at the artifact's enchant and awaken
+	// (per mille shown as percent). Grade 0 to 4; Awaken the type's own awaken. Enchant runs to
+	// MaxEnchant + AddMaxEnchant * awaken, a step costing PriceValue + AddPriceValue * enchant of
+	// resource PriceType. TargetType 0 heroes of race TargetValue, 1 of class, 2 one hero, 4 all.
+	// Table/ArtifactAbility: ability Num (0, 1) of Type is Value + AddValue * enchant, each of
+	// the two raised by AwakenValue and AwakenAddValue a level of awaken.
+
+	private int GetArtifactCell(int _Type, string _Column)
+	{
+		Dictionary<string, string> row = FindRow(_Artifact, _Type);
+		return (row != null ? ToInt(row, _Column) : 0);
+	}
+
+	private Dictionary<string, string> GetArtifactAbilityRow(int _Type, int _AbilityIDX)
+	{
+		return _ArtifactAbility.Find((Dictionary<string, string> _Row) => { return ToInt(_Row, "Type") == _Type && ToInt(_Row, "Num") == _AbilityIDX; });
+	}
 
 	public string GetArtifactName(UILabel _Label, int _Type)
 	{
-		throw new System.NotImplementedException("issue 6");
+		return GetLanguage(_Label, GetArtifactCell(_Type, "Name"));
 	}
 
 	public string GetArtifactDescription(UILabel _Label, int _Type, int _Enchant, int _Awaken)
 	{
-		throw new System.NotImplementedException("issue 6");
+		object[] values = new object[2];
+
+		for (int i = 0; i < values.Length; i++)
+		{
+			float value = GetArtifactAbilityTotalValue(_Type, _Enchant, i, _Awaken);
+			values[i] = (GetArtifactAbilityType(_Type, i).ToString().EndsWith("Value") ? value : value / 10f);
+		}
+
+		return string.Format(GetLanguage(_Label, GetArtifactCell(_Type, "Description")), values);
 	}
 
 	public int GetArtifactGrade(int _Type)
 	{
-		throw new System.NotImplementedException("issue 6");
+		return GetArtifactCell(_Type, "Grade");
 	}
 
 	public int GetArtifactAwaken(int _Type)
 	{
-		throw new System.NotImplementedException("issue 6");
+		return GetArtifactCell(_Type, "Awaken");
+	}
+
+	public int GetArtifactMaxEnchant(int _Type, int _Awaken)
+	{
+		return GetArtifactCell(_Type, "MaxEnchant") + GetArtifactCell(_Type, "AddMaxEnchant") * _Awaken;
 	}
 
 	public int GetArtifactPriceType(int _Type)
 	{
-		throw new System.NotImplementedException("issue 6");
+		return GetArtifactCell(_Type, "PriceType");
 	}
 
 	public int GetArtifactPriceValue(int _Type)
 	{
-		throw new System.NotImplementedException("issue 6");
+		return GetArtifactCell(_Type, "PriceValue");
 	}
 
 	public int GetArtifactAddPriceValue(int _Type)
 	{
-		throw new System.NotImplementedException("issue 6");
+		return GetArtifactCell(_Type, "AddPriceValue");
 	}
 
+	/// <summary>
+	/// An ability slot the artifact does not have reads as no AbilityType (-1).
+	/// </summary>
 	public AbilityType GetArtifactAbilityType(int _Type, int _AbilityIDX)
 	{
-		throw new System.NotImplementedException("issue 6");
+		Dictionary<string, string> row = GetArtifactAbilityRow(_Type, _AbilityIDX);
+		return (row != null ? ToAbilityType(row, "Ability") : (AbilityType)(-1));
 	}
 
 	public float GetArtifactAbilityValue(int _Type, int _AbilityIDX, int _Awaken)
 	{
-		throw new System.NotImplementedException("issue 6");
+		Dictionary<string, string> row = GetArtifactAbilityRow(_Type, _AbilityIDX);
+		return (row != null ? ToFloat(row, "Value") + ToFloat(row, "AwakenValue") * _Awaken : 0f);
 	}
 
 	public float GetArtifactAbilityAddValue(int _Type, int _AbilityIDX, int _Awaken)
 	{
-		throw new System.NotImplementedException("issue 6");
+		Dictionary<string, string> row = GetArtifactAbilityRow(_Type, _AbilityIDX);
+		return (row != null ? ToFloat(row, "AddValue") + ToFloat(row, "AwakenAddValue") * _Awaken : 0f);
 	}
 
 	public float GetArtifactAbilityTotalValue(int _Type, int _Enchant, int _AbilityIDX, int _Awaken)
 	{
-		throw new System.NotImplementedException("issue 6");
+		return GetArtifactAbilityValue(_Type, _AbilityIDX, _Awaken) + GetArtifactAbilityAddValue(_Type, _AbilityIDX, _Awaken) * _Enchant;
 	}
 
+	/// <summary>
+	/// Table/Awaken_Probability, by grade (ID): the percent chance to awaken from each level
+	/// (columns Awaken0 to Awaken4).
+	/// </summary>
 	public float GetAwaken_Porbability(int _Grade, int _Awaken)
 	{
-		throw new System.NotImplementedException("issue 6");
+		Dictionary<string, string> row = FindRow(_Awaken_Probability, _Grade);
+		return (row != null && row.ContainsKey("Awaken" + _Awaken) ? ToFloat(row, "Awaken" + _Awaken) : 0f);
 	}
 
+	/// <summary>
+	/// Table/Grade_Probability, by grade (ID): the percent chance that composing five raises it.
+	/// </summary>
 	public float GetGrade_Porbability(int _Grade)
 	{
-		throw new System.NotImplementedException("issue 6");
+		Dictionary<string, string> row = FindRow(_Grade_Probability, _Grade);
+		return (row != null ? ToFloat(row, "Probability") : 0f);
 	}
 
+	/// <summary>
+	/// Table/Upgrade_Result, by grade (ID): the artifact type a compose of that grade gives.
+	/// </summary>
 	public int GetUpgrade_ResultID(int _Grade)
 	{
-		throw new System.NotImplementedException("issue 6");
+		Dictionary<string, string> row = FindRow(_Upgrade_Result, _Grade);
+		return (row != null ? ToInt(row, "ResultID") : 0);
 	}
 
-	// **** Items and selling (issue 6)
+	// **** Items and selling: Table/Item, by ID (the resource id), in the inventory's order: Type
+	// 1 a hero piece, 2 a currency, 3 a consumable; Name a text id. Table/Sell, by ID: the items
+	// that sell, each for SellPrice of resource SellIDX (-1 = does not sell).
+
+	public int GetItemCnt()
+	{
+		return _Item.Count;
+	}
+
+	public int GetItemIDX(int _Num)
+	{
+		return ToInt(_Item[_Num], "ID");
+	}
+
+	public int GetItemType(int _ItemIDX)
+	{
+		Dictionary<string, string> row = FindRow(_Item, _ItemIDX);
+		return (row != null ? ToInt(row, "Type") : 0);
+	}
 
 	public string GetItemName(UILabel _Label, int _ItemIDX)
 	{
-		throw new System.NotImplementedException("issue 6");
+		Dictionary<string, string> row = FindRow(_Item, _ItemIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public int GetItemSellIDX(int _ItemIDX)
 	{
-		throw new System.NotImplementedException("issue 6");
+		Dictionary<string, string> row = FindRow(_Sell, _ItemIDX);
+		return (row != null ? ToInt(row, "SellIDX") : -1);
 	}
 
 	public int GetItemSellPrice(int _ItemIDX)
 	{
-		throw new System.NotImplementedException("issue 6");
+		Dictionary<string, string> row = FindRow(_Sell, _ItemIDX);
+		return (row != null ? ToInt(row, "SellPrice") : 0);
 	}
 
 	// **** Store: normal tab. Table/Store_Normal, rows grouped by Tab: PackageID is what the row
@@ -1732,12 +1819,12 @@ public class TableMgr : SingleTon<TableMgr>
 
 	public int GetTargetType(int _Type)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetArtifactCell(_Type, "TargetType");
 	}
 
 	public int GetTargetValue(int _Type)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetArtifactCell(_Type, "TargetValue");
 	}
 
 	// **** Exploration (issue 10)

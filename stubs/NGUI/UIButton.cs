@@ -8,7 +8,7 @@ public class UIButton : MonoBehaviour
 	string mNormalSprite;
 
 	// As in NGUI, the normal sprite starts as the name of the button's own sprite, and setting it
-	// shows it on that sprite.
+	// shows it on that sprite (a placeholder button gets one then).
 	public string normalSprite
 	{
 		get
@@ -28,8 +28,9 @@ public class UIButton : MonoBehaviour
 
 			UISprite _Sprite = GetComponent<UISprite>();
 
-			if (_Sprite != null)
-				_Sprite.spriteName = value;
+			if (_Sprite == null)
+				_Sprite = gameObject.AddComponent<UISprite>();
+			_Sprite.spriteName = value;
 		}
 	}
 }

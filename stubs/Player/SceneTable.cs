@@ -117,6 +117,9 @@ namespace Player
 			// A scroll list is a clipped NGUI panel.
 			_Scroll.gameObject.AddComponent<UIPanel>();
 			Transform owner = _Scroll.transform.parent;
+			// A popup's lists sit on its first panel, under the popup.
+			if (owner != null && owner.GetComponent<MonoBehaviour>() == null)
+				owner = owner.parent;
 			MonoBehaviour popup = owner == null ? null : owner.GetComponent<MonoBehaviour>();
 			if (popup == null || !_RowTypes.TryGetValue(popup.GetType().Name + _Scroll.name.Replace("_DynamicScroll", ""), out Type row))
 				return;
@@ -166,6 +169,26 @@ namespace Player
 					break;
 				case DamageEffect damage:
 					damage._TweenPosition.onFinished.Add(new EventDelegate(damage, "TweenEnd"));
+					break;
+				case ArtifactMgr artifact:
+					// The waiting cover starts hidden; each slot knows its number.
+					artifact._Waiting.SetActive(false);
+					for (int i = 0; i < 5; i++)
+					{
+						artifact._AwakenArtifactSlot[i]._Slot = i;
+						artifact._ComposeArtifactSlot[i]._Slot = i;
+					}
+					break;
+				case ArtifactSlot slot:
+					// The artifact, its enchant and stars sit in the slot's frame.
+					slot._SpriteArtifact.transform.SetParent(slot._ObjSlot.transform);
+					slot._Label.transform.SetParent(slot._ObjSlot.transform);
+					foreach (UISprite star in slot._SpriteStar)
+						star.transform.SetParent(slot._ObjSlot.transform);
+					break;
+				case ArtifactResultMgr result:
+					// The title's colours: success, failure.
+					result._Color = new Color[] { new Color(1, 0.8f, 0.2f, 1), Color.red };
 					break;
 				case TermMgr term:
 					// The tick's colours: unticked, ticked.
@@ -220,6 +243,26 @@ namespace Player
 					return 4;
 				case "BottomUIMgr._BottomButton":
 					return 5;
+				case "ArtifactMgr._AwakenArtifactSlot":
+				case "ArtifactMgr._ComposeArtifactSlot":
+				case "ArtifactMgr._TweenPositionAwaken":
+				case "ArtifactMgr._TweenPositionCompose":
+				case "ArtifactItem._SpriteStar":
+				case "ArtifactSlot._SpriteStar":
+				case "EquipItem._Star":
+				case "InventoryItem._SpriteStar":
+				case "ArtifactResultMgr._Star":
+					return 5;
+				case "ArtifactMgr._ButtonEnchant":
+				case "ArtifactMgr._ButtonAwaken":
+				case "ArtifactMgr._ButtonCompose":
+				case "EquipItem._Button":
+				case "InventoryMgr._Button":
+				case "InventoryMgr._Tab":
+					return 2;
+				case "ArtifactMgr._ParticleSystemAwaken":
+				case "ArtifactMgr._ParticleSystemCompose":
+					return 6;
 				case "StoreMgr._DynamicScroll":
 					return 3;
 				case "SecretStoreMgr._DynamicScroll":
