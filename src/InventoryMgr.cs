@@ -130,6 +130,8 @@ public class InventoryMgr : ScrollPopup<InventoryMgr>
 		_SelectItem = _Num;
 		_Button[0].gameObject.SetActive(false);
 		_Button[1].gameObject.SetActive(false);
+		_Label[5].text = string.Empty;
+		_Label[6].text = string.Empty;
 
 		if (_SelectItem < 0)
 		{
@@ -151,8 +153,11 @@ public class InventoryMgr : ScrollPopup<InventoryMgr>
 		{
 			_Label[3].text = SingleTon<TableMgr>.Instance.GetItemName(_Label[3], _IDX);
 			_Label[4].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Label[4], 6053), SingleTon<PlayerMgr>.Instance.GetResource(_IDX));
-			_Label[6].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[6], 566);
-			_Button[1].gameObject.SetActive(SingleTon<TableMgr>.Instance.GetItemSellIDX(_IDX) >= 0);
+			if (SingleTon<TableMgr>.Instance.GetItemSellIDX(_IDX) >= 0)
+			{
+				_Label[6].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[6], 566);
+				_Button[1].gameObject.SetActive(true);
+			}
 		}
 	}
 

@@ -186,6 +186,16 @@ namespace Player
 					foreach (UISprite star in slot._SpriteStar)
 						star.transform.SetParent(slot._ObjSlot.transform);
 					break;
+				case EquipItem equip:
+					// The enchant button holds its label, price and icon; the equip button its label.
+					equip._ButtonLabel[0].transform.SetParent(equip._Button[1].transform);
+					equip._ButtonLabel[1].transform.SetParent(equip._Button[1].transform);
+					equip._PriceIcon.transform.SetParent(equip._Button[1].transform);
+					equip._ButtonLabel[2].transform.SetParent(equip._Button[0].transform);
+					break;
+				case InventoryItem item:
+					item._LabelUpgrade.transform.SetParent(item._ObjUpgrade.transform);
+					break;
 				case ArtifactResultMgr result:
 					// The title's colours: success, failure.
 					result._Color = new Color[] { new Color(1, 0.8f, 0.2f, 1), Color.red };
