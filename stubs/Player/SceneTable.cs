@@ -117,10 +117,11 @@ namespace Player
 		{
 			// A scroll list is a clipped NGUI panel.
 			_Scroll.gameObject.AddComponent<UIPanel>();
-			// The list sits on the popup's first panel, or on the popup itself.
-			MonoBehaviour popup = null;
-			for (Transform owner = _Scroll.transform.parent; owner != null && popup == null; owner = owner.parent)
-				popup = owner.GetComponent<MonoBehaviour>();
+			Transform owner = _Scroll.transform.parent;
+			// A popup's lists sit on its first panel, under the popup.
+			if (owner != null && owner.GetComponent<MonoBehaviour>() == null)
+				owner = owner.parent;
+			MonoBehaviour popup = owner == null ? null : owner.GetComponent<MonoBehaviour>();
 			if (popup == null || !_RowTypes.TryGetValue(popup.GetType().Name + _Scroll.name.Replace("_DynamicScroll", ""), out Type row))
 				return;
 			UnityEngine.Object.Destroy(_Scroll._Item);
@@ -197,6 +198,36 @@ namespace Player
 					day._Obj[0].AddComponent<UISprite>().spriteName = "Check";
 					day._Obj[1].AddComponent<UISprite>().spriteName = "Past";
 					break;
+				case ArtifactMgr artifact:
+					// The waiting cover starts hidden; each slot knows its number.
+					artifact._Waiting.SetActive(false);
+					for (int i = 0; i < 5; i++)
+					{
+						artifact._AwakenArtifactSlot[i]._Slot = i;
+						artifact._ComposeArtifactSlot[i]._Slot = i;
+					}
+					break;
+				case ArtifactSlot slot:
+					// The artifact, its enchant and stars sit in the slot's frame.
+					slot._SpriteArtifact.transform.SetParent(slot._ObjSlot.transform);
+					slot._Label.transform.SetParent(slot._ObjSlot.transform);
+					foreach (UISprite star in slot._SpriteStar)
+						star.transform.SetParent(slot._ObjSlot.transform);
+					break;
+				case EquipItem equip:
+					// The enchant button holds its label, price and icon; the equip button its label.
+					equip._ButtonLabel[0].transform.SetParent(equip._Button[1].transform);
+					equip._ButtonLabel[1].transform.SetParent(equip._Button[1].transform);
+					equip._PriceIcon.transform.SetParent(equip._Button[1].transform);
+					equip._ButtonLabel[2].transform.SetParent(equip._Button[0].transform);
+					break;
+				case InventoryItem item:
+					item._LabelUpgrade.transform.SetParent(item._ObjUpgrade.transform);
+					break;
+				case ArtifactResultMgr result:
+					// The title's colours: success, failure.
+					result._Color = new Color[] { new Color(1, 0.8f, 0.2f, 1), Color.red };
+					break;
 				case TermMgr term:
 					// The tick's colours: unticked, ticked.
 					term._Color = new Color[] { Color.white, new Color(0.3f, 0.8f, 0.3f, 1) };
@@ -254,6 +285,26 @@ namespace Player
 				case "EventMgr._Locks":
 				case "EventMgr._NewIcons":
 					return 5;
+				case "ArtifactMgr._AwakenArtifactSlot":
+				case "ArtifactMgr._ComposeArtifactSlot":
+				case "ArtifactMgr._TweenPositionAwaken":
+				case "ArtifactMgr._TweenPositionCompose":
+				case "ArtifactItem._SpriteStar":
+				case "ArtifactSlot._SpriteStar":
+				case "EquipItem._Star":
+				case "InventoryItem._SpriteStar":
+				case "ArtifactResultMgr._Star":
+					return 5;
+				case "ArtifactMgr._ButtonEnchant":
+				case "ArtifactMgr._ButtonAwaken":
+				case "ArtifactMgr._ButtonCompose":
+				case "EquipItem._Button":
+				case "InventoryMgr._Button":
+				case "InventoryMgr._Tab":
+					return 2;
+				case "ArtifactMgr._ParticleSystemAwaken":
+				case "ArtifactMgr._ParticleSystemCompose":
+					return 6;
 				case "AttendanceMgr._AttendanceItem":
 					return 7;
 				case "OptionMgr._LoginButton":
