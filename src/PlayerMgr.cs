@@ -535,7 +535,10 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		return GetStoreDailyCnt(_PackageID) <= 0;
 	}
 
-	public void SetStoreDaily(int _PackageID, int _Cnt, bool _Update = false)
+	/// <summary>
+	/// A purchase sets the days and tells the server; Login passes false.
+	/// </summary>
+	public void SetStoreDaily(int _PackageID, int _Cnt, bool _Update = true)
 	{
 		_StoreDaily[_PackageID] = _Cnt;
 
@@ -559,9 +562,12 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		SingleTon<NetworkMgr>.Instance.UpdateResetItem(_RI_IDX, _Value);
 	}
 
+	/// <summary>
+	/// A package's gold grows with the player: its value counts clears of the player's stage.
+	/// </summary>
 	public double GetRewardGoldWhenBuyProduct(int _PackageID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return SingleTon<TableMgr>.Instance.GetPackageValue(_PackageID, _Num) * SingleTon<TableMgr>.Instance.GetStageGold(_Stage);
 	}
 
 	/// <summary>

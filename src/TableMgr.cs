@@ -39,12 +39,15 @@ public class TableMgr : SingleTon<TableMgr>
 	// position in a group is the row's number there.
 	private List<Dictionary<string, string>> _RewardGroup = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _ChargedItem = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Package = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _ResetItem = new List<Dictionary<string, string>>();
 	private List<List<Dictionary<string, string>>> _Achievement = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _EventDay = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Secret_Store = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Store_Normal = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Store_Daily = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Store_Achieve = new List<List<Dictionary<string, string>>>();
+	private List<List<Dictionary<string, string>>> _Achievement_Package = new List<List<Dictionary<string, string>>>();
 
 	// **** Loading
 
@@ -74,12 +77,15 @@ public class TableMgr : SingleTon<TableMgr>
 		_Level = ReadTable("Table/Level");
 		_RewardGroup = ReadTable("Table/RewardGroup");
 		_ChargedItem = ReadTable("Table/ChargedItem");
+		_Package = ReadTable("Table/Package");
+		_ResetItem = ReadTable("Table/ResetItem");
 		_EventDay = GroupRows(_Event, "Day");
 		_Achievement = GroupRows(ReadTable("Table/Achievement"), "Category");
 		_Secret_Store = GroupRows(ReadTable("Table/Secret_Store"), "Tab");
 		_Store_Normal = GroupRows(ReadTable("Table/Store_Normal"), "Tab");
 		_Store_Daily = GroupRows(ReadTable("Table/Store_Daily"), "Tab");
 		_Store_Achieve = GroupRows(ReadTable("Table/Store_Achieve"), "Tab");
+		_Achievement_Package = GroupRows(ReadTable("Table/Achievement_Package"), "Package");
 	}
 
 	/// <summary>
@@ -1312,83 +1318,113 @@ public class TableMgr : SingleTon<TableMgr>
 		return (row != null ? ToInt(row, "RI_IDX") : -1);
 	}
 
-	// **** Achievement packages (issue 7)
+	// **** Achievement packages: Table/Achievement_Package, rows grouped by Package; a row is one
+	// goal, IDX its claim key (PlayerMgr.GetAchievement_Package), reached at Value of the
+	// achievement counter Type (category 2). Each pays up to three products: ProductType 0
+	// resource, 1 hero, 2 artifact, 3 play speed (the ID the speed), 4 a pick of reward group ID,
+	// 5 exp; -1 none.
 
 	public int GetAchievement_PackageCnt(int _ID)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return (_ID >= 0 && _ID < _Achievement_Package.Count ? _Achievement_Package[_ID].Count : 0);
 	}
 
 	public int GetAchievement_PackageIDX(int _ID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "IDX") : -1);
 	}
 
 	public int GetAchievement_PackageType(int _ID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "Type") : -1);
 	}
 
 	public int GetAchievement_PackageValue(int _ID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "Value") : 0);
 	}
 
+	/// <summary>
+	/// A text whose {0} the row fills with the goal.
+	/// </summary>
 	public string GetAchievement_PackageDescription(UILabel _Label, int _ID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
 	public int GetAchievement_PackageProductType(int _ID, int _Num, int _Product)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "ProductType" + _Product) : -1);
 	}
 
 	public int GetAchievement_PackageProductID(int _ID, int _Num, int _Product)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "ProductID" + _Product) : 0);
 	}
 
 	public float GetAchievement_PackageProductCount(int _ID, int _Num, int _Product)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToFloat(row, "ProductCount" + _Product) : 0f);
 	}
 
-	// **** Packages, reset items and charged items (issue 7)
+	// **** Packages: Table/Package, one row an entry of package Package: Value of ID, of Type 0
+	// artifact, 1 resource, 2 gacha draws (ID the gacha), 3 play speed (ID 0 x2, 1 x3; Value
+	// seconds), 4 a reward box by mail. The stores loop over every row of the table, and a row
+	// of another package reads as no entry (type -1).
 
 	public int GetPackageCnt()
 	{
-		throw new System.NotImplementedException("issue 7");
+		return _Package.Count;
+	}
+
+	private Dictionary<string, string> GetPackageRow(int _PackageID, int _Num)
+	{
+		return (_Num >= 0 && _Num < _Package.Count && ToInt(_Package[_Num], "Package") == _PackageID ? _Package[_Num] : null);
 	}
 
 	public int GetPackageType(int _PackageID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetPackageRow(_PackageID, _Num);
+		return (row != null ? ToInt(row, "Type") : -1);
 	}
 
 	public int GetPackageID(int _PackageID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetPackageRow(_PackageID, _Num);
+		return (row != null ? ToInt(row, "ID") : -1);
 	}
 
 	public int GetPackageValue(int _PackageID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetPackageRow(_PackageID, _Num);
+		return (row != null ? ToInt(row, "Value") : 0);
 	}
+
+	// Reset items (Table/ResetItem), by ID: purchase counts of up to Max, which the server sets
+	// back to 0 each period of Reset (0 never, 1 a day, 2 a week, 3 a month).
 
 	public int GetResetItemMax(int _RI_IDX)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = FindRow(_ResetItem, _RI_IDX);
+		return (row != null ? ToInt(row, "Max") : 0);
 	}
 
 	public int GetResetItemReset(int _RI_IDX)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = FindRow(_ResetItem, _RI_IDX);
+		return (row != null ? ToInt(row, "Reset") : 0);
 	}
 
 	// Charged items (Table/ChargedItem): 0 colosseum tickets, 1 opponent refreshes, 2 raid
-	// tickets, 3 the secret store's free change, 4 event plays, 5 exploration ads; each holds up
-	// to Max and gets one back every Time seconds.
+	// tickets, 3 the secret store's free change, 4 event plays, 5 exploration ads, 6 the store's
+	// free summon, 7 the store's ad gift; each holds up to Max and gets one back every Time seconds.
 
 	public int GetChargedItemCnt()
 	{

@@ -40,7 +40,7 @@ namespace GameServer
 			{ "UpdateArtifact", new Writer("Artifact", 1, "A_IDX", "A_Type", "A_Enchant", "A_Awaken", "A_Equip") },
 			{ "UpdatePlayerSkill", new Writer("PlayerSkill", 1, "S_IDX", "S_Enchant") },
 			{ "UpdateSecretStore", new Writer("Secret_Store", 2, "S_Tab", "Num", "S_Num", "S_Limit", "S_Cnt") },
-			{ "UpdateResetItem", new Writer("ResetItem", 1, "RI_IDX", "RI_Value") },
+			{ "UpdateResetItem", new Writer("ResetItem", 1, "RI_IDX", "RI_Value", "RI_Reset") },
 			{ "UpdateChargedItem", new Writer("ChargedItem", 1, "CI_IDX", "CI_Cnt", "CI_Time") },
 			{ "UpdateStoreDaily", new Writer("StoreDaily", 1, "PackageID", "SD_Cnt") },
 			{ "UpdateEventValue", new Writer("EventValue", 1, "E_Type", "E_Value") },
@@ -243,6 +243,10 @@ namespace GameServer
 				{
 					int[] _Row = Gacha[_Random.Next(Gacha.Count)];
 					_Draws.Add(new JsonObject() { { "G_Type", _Row[0] }, { "G_ID", _Row[1] }, { "G_Cnt", _Row[2] } });
+					// The client adds a drawn hero without telling the server, so the server keeps
+					// it: a new one at level 0 with its table's grade and stars, as AddHero makes it.
+					if (_Row[0] == 1 && _Account != null && _Account.Row("Hero", "H_IDX", _Row[1]) == null)
+						_Account.Tables["Hero"].Add(new Dictionary<string, double>() { { "H_IDX", _Row[1] }, { "H_Lv", 0 }, { "H_Grade", HeroCell(_Row[1], "Grade") }, { "H_Awaken", HeroCell(_Row[1], "Awaken") } });
 				}
 				_Data["Gacha"] = _Draws;
 				break;
@@ -263,7 +267,12 @@ namespace GameServer
 				if (_Account == null)
 					break;
 				if (_Writers.TryGetValue(_Endpoint, out _Writer))
+				{
 					Upsert(_Account.Tables[_Writer._Table], _Writer, _Request);
+					// A daily package's days and a reset item's count date from when they were written.
+					if (_Writer._Table == "StoreDaily" || _Writer._Table == "ResetItem")
+						_Account.Row(_Writer._Table, _Writer._Fields[0], Num(_Request[_Writer._Fields[0]]))["Time"] = Now();
+				}
 				break;
 			}
 
@@ -311,6 +320,7 @@ namespace GameServer
 			}
 			_Data["Fairy"] = _Account.Fairy;
 			_Data["FairyLv"] = _Account.FairyLv;
+			Expire(_Account);
 			foreach (string _Table in Account.TableNames)
 				_Data[_Table] = Rows(_Account.Tables[_Table]);
 			JsonArray _Tuto = new JsonArray();
@@ -324,6 +334,60 @@ namespace GameServer
 			_Data["FirstAccess"] = _Account.FirstAccess;
 			_Account.FirstAccess = 0;
 			return _Data;
+		}
+
+		/// <summary>
+		/// What the days undo by the next Login: a daily package counts down a day at a time, and a
+		/// reset item's count starts again in a new period of its RI_Reset (1 a day, 2 a week, 3 a
+		/// month; 0 never).
+		/// </summary>
+		void Expire(Account _Account)
+		{
+			foreach (Dictionary<string, double> _Row in _Account.Tables["StoreDaily"])
+			{
+				long _Days = Period(1, Now()) - Period(1, (long)_Row.GetValueOrDefault("Time"));
+				_Row["SD_Cnt"] = Math.Max(0, _Row["SD_Cnt"] - _Days);
+				_Row["Time"] = _Row.GetValueOrDefault("Time") + _Days * 86400;
+			}
+			foreach (Dictionary<string, double> _Row in _Account.Tables["ResetItem"])
+			{
+				int _Reset = (int)_Row.GetValueOrDefault("RI_Reset");
+				if (Period(_Reset, Now()) != Period(_Reset, (long)_Row.GetValueOrDefault("Time")))
+					_Row["RI_Value"] = 0;
+			}
+		}
+
+		static long Period(int _Reset, long _Time)
+		{
+			DateTime _Date = DateTimeOffset.FromUnixTimeSeconds(_Time).UtcDateTime;
+			switch (_Reset)
+			{
+			case 1:
+				return _Time / 86400;
+			case 2:
+				// Weeks from Monday: 1 January 1970 was a Thursday.
+				return (_Time / 86400 + 3) / 7;
+			case 3:
+				return _Date.Year * 12 + _Date.Month;
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// A column of a hero's row in the game's Table/Hero, which the server holds too; 0 when the
+		/// table has no such column.
+		/// </summary>
+		static int HeroCell(int _ID, string _Column)
+		{
+			string[] _Lines = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Table/Hero").text.Split('\n');
+			int _At = Array.IndexOf(_Lines[0].TrimEnd('\r').Split('\t'), _Column);
+			foreach (string _Line in _Lines)
+			{
+				string[] _Cells = _Line.TrimEnd('\r').Split('\t');
+				if (_At >= 0 && _Cells[0] == _ID.ToString())
+					return int.Parse(_Cells[_At]);
+			}
+			return 0;
 		}
 
 		/// <summary>

@@ -34,7 +34,8 @@ namespace Player
 			reader.IsBackground = true;
 			reader.Start();
 
-			Engine.LoadScene("Ready");
+			// A developer opens a tool's scene (ServerTableTool, the Facebook example's Pay) by name.
+			Engine.LoadScene(_Args.Length > 0 ? _Args[0] : "Ready");
 			Engine.Run(3f);
 			Console.WriteLine(Commands.Screen());
 

@@ -49,6 +49,12 @@ namespace Player
 				case "Boss":
 					Battle(typeof(BossUIMgr), typeof(BossMgr));
 					break;
+				case "ServerTableTool":
+					Make(typeof(ServerTableTool));
+					break;
+				case "Pay":
+					Make(typeof(Facebook.Unity.Example.Pay));
+					break;
 			}
 		}
 
@@ -117,6 +123,9 @@ namespace Player
 			// A scroll list is a clipped NGUI panel.
 			_Scroll.gameObject.AddComponent<UIPanel>();
 			Transform owner = _Scroll.transform.parent;
+			// A popup's lists sit on its first panel.
+			while (owner != null && owner.GetComponent<MonoBehaviour>() == null)
+				owner = owner.parent;
 			MonoBehaviour popup = owner == null ? null : owner.GetComponent<MonoBehaviour>();
 			if (popup == null || !_RowTypes.TryGetValue(popup.GetType().Name + _Scroll.name.Replace("_DynamicScroll", ""), out Type row))
 				return;
@@ -139,6 +148,7 @@ namespace Player
 					break;
 				case ServerTableTool tool:
 					tool._Key = NetworkKey;
+					tool._Path = "/";
 					break;
 				case SystemMgr system:
 					system._LanguageList = new List<SystemLanguage> { SystemLanguage.English, SystemLanguage.Korean };
@@ -220,6 +230,16 @@ namespace Player
 					return 4;
 				case "BottomUIMgr._BottomButton":
 					return 5;
+				case "StoreMgr._Button":
+					return 6;
+				case "GachaEffectMgr._Items":
+					return 11;
+				case "AchievePackageItem._ItemSprite":
+				case "AchievePackageItem._ArtifactSprite":
+				case "AchievePackageItem._HeroTexture":
+					return 3;
+				case "ServerTableTool._Input":
+					return 2;
 				case "StoreMgr._DynamicScroll":
 					return 3;
 				case "SecretStoreMgr._DynamicScroll":

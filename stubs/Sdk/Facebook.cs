@@ -81,31 +81,67 @@ namespace Facebook.Unity
 
 namespace Facebook.Unity.Example
 {
-	// Stand-in for the SDK example's menu base: there is no on-screen GUI, so no button is ever
-	// pressed and text fields keep their text.
+	// Stand-in for the SDK example's menu base. Its IMGUI is drawn every frame: a text field is an
+	// input field of the menu (the console's `<Menu> input n text`), a button is pressed with
+	// `<Menu> Press <label>`, and the last result shows on the menu's status line.
 	public class MenuBase : MonoBehaviour
 	{
+		private Dictionary<string, UIInput> _Fields = new Dictionary<string, UIInput>();
+		private string _Pressed;
+
+		void Update()
+		{
+			GetGui();
+		}
+
 		protected virtual void GetGui()
 		{
 		}
 
+		public void Press(string _Label)
+		{
+			_Pressed = _Label;
+		}
+
 		protected bool Button(string _Label)
 		{
-			return false;
+			if (_Pressed != _Label)
+				return false;
+			_Pressed = null;
+			return true;
 		}
 
 		protected void LabelAndTextField(string _Label, ref string _Text)
 		{
+			UIInput _Field;
+			if (!_Fields.TryGetValue(_Label, out _Field))
+			{
+				_Field = new GameObject(_Label).AddComponent<UIInput>();
+				_Field.transform.SetParent(transform);
+				_Field.value = _Text;
+				_Fields[_Label] = _Field;
+			}
+			_Text = _Field.value;
 		}
 
 		protected void HandleResult(IResult _Result)
 		{
+			string _Status;
 			if (_Result == null)
-				Debug.Log("Facebook: no response");
+				_Status = "Null Response";
 			else if (_Result.Cancelled)
-				Debug.Log("Facebook: cancelled: " + _Result.Error);
+				_Status = "Cancelled Response: " + (_Result.Error ?? _Result.RawResult);
 			else
-				Debug.Log("Facebook: " + _Result.RawResult);
+				_Status = "Success Response: " + _Result.RawResult;
+			Debug.Log("Facebook: " + _Status);
+
+			Transform _Line = transform.Find("Status");
+			if (_Line == null)
+			{
+				_Line = new GameObject("Status").AddComponent<UILabel>().transform;
+				_Line.SetParent(transform);
+			}
+			_Line.GetComponent<UILabel>().text = _Status;
 		}
 	}
 }

@@ -107,9 +107,13 @@ namespace UnityEngine
 
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 
+		/// <summary>
+		/// The folder the program was started in stands for the project's Assets folder, where
+		/// the editor tools find their files.
+		/// </summary>
 		public static string dataPath
 		{
-			get { return AppContext.BaseDirectory; }
+			get { return Directory.GetCurrentDirectory(); }
 		}
 
 		public static string identifier = "com.game.client";
