@@ -32,7 +32,7 @@ namespace Player
 			{
 				case "Ready":
 					// The managers that live for the whole run sit in the boot scene.
-					foreach (Type kept in new Type[] { typeof(SystemMgr), typeof(ConfigMgr), typeof(NetworkMgr), typeof(PrefsMgr), typeof(TableMgr), typeof(PlayerMgr), typeof(ResourceMgr), typeof(PopupMgr), typeof(ADColonyMgr) })
+					foreach (Type kept in new Type[] { typeof(SystemMgr), typeof(ConfigMgr), typeof(NetworkMgr), typeof(PrefsMgr), typeof(TableMgr), typeof(PlayerMgr), typeof(ResourceMgr), typeof(PopupMgr), typeof(ADColonyMgr), typeof(UnityIAPMgr), typeof(OneStoreMgr) })
 						new GameObject(kept.Name, typeof(DontDestroyObject), kept);
 					Make(typeof(ReadyUIMgr));
 					break;
