@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -213,6 +214,67 @@ public class StoreTests
 		Restart();
 		Assert.Equal(1, P.GetResetItem(11));
 		Assert.Equal(1, P.GetAchievement_Package(3));
+	}
+
+	GachaEffectMgr Gacha
+	{
+		get { return SingleTon<GachaEffectMgr>.Instance; }
+	}
+
+	/// <summary>
+	/// The server's gacha table holds one row, so every draw gives it.
+	/// </summary>
+	void Summon(int _Row, int _Type, int _ID, int _Cnt)
+	{
+		Harness.Server.Gacha = new List<int[]> { new int[] { _Type, _ID, _Cnt } };
+		OpenStore(0, 3);
+		Buy("StoreMgr " + _Row);
+		Assert.True(Harness.RunUntil(() => Harness.IsOpen<GachaEffectMgr>(), 10));
+	}
+
+	[Fact]
+	public void FreeSummonRevealsANewHeroTheServerKeepsThenCoolsDown()
+	{
+		Summon(1, 1, 4, 1);
+		Assert.True(Harness.RunUntil(() => Harness.IsOpen<SummonEffectMgr>(), 10));
+		Harness.Tap("SummonEffectMgr Click_BG");
+		Assert.DoesNotContain(Harness.Text(118), Screen());
+		Harness.Tap("SummonEffectMgr Click_BG");
+		Assert.True(Harness.RunUntil(() => Gacha._OKButton.gameObject.activeSelf, 10));
+		Harness.Tap("GachaEffectMgr Click_OK");
+		Assert.False(Harness.IsOpen<GachaEffectMgr>());
+		Assert.Equal(0, P.GetHeroLv(4));
+		Assert.Contains("Free in 3:59", Screen());
+		Assert.Contains("<Item0>", Screen());
+
+		Restart();
+		Assert.Equal(0, P.GetHeroLv(4));
+		Assert.Equal(SingleTon<TableMgr>.Instance.GetAwaken(4), P.GetHeroAwaken(4));
+		Assert.Equal(0, P.GetChargedItem(6));
+	}
+
+	[Fact]
+	public void ElevenDrawsAreAllShownBySkip()
+	{
+		Give(0, 3000);
+		double gold = P.GetResource(2);
+		Summon(2, 0, 2, 500);
+		Harness.Tap("GachaEffectMgr Click_Skip");
+		Assert.True(Gacha._OKButton.gameObject.activeSelf);
+		Assert.All(Gacha._Items, item => Assert.True(item.gameObject.activeSelf));
+		Assert.True(P.GetResource(2) >= gold + 11 * 500);
+		Assert.Equal(0, P.GetResource(0));
+	}
+
+	[Fact]
+	public void HeroAlreadyOwnedIsRevealedAsADuplicate()
+	{
+		Give(0, 300);
+		Summon(0, 1, 0, 1);
+		Assert.True(Harness.RunUntil(() => Harness.IsOpen<SummonEffectMgr>(), 10));
+		Harness.Tap("SummonEffectMgr Click_BG");
+		Assert.Contains(Harness.Text(118), Screen());
+		Assert.True(Gacha._Overlap[0]);
 	}
 
 	void OpenSecretStore(int _S_Num, int _Limit, int _Cnt)
