@@ -1424,7 +1424,7 @@ public class TableMgr : SingleTon<TableMgr>
 
 	// Charged items (Table/ChargedItem): 0 colosseum tickets, 1 opponent refreshes, 2 raid
 	// tickets, 3 the secret store's free change, 4 event plays, 5 exploration ads, 6 the store's
-	// free summon, 7 the store's ad gift; each holds up to Max and gets one back every Time seconds.
+	// free summon, 7 its ad gift; each holds up to Max and gets one back every Time seconds.
 
 	public int GetChargedItemCnt()
 	{
