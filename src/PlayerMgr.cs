@@ -1406,9 +1406,27 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		this._SaveLast = _SaveLast;
 	}
 
+	/// <summary>
+	/// Pays last season's reward (ColosseumInfoMgr's receive button): the tier the final score
+	/// reached pays once, and the result is cleared here and on the server (UpdatePlayerCRank).
+	/// </summary>
 	public void GetSaveRank()
 	{
-		throw new System.NotImplementedException("issue 10");
+		int _RewardIDX = SingleTon<TableMgr>.Instance.GetColosseumRewardIDX(_SaveScore);
+
+		if (_SaveRank < 0 || _RewardIDX < 0)
+		{
+			SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 10000);
+			return;
+		}
+
+		int _RewardCount = SingleTon<TableMgr>.Instance.GetColosseumRewardCount(_SaveScore);
+		string _Info = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 10001), _SaveRank, _SaveLast, _SaveScore);
+
+		AddResource(_RewardIDX, _RewardCount, true);
+		SetSaveRank(-1, 0, -1);
+		SingleTon<NetworkMgr>.Instance.UpdatePlayerCRank();
+		SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, _Info, 0, _RewardIDX, _RewardCount);
 	}
 
 	// Resurrection
@@ -1430,21 +1448,29 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 	}
 
 	/// <summary>
-	/// Rebirth opens once ten episodes (stage 100) are reached.
+	/// Rebirth opens once it pays stones.
 	/// </summary>
 	public bool GetEnableResurrection()
 	{
-		return _Stage >= 100;
+		int _BaseValue, _BonusValue;
+		GetReceivableResurrectionStone(out _BaseValue, out _BonusValue);
+
+		return _BaseValue > 0;
 	}
 
 	public void GetReceivableResurrectionStone(out int _BaseValue, out int _BonusValue)
 	{
-		throw new System.NotImplementedException("issue 10");
+		GetReceivableResurrectionStone(out _BaseValue, out _BonusValue, 0, 0);
 	}
 
+	/// <summary>
+	/// The stones a rebirth pays: a stone an episode reached from stage 100 on, and a bonus of the
+	/// player skills' rate, plus the base again after an ad and twice more for the diamond rebirth.
+	/// </summary>
 	public void GetReceivableResurrectionStone(out int _BaseValue, out int _BonusValue, int _IsAdsReward, int _IsDiamondReward)
 	{
-		throw new System.NotImplementedException("issue 10");
+		_BaseValue = (_Stage >= 100 ? _Stage / 10 : 0);
+		_BonusValue = (int)(_BaseValue * GetPlayerSkillBuff(AbilityType.AddResStoneRate) / 1000f) + _BaseValue * _IsAdsReward + _BaseValue * 2 * _IsDiamondReward;
 	}
 
 	// Achievements: a value per (category, type), a checker per (category, number).
@@ -1700,6 +1726,20 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		int _HeroNum = _ExplorationHero[_Num][_Slot];
 		_ExplorationHero[_Num].RemoveAt(_Slot);
 		SingleTon<NetworkMgr>.Instance.DeleteExplorationHero(_Num, _HeroNum);
+	}
+
+	/// <summary>
+	/// Lights the HUD's exploration badge while a site has finished and waits to be collected.
+	/// </summary>
+	private void Update()
+	{
+		_ExplorationCheck = false;
+
+		foreach (double _Time in _ExplorationTime.Values)
+		{
+			if (_Time > 0 && _Time < SingleTon<SystemMgr>.Instance.GetTimestamp())
+				_ExplorationCheck = true;
+		}
 	}
 
 	/// <summary>

@@ -29,6 +29,13 @@ public class TableMgr : SingleTon<TableMgr>
 	private List<Dictionary<string, string>> _Fairy = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Event = new List<Dictionary<string, string>>();
 
+	// Rows by ID: Table/Exploration by site, Table/RewardBox by reward group, Table/Artifact by
+	// artifact type; Table/ColosseumReward one row a tier, best first.
+	private List<Dictionary<string, string>> _Exploration = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _RewardBox = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Artifact = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _ColosseumReward = new List<Dictionary<string, string>>();
+
 	// Rows in the file's order, whose position is the ID: Table/Skill by skill ID, Table/Stage by
 	// the stage in the episode, Table/Level by player level.
 	private List<Dictionary<string, string>> _Skill = new List<Dictionary<string, string>>();
@@ -69,6 +76,10 @@ public class TableMgr : SingleTon<TableMgr>
 		_PlayerSkill = ReadTable("Table/PlayerSkill");
 		_Fairy = ReadTable("Table/Fairy");
 		_Event = ReadTable("Table/Event");
+		_Exploration = ReadTable("Table/Exploration");
+		_RewardBox = ReadTable("Table/RewardBox");
+		_Artifact = ReadTable("Table/Artifact");
+		_ColosseumReward = ReadTable("Table/ColosseumReward");
 		_Skill = ReadTable("Table/Skill");
 		_StageTable = ReadTable("Table/Stage");
 		_Level = ReadTable("Table/Level");
@@ -1586,9 +1597,13 @@ public class TableMgr : SingleTon<TableMgr>
 
 	// **** Reward boxes and reward groups (issue 8)
 
+	/// <summary>
+	/// The name of the reward box of reward group _ItemIDX (Table/RewardBox).
+	/// </summary>
 	public string GetRewardBoxName(UILabel _Label, int _ItemIDX)
 	{
-		throw new System.NotImplementedException("issue 8");
+		Dictionary<string, string> row = FindRow(_RewardBox, _ItemIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public string GetRewardBoxDescription(UILabel _Label, int _ItemIDX)
@@ -1709,7 +1724,7 @@ public class TableMgr : SingleTon<TableMgr>
 		throw new System.NotImplementedException("issue 9");
 	}
 
-	// **** Colosseum opponents (issue 10)
+	// **** Colosseum: party buffs, the opponents' artifacts and the season rewards
 
 	/// <summary>
 	/// One row a party effect these heroes have, indexed by (int)AbilityType and holding the
@@ -1730,66 +1745,101 @@ public class TableMgr : SingleTon<TableMgr>
 		return buffs;
 	}
 
+	/// <summary>
+	/// Whom an artifact's abilities reach (Table/Artifact, by type): TargetType 0 a race, 1 a
+	/// class, 2 one hero, 4 every hero; TargetValue names the race, class or hero.
+	/// </summary>
 	public int GetTargetType(int _Type)
 	{
-		throw new System.NotImplementedException("issue 10");
+		Dictionary<string, string> row = FindRow(_Artifact, _Type);
+		return (row != null ? ToInt(row, "TargetType") : -1);
 	}
 
 	public int GetTargetValue(int _Type)
 	{
-		throw new System.NotImplementedException("issue 10");
+		Dictionary<string, string> row = FindRow(_Artifact, _Type);
+		return (row != null ? ToInt(row, "TargetValue") : -1);
 	}
 
-	// **** Exploration (issue 10)
+	/// <summary>
+	/// Last season's reward for a final score: the resource and count of the best tier of
+	/// Table/ColosseumReward whose Score it reached (ColosseumHelpMgr lists the same tiers); -1 and
+	/// 0 below the last tier.
+	/// </summary>
+	public int GetColosseumRewardIDX(int _Score)
+	{
+		Dictionary<string, string> row = _ColosseumReward.Find((Dictionary<string, string> _Row) => { return _Score >= ToInt(_Row, "Score"); });
+		return (row != null ? ToInt(row, "RewardIDX") : -1);
+	}
+
+	public int GetColosseumRewardCount(int _Score)
+	{
+		Dictionary<string, string> row = _ColosseumReward.Find((Dictionary<string, string> _Row) => { return _Score >= ToInt(_Row, "Score"); });
+		return (row != null ? ToInt(row, "RewardCount") : 0);
+	}
+
+	// **** Exploration: Table/Exploration, one row a site by its number. Stage is the best stage
+	// that opens it; Race (-1 any) and Awaken (0 any) which heroes may go; Time the seconds it
+	// takes and Exp what it pays; Percent0 to Percent2 (per mille) the chance of each reward
+	// grade and Group0 to Group2 its reward group; BonusGroup the bonus roll's group.
+
+	private int GetExplorationInt(int _Num, string _Column)
+	{
+		Dictionary<string, string> row = FindRow(_Exploration, _Num);
+		return (row != null ? ToInt(row, _Column) : 0);
+	}
 
 	public string GetExplorationName(UILabel _Label, int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetLanguage(_Label, GetExplorationInt(_Num, "Name"));
 	}
 
 	public string GetExplorationDescription(UILabel _Label, int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetLanguage(_Label, GetExplorationInt(_Num, "Description"));
 	}
 
+	/// <summary>
+	/// A site the table does not have never opens.
+	/// </summary>
 	public int GetExplorationStage(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return (FindRow(_Exploration, _Num) != null ? GetExplorationInt(_Num, "Stage") : int.MaxValue);
 	}
 
 	public int GetExplorationRace(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Race");
 	}
 
 	public int GetExplorationAwaken(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Awaken");
 	}
 
 	public double GetExplorationTime(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Time");
 	}
 
 	public int GetExplorationExp(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Exp");
 	}
 
 	public double GetExplorationPercent(int _Num, int _Grade)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Percent" + _Grade);
 	}
 
 	public int GetExplorationGroup(int _Num, int _Grade)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Group" + _Grade);
 	}
 
 	public int GetExplorationBonusGroup(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "BonusGroup");
 	}
 
 	// **** Player skills: Table/PlayerSkill, by ID, in the order the rebirth screen lists them.

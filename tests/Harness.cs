@@ -48,6 +48,7 @@ public static class Harness
 	public static void Boot()
 	{
 		Engine.Reset();
+		AdColony.Ads.Reset();
 		Engine.LoadScene("Ready");
 	}
 

@@ -63,6 +63,11 @@ namespace GameServer
 		/// </summary>
 		public bool SeasonEnded;
 
+		/// <summary>
+		/// The rebirths logged (UpdateResurrectionLog): stage, ad, diamond, stones.
+		/// </summary>
+		public List<int[]> ResurrectionLog = new List<int[]>();
+
 		public List<string> Tuto = new List<string>();
 		public Dictionary<string, List<Dictionary<string, double>>> Tables = new Dictionary<string, List<Dictionary<string, double>>>();
 		public List<Mail> Mails = new List<Mail>();

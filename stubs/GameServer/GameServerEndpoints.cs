@@ -177,6 +177,11 @@ namespace GameServer
 					_Account.Tables["ExplorationHero"].RemoveAll(_Row => _Row["EH_IDX"] == Int(_Request["EH_IDX"]) && _Row["EH_Hero"] == Int(_Request["EH_Hero"]));
 				break;
 
+			case "UpdateResurrectionLog":
+				if (_Account != null)
+					_Account.ResurrectionLog.Add(new int[] { Int(_Request["R_Stage"]), Int(_Request["R_AD"]), Int(_Request["R_Diamond"]), Int(_Request["R_Item"]) });
+				break;
+
 			case "ResetHero":
 				if (_Account != null)
 				{
@@ -343,7 +348,12 @@ namespace GameServer
 			_Account.Fairy = Int(_Request, "Fairy", _Account.Fairy);
 			_Account.FairyLv = Int(_Request, "FairyLv", _Account.FairyLv);
 			_Account.PlaySpeed = Int(_Request, "PlaySpeed", _Account.PlaySpeed);
-			_Account.C_Rank = Int(_Request, "C_Rank", _Account.C_Rank);
+			// UpdatePlayerCRank (C_Rank 0) tells that last season's reward was taken.
+			if (_Request["C_Rank"] != null)
+			{
+				_Account.SaveRank = _Account.SaveLast = -1;
+				_Account.SaveScore = 0;
+			}
 			if (_Request["FairyWorkTime"] != null)
 				_Account.FairyWorkTime = Num(_Request["FairyWorkTime"]);
 			if (_Request["PlaySpeedTime"] != null)
@@ -499,15 +509,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Three other players near this player's colosseum score: the same three until a new list
-		/// is asked for (Reset 1), drawn from the six nearest. Missing ones are IDX -1.
+		/// Three other players with a colosseum party near this player's colosseum score: the same
+		/// three until a new list is asked for (Reset 1), drawn from the six nearest. Missing ones
+		/// are IDX -1; with none at all the answer is "Check".
 		/// </summary>
 		JsonObject SelectOpponent(JsonObject _Request, Account _Account)
 		{
 			if (Int(_Request["Reset"]) == 1 || _Account.Opponents.Count == 0 || !_Account.Opponents.TrueForAll(_IDX => _Accounts.ContainsKey(_IDX)))
 			{
 				List<Account> _Near = new List<Account>(_Accounts.Values);
-				_Near.Remove(_Account);
+				_Near.RemoveAll(_Item => _Item == _Account || Array.TrueForAll(_Item.C_HeroSlot, _Hero => _Hero < 0));
 				_Near.Sort((_A, _B) => Math.Abs(_A.C_Score - _Account.C_Score).CompareTo(Math.Abs(_B.C_Score - _Account.C_Score)));
 				if (_Near.Count > 6)
 					_Near.RemoveRange(6, _Near.Count - 6);
@@ -519,6 +530,13 @@ namespace GameServer
 					_Near.Remove(_Pick);
 					_Account.Opponents.Add(_Pick.IDX);
 				}
+			}
+
+			JsonObject _Data = new JsonObject();
+			if (_Account.Opponents.Count == 0)
+			{
+				_Data["Result"] = "Check";
+				return _Data;
 			}
 
 			List<Account> _Ranked = Ranked(2);
@@ -562,7 +580,6 @@ namespace GameServer
 				_List.Add(_Opponent);
 			}
 
-			JsonObject _Data = new JsonObject();
 			_Data["Result"] = "OK";
 			_Data["Opponent"] = _List;
 			return _Data;

@@ -147,7 +147,7 @@ namespace Player
 						lines.Add("  " + label.text.Trim().Replace("\n", " / "));
 						break;
 					case UIButton button:
-						lines.Add("  [" + button.name + (button.isEnabled ? "" : ": off") + "]");
+						lines.Add("  [" + button.name + (string.IsNullOrEmpty(button.normalSprite) ? "" : " " + button.normalSprite) + (button.isEnabled ? "" : ": off") + "]");
 						break;
 					case UISprite sprite when !string.IsNullOrEmpty(sprite.spriteName) && sprite.spriteName != "Empty":
 						lines.Add("  <" + sprite.spriteName + ">");

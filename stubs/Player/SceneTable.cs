@@ -32,7 +32,7 @@ namespace Player
 			{
 				case "Ready":
 					// The managers that live for the whole run sit in the boot scene.
-					foreach (Type kept in new Type[] { typeof(SystemMgr), typeof(ConfigMgr), typeof(NetworkMgr), typeof(PrefsMgr), typeof(TableMgr), typeof(PlayerMgr), typeof(ResourceMgr), typeof(PopupMgr), typeof(ADColonyMgr) })
+					foreach (Type kept in new Type[] { typeof(SystemMgr), typeof(ConfigMgr), typeof(NetworkMgr), typeof(PrefsMgr), typeof(TableMgr), typeof(PlayerMgr), typeof(ResourceMgr), typeof(PopupMgr), typeof(ADColonyMgr), typeof(OpponentMgr) })
 						new GameObject(kept.Name, typeof(DontDestroyObject), kept);
 					Make(typeof(ReadyUIMgr));
 					break;
@@ -48,6 +48,9 @@ namespace Player
 					break;
 				case "Boss":
 					Battle(typeof(BossUIMgr), typeof(BossMgr));
+					break;
+				case "Colosseum":
+					Battle(typeof(BossUIMgr), typeof(ColosseumMgr));
 					break;
 			}
 		}
@@ -85,6 +88,11 @@ namespace Player
 					enemy = typeof(BossEnemyMgr);
 					enemies = 1;
 					break;
+				case "Colosseum":
+					hero = typeof(ColosseumHeroMgr);
+					enemy = typeof(ColosseumEnemyMgr);
+					enemies = 4;
+					break;
 			}
 			_Units._HeroMgr = new HeroMgr[4];
 			for (int i = 0; i < _Units._HeroMgr.Length; i++)
@@ -116,8 +124,10 @@ namespace Player
 		{
 			// A scroll list is a clipped NGUI panel.
 			_Scroll.gameObject.AddComponent<UIPanel>();
-			Transform owner = _Scroll.transform.parent;
-			MonoBehaviour popup = owner == null ? null : owner.GetComponent<MonoBehaviour>();
+			// A popup's lists sit on its first panel, so the owner may be further up.
+			MonoBehaviour popup = null;
+			for (Transform owner = _Scroll.transform.parent; owner != null && popup == null; owner = owner.parent)
+				popup = owner.GetComponent<MonoBehaviour>();
 			if (popup == null || !_RowTypes.TryGetValue(popup.GetType().Name + _Scroll.name.Replace("_DynamicScroll", ""), out Type row))
 				return;
 			UnityEngine.Object.Destroy(_Scroll._Item);
@@ -220,6 +230,18 @@ namespace Player
 					return 4;
 				case "BottomUIMgr._BottomButton":
 					return 5;
+				case "ExplorationMgr._ObjLocation":
+				case "ExplorationMgr._SpriteAnimation":
+					return 10;
+				case "ExplorationListMgr._Texture":
+					return 4;
+				case "ExplorationListMgr._Visible":
+					return 2;
+				case "ExplorationListMgr._Button":
+					return 7;
+				case "ColosseumHelpMgr._RankName":
+				case "ColosseumHelpMgr._RankValue":
+					return 14;
 				case "StoreMgr._DynamicScroll":
 					return 3;
 				case "SecretStoreMgr._DynamicScroll":

@@ -34,6 +34,16 @@ namespace AdColony
 #pragma warning restore CS0067
 		public static event Action<string, bool, string, int> OnRewardGranted;
 
+		/// <summary>
+		/// A new start of the program: the handlers of the last run are gone.
+		/// </summary>
+		public static void Reset()
+		{
+			OnRequestInterstitial = null;
+			OnRequestInterstitialFailed = null;
+			OnRewardGranted = null;
+		}
+
 		public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
 		{
 		}
