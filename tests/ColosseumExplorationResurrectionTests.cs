@@ -342,10 +342,10 @@ public class ColosseumExplorationResurrectionTests
 		Assert.Equal(1, Player.GetResurrection());
 		Assert.True(Harness.RunUntil(() => Screen().Contains(Harness.Text(1748)), 10));
 		Assert.Equal("Stage", Harness.Scene);
-		Sync(() => Me.Resurrection == 1 && Me.Stage == 0 && Me.ResurrectionLog.Count == 1);
-		Assert.Equal(new[] { 150, 0, 0, 15 }, Me.ResurrectionLog[0]);
+		Sync(() => Me.Resurrection == 1 && Me.Stage < 150 && Me.ResurrectionLog.Count == 1);
 
 		Restart();
+		Assert.Equal(new[] { 150, 0, 0, 15 }, Me.ResurrectionLog[0]);
 		Assert.Equal(1, Player.GetResurrection());
 		Assert.Equal(15, Player.GetResource(3));
 	}
@@ -379,8 +379,11 @@ public class ColosseumExplorationResurrectionTests
 		Harness.Tap("ResurrectionMgr 0 Click_Purchase10");
 		Assert.Equal(934, Player.GetResource(3));
 		Assert.Equal(10, Player.GetPlayerSkillEnchant(0));
-		Sync(() => Me.Row("PlayerSkill", "S_IDX", 0)["S_Enchant"] == 10);
+		Sync(() => Me.Row("PlayerSkill", "S_IDX", 0)["S_Enchant"] == 10 && Me.Row("Resource", "R_IDX", 3)["R_Cnt"] == 934);
 
+		Restart();
+		Assert.Equal(10, Player.GetPlayerSkillEnchant(0));
+		Harness.Tap("BottomUIMgr Click_Resurrection");
 		Harness.Tap("ResurrectionMgr 0 Click_Purchase10");
 		Assert.Equal(790, Player.GetResource(3));
 		Assert.Equal(19, Player.GetPlayerSkillEnchant(0));

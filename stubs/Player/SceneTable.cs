@@ -177,6 +177,11 @@ namespace Player
 				case DamageEffect damage:
 					damage._TweenPosition.onFinished.Add(new EventDelegate(damage, "TweenEnd"));
 					break;
+				case ColosseumResultMgr result:
+					// The banners of the two panels.
+					result._Win.AddComponent<UISprite>().spriteName = "Victory";
+					result._Lose.AddComponent<UISprite>().spriteName = "Defeat";
+					break;
 				case TermMgr term:
 					// The tick's colours: unticked, ticked.
 					term._Color = new Color[] { Color.white, new Color(0.3f, 0.8f, 0.3f, 1) };
@@ -239,6 +244,8 @@ namespace Player
 					return 2;
 				case "ExplorationListMgr._Button":
 					return 7;
+				case "ResurrectionMgr._Buttons":
+					return 2;
 				case "ColosseumHelpMgr._RankName":
 				case "ColosseumHelpMgr._RankValue":
 					return 14;
