@@ -1464,8 +1464,9 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 	}
 
 	/// <summary>
-	/// The stones a rebirth pays: a stone an episode reached from stage 100 on, and a bonus of the
-	/// player skills' rate, plus the base again after an ad and twice more for the diamond rebirth.
+	/// The stones a rebirth pays: from stage 100 on, a stone for each episode reached (stage / 10);
+	/// the bonus is the player skills' rate of it, plus it again after an ad and twice for the
+	/// diamond rebirth.
 	/// </summary>
 	public void GetReceivableResurrectionStone(out int _BaseValue, out int _BonusValue, int _IsAdsReward, int _IsDiamondReward)
 	{

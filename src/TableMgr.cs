@@ -1768,14 +1768,19 @@ public class TableMgr : SingleTon<TableMgr>
 	/// </summary>
 	public int GetColosseumRewardIDX(int _Score)
 	{
-		Dictionary<string, string> row = _ColosseumReward.Find((Dictionary<string, string> _Row) => { return _Score >= ToInt(_Row, "Score"); });
+		Dictionary<string, string> row = GetColosseumRewardRow(_Score);
 		return (row != null ? ToInt(row, "RewardIDX") : -1);
 	}
 
 	public int GetColosseumRewardCount(int _Score)
 	{
-		Dictionary<string, string> row = _ColosseumReward.Find((Dictionary<string, string> _Row) => { return _Score >= ToInt(_Row, "Score"); });
+		Dictionary<string, string> row = GetColosseumRewardRow(_Score);
 		return (row != null ? ToInt(row, "RewardCount") : 0);
+	}
+
+	private Dictionary<string, string> GetColosseumRewardRow(int _Score)
+	{
+		return _ColosseumReward.Find((Dictionary<string, string> _Row) => { return _Score >= ToInt(_Row, "Score"); });
 	}
 
 	// **** Exploration: Table/Exploration, one row a site by its number. Stage is the best stage
