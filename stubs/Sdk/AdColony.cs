@@ -1,8 +1,6 @@
 // Stand-in for the AdColony plug-in: every request is answered with an ad, and showing an ad
-// grants its reward at once. Its events are static: a handler whose object is gone (left by an
-// earlier start of the game in the same process, as tests make) is not called.
+// grants its reward at once.
 using System;
-using System.Collections.Generic;
 
 namespace AdColony
 {
@@ -56,26 +54,15 @@ namespace AdColony
 
 			_AD.ZoneId = zoneId;
 
-			foreach (Action<InterstitialAd> _Handler in Live(OnRequestInterstitial))
-				_Handler(_AD);
+			if (OnRequestInterstitial != null)
+				OnRequestInterstitial(_AD);
 		}
 
 		// The ad is watched to the end: the zone's reward, one of it, is granted.
 		public static void ShowAd(InterstitialAd ad)
 		{
-			foreach (Action<string, bool, string, int> _Handler in Live(OnRewardGranted))
-				_Handler(ad.ZoneId, true, "Reward", 1);
-		}
-
-		static IEnumerable<T> Live<T>(T _Event) where T : Delegate
-		{
-			if (_Event == null)
-				yield break;
-			foreach (Delegate _Handler in _Event.GetInvocationList())
-			{
-				if (!(_Handler.Target is UnityEngine.Object _Owner) || _Owner != null)
-					yield return (T)_Handler;
-			}
+			if (OnRewardGranted != null)
+				OnRewardGranted(ad.ZoneId, true, "Reward", 1);
 		}
 	}
 }
