@@ -1,23 +1,29 @@
 using UnityEngine;
 
 /// <summary>
-/// The event battle; EventResultMgr calls Next when its popup closes.
+/// The event battle against the first wave of the player's stage; EventResultMgr calls Next when
+/// its popup closes.
 /// </summary>
-public class EventStageMgr : BattleMgr<EventStageMgr>
+public class EventStageMgr : ContentBattleMgr<EventStageMgr>
 {
-	/// <summary>
-	/// Called by name when the event stage is won or lost.
-	/// </summary>
-	public void NextStage()
+	protected override int[] GetEnemy()
 	{
-		throw new System.NotImplementedException("issue 9");
+		int _Stage = SingleTon<PlayerMgr>.Instance.GetStageFull();
+		int[] _Enemies = new int[SingleTon<TableMgr>.Instance.GetStageEnemyCount(_Stage, 0)];
+
+		for(int ii = 0; ii < _Enemies.Length; ii++)
+		{
+			_Enemies[ii] = SingleTon<TableMgr>.Instance.GetStageEnemy(_Stage, 0, ii);
+		}
+
+		return _Enemies;
 	}
 
 	/// <summary>
-	/// Goes on after the result popup is closed.
+	/// Called by name when the event stage is won or lost: the result popup pays its box.
 	/// </summary>
-	public void Next()
+	public void NextStage()
 	{
-		throw new System.NotImplementedException("issue 9");
+		SingleTon<EventResultMgr>.Instance.Show();
 	}
 }

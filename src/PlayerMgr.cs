@@ -1263,6 +1263,15 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		this._Floor = _Floor;
 	}
 
+	/// <summary>
+	/// One more floor cleared.
+	/// </summary>
+	public void AddFloor()
+	{
+		_Floor++;
+		SingleTon<NetworkMgr>.Instance.UpdatePlayerFloor();
+	}
+
 	public void ResetFloor()
 	{
 		_Floor = 0;
@@ -1284,14 +1293,40 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		this._Dungeon = _Dungeon;
 	}
 
+	/// <summary>
+	/// The entries the server gives back each day.
+	/// </summary>
 	public int GetMaxDungeon()
 	{
-		throw new System.NotImplementedException("issue 9");
+		return 3;
 	}
 
+	/// <summary>
+	/// True while the dungeon is open on the server's day of the week.
+	/// </summary>
 	public bool GetDungeonEnableEntrance(int _DungeonIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return SingleTon<TableMgr>.Instance.GetDungeonOpen(_DungeonIDX, SingleTon<SystemMgr>.Instance.GetServerWeek());
+	}
+
+	/// <summary>
+	/// Spends an entry of the dungeon: a daily one while it is open and one is left, as
+	/// DungeonContentItem offers them first, otherwise an extra entry of its content.
+	/// </summary>
+	public void UseDungeon(int _DungeonIDX)
+	{
+		int _Content = SingleTon<TableMgr>.Instance.GetDungeonContent(_DungeonIDX);
+
+		if (_Dungeon > 0 && GetDungeonEnableEntrance(_DungeonIDX))
+		{
+			_Dungeon--;
+			SingleTon<NetworkMgr>.Instance.UpdatePlayerDungeon();
+		}
+		else if (GetDungeonEEntranceCount(_Content) > 0)
+		{
+			_DungeonEEntranceCount[_Content]--;
+			SingleTon<NetworkMgr>.Instance.UpdatePlayerDungeonE(_Content);
+		}
 	}
 
 	/// <summary>

@@ -1,23 +1,21 @@
 using UnityEngine;
 
 /// <summary>
-/// The raid battle; RaidResultMgr reads _Result and calls Next when its popup closes.
+/// The raid battle against the boss of PlayerMgr._PlayRaidIDX; RaidResultMgr reads _Result and
+/// calls Next when its popup closes.
 /// </summary>
-public class RaidMgr : BattleMgr<RaidMgr>
+public class RaidMgr : ContentBattleMgr<RaidMgr>
 {
-	/// <summary>
-	/// Called by name when the raid is won or lost.
-	/// </summary>
-	public void NextStage()
+	protected override int[] GetEnemy()
 	{
-		throw new System.NotImplementedException("issue 9");
+		return SingleTon<TableMgr>.Instance.GetRaidEnemy(SingleTon<PlayerMgr>.Instance._PlayRaidIDX);
 	}
 
 	/// <summary>
-	/// Goes on after the result popup is closed.
+	/// Called by name when the raid is won or lost: the result popup pays a won raid's chest.
 	/// </summary>
-	public void Next()
+	public void NextStage()
 	{
-		throw new System.NotImplementedException("issue 9");
+		SingleTon<RaidResultMgr>.Instance.Show();
 	}
 }

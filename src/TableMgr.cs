@@ -46,6 +46,16 @@ public class TableMgr : SingleTon<TableMgr>
 	private List<List<Dictionary<string, string>>> _Store_Daily = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Store_Achieve = new List<List<Dictionary<string, string>>>();
 
+	// Table/Dungeon and Table/Raid by ID and grouped by content; Table/Tower in the file's order.
+	private List<Dictionary<string, string>> _Dungeon = new List<Dictionary<string, string>>();
+	private List<List<Dictionary<string, string>>> _DungeonContent = new List<List<Dictionary<string, string>>>();
+	private List<Dictionary<string, string>> _Raid = new List<Dictionary<string, string>>();
+	private List<List<Dictionary<string, string>>> _RaidType = new List<List<Dictionary<string, string>>>();
+	private List<Dictionary<string, string>> _Tower = new List<Dictionary<string, string>>();
+
+	// The text of difficulty n (dungeons and raids) is this id plus n.
+	private const int _DifficultyName = 9000;
+
 	// **** Loading
 
 	/// <summary>
@@ -80,6 +90,11 @@ public class TableMgr : SingleTon<TableMgr>
 		_Store_Normal = GroupRows(ReadTable("Table/Store_Normal"), "Tab");
 		_Store_Daily = GroupRows(ReadTable("Table/Store_Daily"), "Tab");
 		_Store_Achieve = GroupRows(ReadTable("Table/Store_Achieve"), "Tab");
+		_Dungeon = ReadTable("Table/Dungeon");
+		_DungeonContent = GroupRows(_Dungeon, "Content");
+		_Raid = ReadTable("Table/Raid");
+		_RaidType = GroupRows(_Raid, "Type");
+		_Tower = ReadTable("Table/Tower");
 	}
 
 	/// <summary>
@@ -172,6 +187,17 @@ public class TableMgr : SingleTon<TableMgr>
 	{
 		string cell = _Row[_Column].Trim();
 		return (cell.Length > 0 ? int.Parse(cell, System.Globalization.CultureInfo.InvariantCulture) : 0);
+	}
+
+	// A cell listing numbers, comma-separated; an empty cell gives none.
+	private static int[] ToInts(Dictionary<string, string> _Row, string _Column)
+	{
+		string cell = _Row[_Column].Trim();
+
+		if (cell.Length == 0)
+			return new int[0];
+
+		return System.Array.ConvertAll(cell.Split(','), (string _Cell) => { return int.Parse(_Cell.Trim()); });
 	}
 
 	private static float ToFloat(Dictionary<string, string> _Row, string _Column)
@@ -632,18 +658,11 @@ public class TableMgr : SingleTon<TableMgr>
 	private int[] GetStageWave(int _Stage, int _Wave)
 	{
 		Dictionary<string, string> row = GetStageRow(_Stage);
-		string cell;
 
-		if (row == null || !row.TryGetValue("Wave" + _Wave, out cell) || cell.Trim().Length == 0)
+		if (row == null || !row.ContainsKey("Wave" + _Wave))
 			return new int[0];
 
-		string[] cells = cell.Split(',');
-		int[] enemies = new int[cells.Length];
-
-		for (int i = 0; i < cells.Length; i++)
-			enemies[i] = int.Parse(cells[i].Trim());
-
-		return enemies;
+		return ToInts(row, "Wave" + _Wave);
 	}
 
 	/// <summary>
@@ -1613,100 +1632,170 @@ public class TableMgr : SingleTon<TableMgr>
 		return list;
 	}
 
-	// **** Dungeon (issue 9)
+	// **** Dungeon: Table/Dungeon, by ID, rows grouped by Content (DungeonContentMgr's rows) in
+	// the order of their Difficulty. Name (the content's) and Description are text ids; Week lists
+	// the days it opens (SystemMgr.GetServerWeek, 0 Sunday); Enemy lists its enemies (unit IDs), at
+	// the stage's level; a win pays RewardCount of resource Reward.
 
 	public int GetDungeonContentCount()
 	{
-		throw new System.NotImplementedException("issue 9");
+		return _DungeonContent.Count;
 	}
 
 	public int GetDungeonDifficultyCount(int _Content)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return (_Content >= 0 && _Content < _DungeonContent.Count ? _DungeonContent[_Content].Count : 0);
 	}
 
+	/// <summary>
+	/// The dungeon of that content and difficulty, or -1.
+	/// </summary>
 	public int GetDungeonIDX(int _Content, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetRow(_DungeonContent, _Content, _Difficulty);
+		return (row != null ? ToInt(row, "ID") : -1);
+	}
+
+	public int GetDungeonContent(int _DungeonIDX)
+	{
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? ToInt(row, "Content") : -1);
 	}
 
 	public string GetDungeonName(UILabel _Label, int _DungeonIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public string GetDungeonName(UILabel _Label, int _Content, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return GetDungeonName(_Label, GetDungeonIDX(_Content, _Difficulty));
 	}
 
 	public string GetDungeonDifficultyName(UILabel _Label, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return GetLanguage(_Label, _DifficultyName + _Difficulty);
 	}
 
 	public string GetDungeonDescription(UILabel _Label, int _DungeonIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
 	public int GetDungeonRewardIDX(int _DungeonIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? ToInt(row, "Reward") : -1);
 	}
 
-	// **** Raid (issue 9)
+	public double GetDungeonRewardCount(int _DungeonIDX)
+	{
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? ToInt(row, "RewardCount") : 0);
+	}
+
+	/// <summary>
+	/// True when the dungeon opens on day _Week of the week.
+	/// </summary>
+	public bool GetDungeonOpen(int _DungeonIDX, int _Week)
+	{
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null && System.Array.IndexOf(ToInts(row, "Week"), _Week) >= 0);
+	}
+
+	public int[] GetDungeonEnemy(int _DungeonIDX)
+	{
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? ToInts(row, "Enemy") : new int[0]);
+	}
+
+	// **** Raid: Table/Raid, by ID, rows grouped by Type (RaidContentMgr's rows) in the order of
+	// their Difficulty (the tiers RaidDifficultyItem unlocks by level). Name is the type's text id,
+	// Enemy lists the enemies (unit IDs, the boss first), at the stage's level, and RewardGroup is
+	// the group a won raid's chest pays from.
 
 	public int GetRaidTypeCnt()
 	{
-		throw new System.NotImplementedException("issue 9");
+		return _RaidType.Count;
 	}
 
 	public string GetRaidName(UILabel _Label, int _Content)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetRow(_RaidType, _Content, 0);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public int GetRaidDifficultyCnt(int _Content)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return (_Content >= 0 && _Content < _RaidType.Count ? _RaidType[_Content].Count : 0);
 	}
 
 	public string GetRaidDifficultyName(UILabel _Label, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return GetLanguage(_Label, _DifficultyName + _Difficulty);
 	}
 
+	/// <summary>
+	/// The raid of that type and difficulty, or -1.
+	/// </summary>
 	public int GetRaidIDX(int _Content, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetRow(_RaidType, _Content, _Difficulty);
+		return (row != null ? ToInt(row, "ID") : -1);
 	}
 
 	public int GetRaidRewardGroup(int _RaidIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = FindRow(_Raid, _RaidIDX);
+		return (row != null ? ToInt(row, "RewardGroup") : -1);
 	}
 
-	// **** Tower (issue 9)
+	public int[] GetRaidEnemy(int _RaidIDX)
+	{
+		Dictionary<string, string> row = FindRow(_Raid, _RaidIDX);
+		return (row != null ? ToInts(row, "Enemy") : new int[0]);
+	}
+
+	// **** Tower: Table/Tower, one row a band of floors, from its Floor (0-based: the floors
+	// cleared) to the next row's. The enemies of its floors (Enemy, unit IDs) have its Grade and
+	// the floor's level; reaching one of its floors earns RewardCount of RewardID, of RewardType
+	// (a mail's item type: 0 resource).
+
+	private Dictionary<string, string> GetTowerRow(int _Floor)
+	{
+		return _Tower.FindLast((Dictionary<string, string> _Row) => { return ToInt(_Row, "Floor") <= _Floor; });
+	}
 
 	public int GetTowerGrade(int _Floor)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInt(row, "Grade") : 0);
 	}
 
 	public int GetTowerRewardType(int _Floor)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInt(row, "RewardType") : -1);
 	}
 
 	public int GetTowerRewardID(int _Floor)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInt(row, "RewardID") : -1);
 	}
 
 	public int GetTowerRewardCount(int _Floor)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInt(row, "RewardCount") : 0);
+	}
+
+	public int[] GetTowerEnemy(int _Floor)
+	{
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInts(row, "Enemy") : new int[0]);
 	}
 
 	// **** Colosseum opponents (issue 10)

@@ -34,6 +34,10 @@ namespace GameServer
 		public int Attendance;
 		public int Dungeon;
 		public int Tower;
+		/// <summary>
+		/// The day (Unix days) the daily dungeon entries and tower attempt were last given back.
+		/// </summary>
+		public long Refilled = -1;
 		public int Resurrection;
 		public int PlaySpeed = 1;
 		public double PlaySpeedTime;

@@ -288,6 +288,16 @@ namespace GameServer
 			_Account.UUID = (string)_Request["UUID"];
 			// The login hands out the new season number, so a pending reset is already told.
 			_Account.SeasonEnded = false;
+			// A day's first Login gives back the dungeon entries (PlayerMgr.GetMaxDungeon) and the
+			// tower attempt (GetMaxTower), and an extra dungeon entry can be bought again.
+			if (_Account.Refilled != Now() / 86400)
+			{
+				_Account.Refilled = Now() / 86400;
+				_Account.Dungeon = 3;
+				_Account.Tower = 1;
+				foreach (Dictionary<string, double> _Row in _Account.Tables["DungeonE"])
+					_Row["D_BuyCount"] = 0;
+			}
 
 			JsonObject _Data = new JsonObject();
 			_Data["IDX"] = _Account.IDX;

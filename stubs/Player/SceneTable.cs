@@ -49,6 +49,15 @@ namespace Player
 				case "Boss":
 					Battle(typeof(BossUIMgr), typeof(BossMgr));
 					break;
+				case "Dungeon":
+					Battle(typeof(BossUIMgr), typeof(DungeonMgr));
+					break;
+				case "Raid":
+					Battle(typeof(BossUIMgr), typeof(RaidMgr));
+					break;
+				case "Tower":
+					Battle(typeof(BossUIMgr), typeof(TowerMgr));
+					break;
 			}
 		}
 
@@ -85,6 +94,10 @@ namespace Player
 					enemy = typeof(BossEnemyMgr);
 					enemies = 1;
 					break;
+				case "Tower":
+					hero = typeof(TowerHeroMgr);
+					enemy = typeof(TowerEnemyMgr);
+					break;
 			}
 			_Units._HeroMgr = new HeroMgr[4];
 			for (int i = 0; i < _Units._HeroMgr.Length; i++)
@@ -116,8 +129,10 @@ namespace Player
 		{
 			// A scroll list is a clipped NGUI panel.
 			_Scroll.gameObject.AddComponent<UIPanel>();
-			Transform owner = _Scroll.transform.parent;
-			MonoBehaviour popup = owner == null ? null : owner.GetComponent<MonoBehaviour>();
+			// The list sits on the popup's first panel, or on the popup itself.
+			MonoBehaviour popup = null;
+			for (Transform owner = _Scroll.transform.parent; owner != null && popup == null; owner = owner.parent)
+				popup = owner.GetComponent<MonoBehaviour>();
 			if (popup == null || !_RowTypes.TryGetValue(popup.GetType().Name + _Scroll.name.Replace("_DynamicScroll", ""), out Type row))
 				return;
 			UnityEngine.Object.Destroy(_Scroll._Item);
@@ -157,6 +172,10 @@ namespace Player
 					break;
 				case BottomUIMgr bottom:
 					bottom._BottomBackground.onFinished.Add(new EventDelegate(bottom, "BottomBackgroundEnd"));
+					// Each button carries its name (Heroes, Resurrection, Equipment, Challenge, Colosseum).
+					int[] labelled = { 0, 3, 2, 1, 4 };
+					for (int i = 0; i < labelled.Length; i++)
+						bottom._Label[i].transform.SetParent(bottom._BottomButton[labelled[i]].transform);
 					break;
 				case UnitMgr units:
 					Units(units);
