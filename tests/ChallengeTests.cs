@@ -269,7 +269,7 @@ public class ChallengeTests
 	}
 
 	[Fact]
-	public void TowerEntryNeedsAHeroAndAFloorBelowTheTop()
+	public void TowerEntryNeedsAHeroAndTheClimbStopsAtTheTop()
 	{
 		Reach(100, false);
 		Player.SetTowerHeroSlot(0, -1);
@@ -283,8 +283,13 @@ public class ChallengeTests
 		Assert.Equal("Stage", Harness.Scene);
 
 		Player.SetFloor(49);
+		Player.SetLv(400);
 		Harness.Tap("TowerInfoMgr Click_Enter");
 		Assert.True(Harness.RunUntil(() => Harness.Scene == "Tower", 5));
+
+		Assert.True(Harness.RunUntil(() => Harness.Scene == "Stage", 120));
+		Assert.Equal(50, Player.GetFloor());
+		Assert.Contains(string.Format(Harness.Text(9032), 50), Screen());
 	}
 
 	[Fact]
