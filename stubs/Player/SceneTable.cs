@@ -52,6 +52,15 @@ namespace Player
 				case "Colosseum":
 					Battle(typeof(BossUIMgr), typeof(ColosseumMgr));
 					break;
+				case "Dungeon":
+					Battle(typeof(BossUIMgr), typeof(DungeonMgr));
+					break;
+				case "Raid":
+					Battle(typeof(BossUIMgr), typeof(RaidMgr));
+					break;
+				case "Tower":
+					Battle(typeof(BossUIMgr), typeof(TowerMgr));
+					break;
 				case "ServerTableTool":
 					Make(typeof(ServerTableTool));
 					break;
@@ -98,6 +107,10 @@ namespace Player
 					hero = typeof(ColosseumHeroMgr);
 					enemy = typeof(ColosseumEnemyMgr);
 					enemies = 4;
+					break;
+				case "Tower":
+					hero = typeof(TowerHeroMgr);
+					enemy = typeof(TowerEnemyMgr);
 					break;
 			}
 			_Units._HeroMgr = new HeroMgr[4];
@@ -174,6 +187,10 @@ namespace Player
 					break;
 				case BottomUIMgr bottom:
 					bottom._BottomBackground.onFinished.Add(new EventDelegate(bottom, "BottomBackgroundEnd"));
+					// Each button carries its name (Heroes, Resurrection, Equipment, Challenge, Colosseum).
+					int[] labelled = { 0, 3, 2, 1, 4 };
+					for (int i = 0; i < labelled.Length; i++)
+						bottom._Label[i].transform.SetParent(bottom._BottomButton[labelled[i]].transform);
 					break;
 				case UnitMgr units:
 					Units(units);
