@@ -397,10 +397,10 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
     {
         SingleTon<SystemMgr>.Instance._FX[0].Play();
 
-        // This allows awaken equal to the max, unlike the button's strict less-than check. The
+        // The max is checked as strictly as the button checks it. The
         // items are spent last, only after the other checks pass.
         if (SingleTon<PlayerMgr>.Instance.GetHeroLv(_HeroNum) >= 0 &&
-            SingleTon<PlayerMgr>.Instance.GetHeroAwaken(_HeroNum) <= SingleTon<TableMgr>.Instance.GetHeroMaxAwaken(_HeroNum) &&
+            SingleTon<PlayerMgr>.Instance.GetHeroAwaken(_HeroNum) < SingleTon<TableMgr>.Instance.GetHeroMaxAwaken(_HeroNum) &&
             SingleTon<PlayerMgr>.Instance.UseResource(SingleTon<TableMgr>.Instance.GetAwakenItem(_HeroNum), (int)GetHeroAwakenItem(_HeroNum)) == true)
         {
             SingleTon<PlayerMgr>.Instance.AddHeroAwaken(_HeroNum);

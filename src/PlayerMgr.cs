@@ -705,16 +705,21 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		_HeroLv[_HeroNum] = _Lv;
 		_HeroGrade[_HeroNum] = _Grade;
 		_HeroAwaken[_HeroNum] = _Awaken;
+		UpdateConnectionCheck();
 	}
 
 	/// <summary>
-	/// A new hero starts at level 0 with the table's grade and awaken, and true is returned; false
-	/// means the player already had it. _Log is the reason the server logs (H_Log).
+	/// A new hero starts at level 0 with the table's grade and awaken, and true is returned. A hero
+	/// the player already has turns into the pieces its summon costs (their count is sent), and
+	/// false is returned. _Log is the reason the server logs (H_Log).
 	/// </summary>
 	public bool AddHero(int _HeroNum, int _Log, bool _Update)
 	{
 		if (GetHeroLv(_HeroNum) >= 0)
-			throw new System.NotImplementedException("issue 5");
+		{
+			AddResource(SingleTon<TableMgr>.Instance.GetAwakenItem(_HeroNum), SingleTon<HeroInfoMgr>.Instance.GetHeroSummonItem(_HeroNum), true);
+			return false;
+		}
 
 		SetHero(_HeroNum, 0, SingleTon<TableMgr>.Instance.GetGrade(_HeroNum), SingleTon<TableMgr>.Instance.GetAwaken(_HeroNum));
 
@@ -1090,8 +1095,14 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		this._Fairy = _Fairy;
 	}
 
+	/// <summary>
+	/// Chooses a fairy of the album; one the player does not have can't be chosen.
+	/// </summary>
 	public void SelectFairy(int _Num)
 	{
+		if (!GetHasFairyAlbum(_Num))
+			return;
+
 		_Fairy = _Num;
 		SingleTon<NetworkMgr>.Instance.UpdatePlayerFairy();
 	}
@@ -1174,28 +1185,24 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 	}
 
 	/// <summary>
-	/// Pays the gold of every work cycle the fairy has finished since its work began and moves
-	/// the start on by those cycles, keeping the unfinished one. Before any work began (time 0)
-	/// nothing is paid.
+	/// Adds to the album every fairy whose best stage and rebirths the player has reached, and
+	/// sends the album when one joined. The fairy's gold is paid by HeroAndFairyMgr.
 	/// </summary>
 	public void AutoCollectFairy()
 	{
-		if (_FairyLv < 0 || _FairyWorkTime == 0)
-			return;
+		bool _Added = false;
 
-		double _Time = GetFairyTime();
+		for (int i = 0; i < SingleTon<TableMgr>.Instance.GetFairyAlbumCount(); i++)
+		{
+			if (!_FairyAlbum.Contains(i) && GetAchievementValue((int)E_Achievement.Stage, 7) >= SingleTon<TableMgr>.Instance.GetFairyStage(i) && _Resurrection >= SingleTon<TableMgr>.Instance.GetFairyResurrection(i))
+			{
+				_FairyAlbum.Add(i);
+				_Added = true;
+			}
+		}
 
-		if (_Time <= 0)
-			return;
-
-		int _Cycles = (int)System.Math.Floor((SingleTon<SystemMgr>.Instance.GetTimestamp() - _FairyWorkTime) / _Time);
-
-		if (_Cycles <= 0)
-			return;
-
-		AddResource((int)E_Resource.Gold, GetFairyReward() * _Cycles, true);
-		_FairyWorkTime += _Cycles * _Time;
-		SingleTon<NetworkMgr>.Instance.UpdatePlayerFairyWork();
+		if (_Added)
+			SingleTon<NetworkMgr>.Instance.UpdateFairyAlbum();
 	}
 
 	public int GetFairyAlbumCount()
@@ -1620,6 +1627,31 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 
 		if (_Update)
 			SingleTon<NetworkMgr>.Instance.UpdateConnection(_PE_IDX);
+
+		UpdateConnectionCheck();
+	}
+
+	/// <summary>
+	/// Sets _ConnectionCheck, the HUD's badge: a hero team (party effect type 2) whose heroes the
+	/// player all has and whose reward is unclaimed.
+	/// </summary>
+	private void UpdateConnectionCheck()
+	{
+		_ConnectionCheck = false;
+
+		for (int n = 0; n < SingleTon<TableMgr>.Instance.GetPartyEffectCnt(2); n++)
+		{
+			int _PE_IDX = SingleTon<TableMgr>.Instance.GetPartyEffectIDX(2, n);
+			bool _Check = CheckConnection(_PE_IDX);
+
+			for (int i = 0; i < SingleTon<TableMgr>.Instance.GetPartyEffectTargetCnt(_PE_IDX); i++)
+			{
+				if (GetHeroLv(SingleTon<TableMgr>.Instance.GetPartyEffectTarget(_PE_IDX, i)) < 0)
+					_Check = false;
+			}
+
+			_ConnectionCheck |= _Check;
+		}
 	}
 
 	// Tutorials: the step each started tutorial has reached.

@@ -28,6 +28,7 @@ public class TableMgr : SingleTon<TableMgr>
 	private List<Dictionary<string, string>> _PlayerSkill = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Fairy = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Event = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _HeroInfo = new List<Dictionary<string, string>>();
 
 	// Rows in the file's order, whose position is the ID: Table/Skill by skill ID, Table/Stage by
 	// the stage in the episode, Table/Level by player level.
@@ -69,6 +70,7 @@ public class TableMgr : SingleTon<TableMgr>
 		_PlayerSkill = ReadTable("Table/PlayerSkill");
 		_Fairy = ReadTable("Table/Fairy");
 		_Event = ReadTable("Table/Event");
+		_HeroInfo = ReadTable("Table/HeroInfo");
 		_Skill = ReadTable("Table/Skill");
 		_StageTable = ReadTable("Table/Stage");
 		_Level = ReadTable("Table/Level");
@@ -742,61 +744,75 @@ public class TableMgr : SingleTon<TableMgr>
 		return ToInt(_Episode[episode % _Episode.Count], "BossHpMultiply") + 1000 * (episode / _Episode.Count);
 	}
 
-	// **** Heroes: names, grades, items and level-up costs (issue 5)
+	// **** Heroes: Table/HeroInfo, by ID, one row a hero the player can own. A hero starts at Grade
+	// and the Awaken of Table/Hero, and goes up to MaxGrade and MaxAwaken; its pieces are resource
+	// AwakenItem (-1: no pieces, not listed) and its grade items resource UpgradeItem. Level _LV
+	// to the next costs Cost gold, times 1 + CostPer / 1000 for each level before.
 
 	public string GetHeroName(UILabel _Label, int _HeroNum)
 	{
 		return GetLanguage(_Label, GetUnitInt(_HeroNum, "Name", -1));
 	}
 
+	private int GetHeroInfo(int _HeroNum, string _Column, int _Default)
+	{
+		Dictionary<string, string> row = FindRow(_HeroInfo, _HeroNum);
+		return (row != null ? ToInt(row, _Column) : _Default);
+	}
+
 	public string GetHeroDescription(UILabel _Label, int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetLanguage(_Label, GetHeroInfo(_HeroNum, "Description", -1));
 	}
 
 	public int GetGrade(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_TableNum, "Grade", 0);
 	}
 
 	public int GetHeroMaxGrade(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_HeroNum, "MaxGrade", 0);
 	}
 
 	public int GetHeroMaxAwaken(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_HeroNum, "MaxAwaken", 0);
 	}
 
 	public int GetAwakenItem(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_HeroNum, "AwakenItem", -1);
 	}
 
+	/// <summary>
+	/// The hero whose pieces resource _ItemIDX is, or -1.
+	/// </summary>
 	public int GetAwakenItemToHeroIDX(int _ItemIDX)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = _HeroInfo.Find((Dictionary<string, string> _Row) => { return ToInt(_Row, "AwakenItem") == _ItemIDX; });
+		return (row != null && _ItemIDX >= 0 ? ToInt(row, "ID") : -1);
 	}
 
 	public int GetUpgradeItem(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_HeroNum, "UpgradeItem", -1);
 	}
 
 	public double GetCost(int _Num)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_Num, "Cost", 0);
 	}
 
 	public double GetCostPer(int _Num)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_Num, "CostPer", 0);
 	}
 
 	// **** Fairy: Table/Fairy, one row a fairy of the album, by its number _Num (the album's
 	// order). A fairy works cycles of Time seconds, each paying Reward + AddReward * level gold; a
-	// level costs Cost + AddCost * level gold, up to MaxLv.
+	// level costs Cost + AddCost * level gold, up to MaxLv. It joins the album once the best stage
+	// has reached Stage and the rebirths Resurrection.
 
 	public int GetFairyAlbumCount()
 	{
@@ -860,6 +876,18 @@ public class TableMgr : SingleTon<TableMgr>
 		return (row != null ? ToInt(row, "Cost") + (double)ToInt(row, "AddCost") * _Lv : 0);
 	}
 
+	public int GetFairyStage(int _Num)
+	{
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? ToInt(row, "Stage") : 0);
+	}
+
+	public int GetFairyResurrection(int _Num)
+	{
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? ToInt(row, "Resurrection") : 0);
+	}
+
 	private Dictionary<string, string> GetFairyRow(int _Num)
 	{
 		return (_Num >= 0 && _Num < _Fairy.Count ? _Fairy[_Num] : null);
@@ -870,6 +898,20 @@ public class TableMgr : SingleTon<TableMgr>
 	// effect asks for ("0,0" = two heroes of race 0); Ability and Value are the buff (Value per
 	// mille for a rate); a hero team (type 2) pays RewardCount of resource RewardIDX once, when the
 	// player has all its heroes.
+
+	/// <summary>
+	/// The party effects of type _Type, and the ID of the _Num-th of them, in the table's order.
+	/// </summary>
+	public int GetPartyEffectCnt(int _Type)
+	{
+		return _PartyEffect.FindAll((Dictionary<string, string> _Row) => { return ToInt(_Row, "Type") == _Type; }).Count;
+	}
+
+	public int GetPartyEffectIDX(int _Type, int _Num)
+	{
+		List<Dictionary<string, string>> rows = _PartyEffect.FindAll((Dictionary<string, string> _Row) => { return ToInt(_Row, "Type") == _Type; });
+		return (_Num >= 0 && _Num < rows.Count ? ToInt(rows[_Num], "ID") : -1);
+	}
 
 	public string GetPartyEffectName(UILabel _Label, int _PE_IDX)
 	{

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The team colour (party effect) list, Show(tab) opening a tab; _Selected is the tab shown, and
-/// on tab 2, the hero teams, TeamColorItem offers each team's reward.
+/// on tab 2, the hero teams, TeamColorItem offers each team's reward. The tabs are the party
+/// effect types: 0 races, 1 classes, 2 heroes.
 /// </summary>
 public class TeamColorMgr : ScrollPopup<TeamColorMgr>
 {
@@ -11,7 +12,34 @@ public class TeamColorMgr : ScrollPopup<TeamColorMgr>
 
 	public void Show(int _Tab)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Open();
+		SetScreen(_Tab);
+	}
+
+	private void SetScreen(int _Tab)
+	{
+		_Selected = _Tab;
+		_DynamicScroll[0].SetCnt(SingleTon<TableMgr>.Instance.GetPartyEffectCnt(_Tab));
+		_DynamicScroll[0].SetList();
+		_DynamicScroll[0].PositionReset();
+	}
+
+	public void Tab_Race()
+	{
+		SingleTon<SystemMgr>.Instance._FX[0].Play();
+		SetScreen(0);
+	}
+
+	public void Tab_Class()
+	{
+		SingleTon<SystemMgr>.Instance._FX[0].Play();
+		SetScreen(1);
+	}
+
+	public void Tab_Hero()
+	{
+		SingleTon<SystemMgr>.Instance._FX[0].Play();
+		SetScreen(2);
 	}
 
 	/// <summary>
@@ -19,7 +47,7 @@ public class TeamColorMgr : ScrollPopup<TeamColorMgr>
 	/// </summary>
 	public int GetTeamColorIDX(int _Num)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return SingleTon<TableMgr>.Instance.GetPartyEffectIDX(_Selected, _Num);
 	}
 
 	public void Click_Close()

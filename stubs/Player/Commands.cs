@@ -51,8 +51,8 @@ namespace Player
 		}
 
 		/// <summary>
-		/// `Manager Method [argument]`, `Manager row Method [argument]` or `Manager input n text`;
-		/// returns an error text, or null.
+		/// `Manager Method [argument]`, `Manager row Method [argument]`, `Manager input n text` or
+		/// `Manager select n item` (a choice of a popup list); returns an error text, or null.
 		/// </summary>
 		public static string Tap(string[] _Words)
 		{
@@ -69,6 +69,17 @@ namespace Player
 				if (n >= inputs.Length)
 					return _Words[0] + " has no input " + n + ".";
 				inputs[n].value = string.Join(" ", _Words.Skip(3));
+				return null;
+			}
+
+			if (_Words[1] == "select" && _Words.Length >= 3)
+			{
+				UIPopupList[] lists = manager.GetComponentsInChildren<UIPopupList>();
+				int n = int.Parse(_Words[2]);
+				string item = string.Join(" ", _Words.Skip(3));
+				if (n >= lists.Length || !lists[n].items.Contains(item))
+					return _Words[0] + " has no list " + n + " offering " + item + ".";
+				lists[n].value = item;
 				return null;
 			}
 
@@ -148,6 +159,9 @@ namespace Player
 						break;
 					case UIButton button:
 						lines.Add("  [" + button.name + (button.isEnabled ? "" : ": off") + "]");
+						break;
+					case UIPopupList list when list.value != null:
+						lines.Add("  [" + list.name + ": " + list.value + "]");
 						break;
 					case UISprite sprite when !string.IsNullOrEmpty(sprite.spriteName) && sprite.spriteName != "Empty":
 						lines.Add("  <" + sprite.spriteName + ">");

@@ -35,6 +35,9 @@ namespace Player
 					foreach (Type kept in new Type[] { typeof(SystemMgr), typeof(ConfigMgr), typeof(NetworkMgr), typeof(PrefsMgr), typeof(TableMgr), typeof(PlayerMgr), typeof(ResourceMgr), typeof(PopupMgr), typeof(ADColonyMgr) })
 						new GameObject(kept.Name, typeof(DontDestroyObject), kept);
 					Make(typeof(ReadyUIMgr));
+					// Panels of the UI root whose Start or Update the game relies on before they are first shown.
+					Make(typeof(HeroAndFairyMgr));
+					Make(typeof(HeroViewMgr));
 					break;
 				case "Title":
 					Make(typeof(TitleUIMgr));
@@ -116,8 +119,10 @@ namespace Player
 		{
 			// A scroll list is a clipped NGUI panel.
 			_Scroll.gameObject.AddComponent<UIPanel>();
-			Transform owner = _Scroll.transform.parent;
-			MonoBehaviour popup = owner == null ? null : owner.GetComponent<MonoBehaviour>();
+			// The list sits on a panel of its popup.
+			MonoBehaviour popup = null;
+			for (Transform owner = _Scroll.transform.parent; owner != null && popup == null; owner = owner.parent)
+				popup = owner.GetComponent<MonoBehaviour>();
 			if (popup == null || !_RowTypes.TryGetValue(popup.GetType().Name + _Scroll.name.Replace("_DynamicScroll", ""), out Type row))
 				return;
 			UnityEngine.Object.Destroy(_Scroll._Item);
@@ -155,6 +160,18 @@ namespace Player
 					if (hud is StageUIMgr stage)
 						stage._BossEffect.onFinished.Add(new EventDelegate(stage, "BossEffectEnd"));
 					break;
+				case HeroListMgr heroList:
+					heroList._PopupList[0].onChange.Add(new EventDelegate(heroList, "Change_Type"));
+					heroList._PopupList[1].onChange.Add(new EventDelegate(heroList, "Change_Race"));
+					break;
+				case HeroViewMgr heroView:
+					heroView._PopupList[0].onChange.Add(new EventDelegate(heroView, "Change_Type"));
+					heroView._PopupList[1].onChange.Add(new EventDelegate(heroView, "Change_Race"));
+					break;
+				case HeroInfoMgr heroInfo:
+					// The touch area over the model.
+					new GameObject("HeroInfoCtl", typeof(HeroInfoCtl)).transform.SetParent(heroInfo._Visible[0].transform);
+					break;
 				case BottomUIMgr bottom:
 					bottom._BottomBackground.onFinished.Add(new EventDelegate(bottom, "BottomBackgroundEnd"));
 					break;
@@ -187,13 +204,15 @@ namespace Player
 
 		/// <summary>
 		/// Where the placeholders of a component's fields go: a popup's widgets sit on its first
-		/// panel, so they are hidden, and stop, while the popup is closed.
+		/// panel, so they are hidden, and stop, while the popup is closed; a row's on its content.
 		/// </summary>
 		public static Transform PlaceholderParent(Component _Owner)
 		{
 			FieldInfo visible = _Owner.GetType().GetField("_Visible");
 			if (visible != null && visible.GetValue(_Owner) is GameObject[] panels && panels.Length > 0 && panels[0] != null)
 				return panels[0].transform;
+			if (visible != null && visible.GetValue(_Owner) is GameObject content)
+				return content.transform;
 			return null;
 		}
 
@@ -218,6 +237,16 @@ namespace Player
 				case "OpponentListItem._Empty":
 				case "HeroAndFairyMgr._HeroLvUpItems":
 					return 4;
+				case "PartyMgr._PartyItem":
+				case "TeamColorItem._Textures":
+					return 4;
+				case "ScrollObj1._Face":
+				case "ScrollObj1._Race":
+				case "ScrollObj1._Class":
+					return 5;
+				case "HeroInfoMgr._Star":
+				case "SummonEffectMgr._Starts":
+					return 6;
 				case "BottomUIMgr._BottomButton":
 					return 5;
 				case "StoreMgr._DynamicScroll":
