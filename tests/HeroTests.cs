@@ -330,12 +330,19 @@ public class HeroTests : System.IDisposable
 		Assert.True(Harness.IsOpen<HeroAwakeEffectMgr>() && Harness.IsOpen<UpgradeResultMgr>());
 		Assert.Contains("10%", Screen());
 
-		Player.SetHero(0, 0, 4, 5);
+		Restart();
+		Assert.Equal(new[] { 1, 1 }, new[] { Player.GetHeroAwaken(0), Player.GetHeroGrade(0) });
+
+		// The sixth star plays the summon; then both caps hold.
+		SingleTon<HeroInfoMgr>.Instance.Show(0);
+		Player.SetHero(0, 0, 4, 4);
+		Player.SetResource(10, 210);
+		Harness.Tap("HeroInfoMgr Click_Awaken");
+		Assert.True(Harness.IsOpen<SummonEffectMgr>());
+		Player.SetResource(10, 1000);
 		Harness.Tap("HeroInfoMgr Click_Awaken");
 		Harness.Tap("HeroInfoMgr Click_Upgrade");
-		Assert.Equal(new[] { 5, 4, 70, 75 }, new[] { Player.GetHeroAwaken(0), Player.GetHeroGrade(0), (int)Player.GetResource(10), (int)Player.GetResource(4) });
-		Restart();
-		Assert.Equal(1, Player.GetHeroAwaken(0));
+		Assert.Equal(new[] { 5, 4, 1000, 75 }, new[] { Player.GetHeroAwaken(0), Player.GetHeroGrade(0), (int)Player.GetResource(10), (int)Player.GetResource(4) });
 	}
 
 	[Fact]

@@ -158,7 +158,9 @@ namespace Player
 						lines.Add("  " + label.text.Trim().Replace("\n", " / "));
 						break;
 					case UIButton button:
-						lines.Add("  [" + button.name + (button.isEnabled ? "" : ": off") + "]");
+						// The game also marks a button off by its sprite (Button_006, Button_007).
+						bool off = !button.isEnabled || button.normalSprite == "Button_006" || button.normalSprite == "Button_007";
+						lines.Add("  [" + button.name + (off ? ": off" : "") + "]");
 						break;
 					case UIPopupList list when list.value != null:
 						lines.Add("  [" + list.name + ": " + list.value + "]");

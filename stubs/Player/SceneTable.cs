@@ -240,6 +240,8 @@ namespace Player
 				case "PartyMgr._PartyItem":
 				case "TeamColorItem._Textures":
 					return 4;
+				case "HeroInfoMgr._Buttons":
+					return 3;
 				case "ScrollObj1._Face":
 				case "ScrollObj1._Race":
 				case "ScrollObj1._Class":
