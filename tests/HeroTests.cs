@@ -232,16 +232,17 @@ public class HeroTests : System.IDisposable
 		Harness.Tap("FairyAlbumMgr 1 Click_Change");
 		Assert.Equal(0, Player.GetFairy());
 
-		// A boss win at stage 99 collects the fairy of stage 100.
+		// The login collects the fairy of stage 100, as a boss win there does.
 		Player.SetStage(100, true);
-		Player.AutoCollectFairy();
+		Restart();
+		Assert.True(Harness.RunUntil(() => Account.Tables["FairyAlbum"].Count == 2, 10));
+		Harness.Tap("BottomUIMgr Click_Hero");
 		Harness.Tap("HeroAndFairyMgr Click_FairyAlbum");
 		Harness.Tap("FairyAlbumMgr 1 Click_Change");
 		Assert.Equal(1, Player.GetFairy());
 		Assert.Contains("Brings 50 gold every 300s.", Screen());
 		Restart();
 		Assert.Equal(1, Player.GetFairy());
-		Assert.True(Player.GetHasFairyAlbum(1));
 	}
 
 	[Fact]
