@@ -35,6 +35,9 @@ namespace Player
 					foreach (Type kept in new Type[] { typeof(SystemMgr), typeof(ConfigMgr), typeof(NetworkMgr), typeof(PrefsMgr), typeof(TableMgr), typeof(PlayerMgr), typeof(ResourceMgr), typeof(PopupMgr), typeof(ADColonyMgr), typeof(OpponentMgr), typeof(UnityIAPMgr), typeof(OneStoreMgr) })
 						new GameObject(kept.Name, typeof(DontDestroyObject), kept);
 					Make(typeof(ReadyUIMgr));
+					// Panels of the UI root whose Start or Update the game relies on before they are first shown.
+					Make(typeof(HeroAndFairyMgr));
+					Make(typeof(HeroViewMgr));
 					break;
 				case "Title":
 					Make(typeof(TitleUIMgr));
@@ -185,6 +188,18 @@ namespace Player
 					if (hud is StageUIMgr stage)
 						stage._BossEffect.onFinished.Add(new EventDelegate(stage, "BossEffectEnd"));
 					break;
+				case HeroListMgr heroList:
+					heroList._PopupList[0].onChange.Add(new EventDelegate(heroList, "Change_Type"));
+					heroList._PopupList[1].onChange.Add(new EventDelegate(heroList, "Change_Race"));
+					break;
+				case HeroViewMgr heroView:
+					heroView._PopupList[0].onChange.Add(new EventDelegate(heroView, "Change_Type"));
+					heroView._PopupList[1].onChange.Add(new EventDelegate(heroView, "Change_Race"));
+					break;
+				case HeroInfoMgr heroInfo:
+					// The touch area over the model.
+					new GameObject("HeroInfoCtl", typeof(HeroInfoCtl)).transform.SetParent(heroInfo._Visible[0].transform);
+					break;
 				case BottomUIMgr bottom:
 					bottom._BottomBackground.onFinished.Add(new EventDelegate(bottom, "BottomBackgroundEnd"));
 					// Each button carries its name (Heroes, Resurrection, Equipment, Challenge, Colosseum).
@@ -256,13 +271,15 @@ namespace Player
 
 		/// <summary>
 		/// Where the placeholders of a component's fields go: a popup's widgets sit on its first
-		/// panel, so they are hidden, and stop, while the popup is closed.
+		/// panel, so they are hidden, and stop, while the popup is closed; a row's on its content.
 		/// </summary>
 		public static Transform PlaceholderParent(Component _Owner)
 		{
 			FieldInfo visible = _Owner.GetType().GetField("_Visible");
 			if (visible != null && visible.GetValue(_Owner) is GameObject[] panels && panels.Length > 0 && panels[0] != null)
 				return panels[0].transform;
+			if (visible != null && visible.GetValue(_Owner) is GameObject content)
+				return content.transform;
 			return null;
 		}
 
@@ -287,6 +304,18 @@ namespace Player
 				case "OpponentListItem._Empty":
 				case "HeroAndFairyMgr._HeroLvUpItems":
 					return 4;
+				case "PartyMgr._PartyItem":
+				case "TeamColorItem._Textures":
+					return 4;
+				case "HeroInfoMgr._Buttons":
+					return 3;
+				case "ScrollObj1._Face":
+				case "ScrollObj1._Race":
+				case "ScrollObj1._Class":
+					return 5;
+				case "HeroInfoMgr._Star":
+				case "SummonEffectMgr._Starts":
+					return 6;
 				case "BottomUIMgr._BottomButton":
 					return 5;
 				case "ArtifactMgr._AwakenArtifactSlot":
