@@ -251,7 +251,7 @@ namespace GameServer
 					// The client adds a drawn hero without telling the server, so the server keeps
 					// it: a new one at level 0 with its table's grade and stars, as AddHero makes it.
 					if (_Row[0] == 1 && _Account != null && _Account.Row("Hero", "H_IDX", _Row[1]) == null)
-						_Account.Tables["Hero"].Add(new Dictionary<string, double>() { { "H_IDX", _Row[1] }, { "H_Lv", 0 }, { "H_Grade", HeroCell(_Row[1], "Grade") }, { "H_Awaken", HeroCell(_Row[1], "Awaken") } });
+						_Account.Tables["Hero"].Add(new Dictionary<string, double>() { { "H_IDX", _Row[1] }, { "H_Lv", 0 }, { "H_Grade", Cell("Table/HeroInfo", _Row[1], "Grade") }, { "H_Awaken", Cell("Table/Hero", _Row[1], "Awaken") } });
 				}
 				_Data["Gacha"] = _Draws;
 				break;
@@ -389,12 +389,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A column of a hero's row in the game's Table/Hero, which the server holds too; 0 when the
-		/// table has no such column.
+		/// A cell of the row _ID of one of the game's tables, which the server holds too; 0 when
+		/// there is no such cell.
 		/// </summary>
-		static int HeroCell(int _ID, string _Column)
+		static int Cell(string _Table, int _ID, string _Column)
 		{
-			string[] _Lines = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Table/Hero").text.Split('\n');
+			string[] _Lines = UnityEngine.Resources.Load<UnityEngine.TextAsset>(_Table).text.Split('\n');
 			int _At = Array.IndexOf(_Lines[0].TrimEnd('\r').Split('\t'), _Column);
 			foreach (string _Line in _Lines)
 			{
