@@ -174,7 +174,7 @@ namespace Player
 					tool._Path = "/";
 					break;
 				case SystemMgr system:
-					system._LanguageList = new List<SystemLanguage> { SystemLanguage.English, SystemLanguage.Korean };
+					system._LanguageList = new List<SystemLanguage> { SystemLanguage.Korean, SystemLanguage.English };
 					system._Version = 1;
 					break;
 				case PrologueTextMgr prologue:
