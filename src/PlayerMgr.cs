@@ -536,7 +536,10 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		return GetStoreDailyCnt(_PackageID) <= 0;
 	}
 
-	public void SetStoreDaily(int _PackageID, int _Cnt, bool _Update = false)
+	/// <summary>
+	/// A purchase sets the days and tells the server; Login passes false.
+	/// </summary>
+	public void SetStoreDaily(int _PackageID, int _Cnt, bool _Update = true)
 	{
 		_StoreDaily[_PackageID] = _Cnt;
 
@@ -560,9 +563,12 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		SingleTon<NetworkMgr>.Instance.UpdateResetItem(_RI_IDX, _Value);
 	}
 
+	/// <summary>
+	/// A package's gold grows with the player: its value counts clears of the player's stage.
+	/// </summary>
 	public double GetRewardGoldWhenBuyProduct(int _PackageID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return SingleTon<TableMgr>.Instance.GetPackageValue(_PackageID, _Num) * SingleTon<TableMgr>.Instance.GetStageGold(_Stage);
 	}
 
 	/// <summary>
@@ -706,16 +712,21 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		_HeroLv[_HeroNum] = _Lv;
 		_HeroGrade[_HeroNum] = _Grade;
 		_HeroAwaken[_HeroNum] = _Awaken;
+		UpdateConnectionCheck();
 	}
 
 	/// <summary>
-	/// A new hero starts at level 0 with the table's grade and awaken, and true is returned; false
-	/// means the player already had it. _Log is the reason the server logs (H_Log).
+	/// A new hero starts at level 0 with the table's grade and awaken, and true is returned. A hero
+	/// the player already has turns into the pieces its summon costs (their count is sent), and
+	/// false is returned. _Log is the reason the server logs (H_Log).
 	/// </summary>
 	public bool AddHero(int _HeroNum, int _Log, bool _Update)
 	{
 		if (GetHeroLv(_HeroNum) >= 0)
-			throw new System.NotImplementedException("issue 5");
+		{
+			AddResource(SingleTon<TableMgr>.Instance.GetAwakenItem(_HeroNum), SingleTon<HeroInfoMgr>.Instance.GetHeroSummonItem(_HeroNum), true);
+			return false;
+		}
 
 		SetHero(_HeroNum, 0, SingleTon<TableMgr>.Instance.GetGrade(_HeroNum), SingleTon<TableMgr>.Instance.GetAwaken(_HeroNum));
 
@@ -1094,8 +1105,14 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		this._Fairy = _Fairy;
 	}
 
+	/// <summary>
+	/// Chooses a fairy of the album; one the player does not have can't be chosen.
+	/// </summary>
 	public void SelectFairy(int _Num)
 	{
+		if (!GetHasFairyAlbum(_Num))
+			return;
+
 		_Fairy = _Num;
 		SingleTon<NetworkMgr>.Instance.UpdatePlayerFairy();
 	}
@@ -1178,28 +1195,24 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 	}
 
 	/// <summary>
-	/// Pays the gold of every work cycle the fairy has finished since its work began and moves
-	/// the start on by those cycles, keeping the unfinished one. Before any work began (time 0)
-	/// nothing is paid.
+	/// Adds to the album every fairy whose best stage and rebirths the player has reached, and
+	/// sends the album when one joined. The fairy's gold is paid by HeroAndFairyMgr.
 	/// </summary>
 	public void AutoCollectFairy()
 	{
-		if (_FairyLv < 0 || _FairyWorkTime == 0)
-			return;
+		bool _Added = false;
 
-		double _Time = GetFairyTime();
+		for (int i = 0; i < SingleTon<TableMgr>.Instance.GetFairyAlbumCount(); i++)
+		{
+			if (!_FairyAlbum.Contains(i) && GetAchievementValue((int)E_Achievement.Stage, 7) >= SingleTon<TableMgr>.Instance.GetFairyStage(i) && _Resurrection >= SingleTon<TableMgr>.Instance.GetFairyResurrection(i))
+			{
+				_FairyAlbum.Add(i);
+				_Added = true;
+			}
+		}
 
-		if (_Time <= 0)
-			return;
-
-		int _Cycles = (int)System.Math.Floor((SingleTon<SystemMgr>.Instance.GetTimestamp() - _FairyWorkTime) / _Time);
-
-		if (_Cycles <= 0)
-			return;
-
-		AddResource((int)E_Resource.Gold, GetFairyReward() * _Cycles, true);
-		_FairyWorkTime += _Cycles * _Time;
-		SingleTon<NetworkMgr>.Instance.UpdatePlayerFairyWork();
+		if (_Added)
+			SingleTon<NetworkMgr>.Instance.UpdateFairyAlbum();
 	}
 
 	public int GetFairyAlbumCount()
@@ -1267,6 +1280,15 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		this._Floor = _Floor;
 	}
 
+	/// <summary>
+	/// One more floor cleared.
+	/// </summary>
+	public void AddFloor()
+	{
+		_Floor++;
+		SingleTon<NetworkMgr>.Instance.UpdatePlayerFloor();
+	}
+
 	public void ResetFloor()
 	{
 		_Floor = 0;
@@ -1288,14 +1310,40 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		this._Dungeon = _Dungeon;
 	}
 
+	/// <summary>
+	/// The entries the server gives back each day.
+	/// </summary>
 	public int GetMaxDungeon()
 	{
-		throw new System.NotImplementedException("issue 9");
+		return 3;
 	}
 
+	/// <summary>
+	/// True while the dungeon is open on the server's day of the week.
+	/// </summary>
 	public bool GetDungeonEnableEntrance(int _DungeonIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return SingleTon<TableMgr>.Instance.GetDungeonOpen(_DungeonIDX, SingleTon<SystemMgr>.Instance.GetServerWeek());
+	}
+
+	/// <summary>
+	/// Spends an entry of the dungeon: a daily one while it is open and one is left, as
+	/// DungeonContentItem offers them first, otherwise an extra entry of its content.
+	/// </summary>
+	public void UseDungeon(int _DungeonIDX)
+	{
+		int _Content = SingleTon<TableMgr>.Instance.GetDungeonContent(_DungeonIDX);
+
+		if (_Dungeon > 0 && GetDungeonEnableEntrance(_DungeonIDX))
+		{
+			_Dungeon--;
+			SingleTon<NetworkMgr>.Instance.UpdatePlayerDungeon();
+		}
+		else if (GetDungeonEEntranceCount(_Content) > 0)
+		{
+			_DungeonEEntranceCount[_Content]--;
+			SingleTon<NetworkMgr>.Instance.UpdatePlayerDungeonE(_Content);
+		}
 	}
 
 	/// <summary>
@@ -1410,9 +1458,27 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		this._SaveLast = _SaveLast;
 	}
 
+	/// <summary>
+	/// Pays last season's reward (ColosseumInfoMgr's receive button): the tier the final score
+	/// reached pays once, and the result is cleared here and on the server (UpdatePlayerCRank).
+	/// </summary>
 	public void GetSaveRank()
 	{
-		throw new System.NotImplementedException("issue 10");
+		int _RewardIDX = SingleTon<TableMgr>.Instance.GetColosseumRewardIDX(_SaveScore);
+
+		if (_SaveRank < 0 || _RewardIDX < 0)
+		{
+			SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 10000);
+			return;
+		}
+
+		int _RewardCount = SingleTon<TableMgr>.Instance.GetColosseumRewardCount(_SaveScore);
+		string _Info = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 10001), _SaveRank, _SaveLast, _SaveScore);
+
+		AddResource(_RewardIDX, _RewardCount, true);
+		SetSaveRank(-1, 0, -1);
+		SingleTon<NetworkMgr>.Instance.UpdatePlayerCRank();
+		SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, _Info, 0, _RewardIDX, _RewardCount);
 	}
 
 	// Resurrection
@@ -1434,21 +1500,30 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 	}
 
 	/// <summary>
-	/// Rebirth opens once ten episodes (stage 100) are reached.
+	/// Rebirth opens once it pays stones.
 	/// </summary>
 	public bool GetEnableResurrection()
 	{
-		return _Stage >= 100;
+		int _BaseValue, _BonusValue;
+		GetReceivableResurrectionStone(out _BaseValue, out _BonusValue);
+
+		return _BaseValue > 0;
 	}
 
 	public void GetReceivableResurrectionStone(out int _BaseValue, out int _BonusValue)
 	{
-		throw new System.NotImplementedException("issue 10");
+		GetReceivableResurrectionStone(out _BaseValue, out _BonusValue, 0, 0);
 	}
 
+	/// <summary>
+	/// The stones a rebirth pays: from stage 100 on, a stone for each episode reached (stage / 10);
+	/// the bonus is the player skills' rate of it, plus it again after an ad and twice for the
+	/// diamond rebirth.
+	/// </summary>
 	public void GetReceivableResurrectionStone(out int _BaseValue, out int _BonusValue, int _IsAdsReward, int _IsDiamondReward)
 	{
-		throw new System.NotImplementedException("issue 10");
+		_BaseValue = (_Stage >= 100 ? _Stage / 10 : 0);
+		_BonusValue = (int)(_BaseValue * GetPlayerSkillBuff(AbilityType.AddResStoneRate) / 1000f) + _BaseValue * _IsAdsReward + _BaseValue * 2 * _IsDiamondReward;
 	}
 
 	// Achievements: a value per (category, type), a checker per (category, number).
@@ -1644,6 +1719,31 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 
 		if (_Update)
 			SingleTon<NetworkMgr>.Instance.UpdateConnection(_PE_IDX);
+
+		UpdateConnectionCheck();
+	}
+
+	/// <summary>
+	/// Sets _ConnectionCheck, the HUD's badge: a hero team (party effect type 2) whose heroes the
+	/// player all has and whose reward is unclaimed.
+	/// </summary>
+	private void UpdateConnectionCheck()
+	{
+		_ConnectionCheck = false;
+
+		for (int n = 0; n < SingleTon<TableMgr>.Instance.GetPartyEffectCnt(2); n++)
+		{
+			int _PE_IDX = SingleTon<TableMgr>.Instance.GetPartyEffectIDX(2, n);
+			bool _Check = CheckConnection(_PE_IDX);
+
+			for (int i = 0; i < SingleTon<TableMgr>.Instance.GetPartyEffectTargetCnt(_PE_IDX); i++)
+			{
+				if (GetHeroLv(SingleTon<TableMgr>.Instance.GetPartyEffectTarget(_PE_IDX, i)) < 0)
+					_Check = false;
+			}
+
+			_ConnectionCheck |= _Check;
+		}
 	}
 
 	// Tutorials: the step each started tutorial has reached.
@@ -1724,6 +1824,20 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		int _HeroNum = _ExplorationHero[_Num][_Slot];
 		_ExplorationHero[_Num].RemoveAt(_Slot);
 		SingleTon<NetworkMgr>.Instance.DeleteExplorationHero(_Num, _HeroNum);
+	}
+
+	/// <summary>
+	/// Lights the HUD's exploration badge while a site has finished and waits to be collected.
+	/// </summary>
+	private void Update()
+	{
+		_ExplorationCheck = false;
+
+		foreach (double _Time in _ExplorationTime.Values)
+		{
+			if (_Time > 0 && _Time < SingleTon<SystemMgr>.Instance.GetTimestamp())
+				_ExplorationCheck = true;
+		}
 	}
 
 	/// <summary>

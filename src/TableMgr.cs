@@ -28,19 +28,25 @@ public class TableMgr : SingleTon<TableMgr>
 	private List<Dictionary<string, string>> _PlayerSkill = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Fairy = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Event = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _HeroInfo = new List<Dictionary<string, string>>();
+
+	// Rows by ID: Table/Exploration by site, Table/RewardBox by reward group, Table/Artifact by
+	// artifact type; Table/ColosseumReward one row a tier, best first.
+	private List<Dictionary<string, string>> _Exploration = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _RewardBox = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Artifact = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _ColosseumReward = new List<Dictionary<string, string>>();
 
 	// Rows in the file's order, whose position is the ID: Table/Skill by skill ID, Table/Stage by
 	// the stage in the episode, Table/Level by player level.
 	private List<Dictionary<string, string>> _Skill = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _StageTable = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Level = new List<Dictionary<string, string>>();
-	// Table/Attendance by the day of the calendar; Table/RewardBox by ID.
+	// Table/Attendance by the day of the calendar.
 	private List<Dictionary<string, string>> _Attendance = new List<Dictionary<string, string>>();
-	private List<Dictionary<string, string>> _RewardBox = new List<Dictionary<string, string>>();
 
 	// Rows by ID: Table/Artifact, Table/Awaken_Probability, Table/Grade_Probability and
 	// Table/Upgrade_Result (by grade), Table/Item, Table/Sell; Table/ArtifactAbility by type and slot.
-	private List<Dictionary<string, string>> _Artifact = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _ArtifactAbility = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Awaken_Probability = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _Grade_Probability = new List<Dictionary<string, string>>();
@@ -52,12 +58,25 @@ public class TableMgr : SingleTon<TableMgr>
 	// position in a group is the row's number there.
 	private List<Dictionary<string, string>> _RewardGroup = new List<Dictionary<string, string>>();
 	private List<Dictionary<string, string>> _ChargedItem = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _Package = new List<Dictionary<string, string>>();
+	private List<Dictionary<string, string>> _ResetItem = new List<Dictionary<string, string>>();
 	private List<List<Dictionary<string, string>>> _Achievement = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _EventDay = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Secret_Store = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Store_Normal = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Store_Daily = new List<List<Dictionary<string, string>>>();
 	private List<List<Dictionary<string, string>>> _Store_Achieve = new List<List<Dictionary<string, string>>>();
+	private List<List<Dictionary<string, string>>> _Achievement_Package = new List<List<Dictionary<string, string>>>();
+
+	// Table/Dungeon and Table/Raid by ID and grouped by content; Table/Tower in the file's order.
+	private List<Dictionary<string, string>> _Dungeon = new List<Dictionary<string, string>>();
+	private List<List<Dictionary<string, string>>> _DungeonContent = new List<List<Dictionary<string, string>>>();
+	private List<Dictionary<string, string>> _Raid = new List<Dictionary<string, string>>();
+	private List<List<Dictionary<string, string>>> _RaidType = new List<List<Dictionary<string, string>>>();
+	private List<Dictionary<string, string>> _Tower = new List<Dictionary<string, string>>();
+
+	// The text of difficulty n (dungeons and raids) is this id plus n.
+	private const int _DifficultyName = 9000;
 
 	// **** Loading
 
@@ -82,11 +101,14 @@ public class TableMgr : SingleTon<TableMgr>
 		_PlayerSkill = ReadTable("Table/PlayerSkill");
 		_Fairy = ReadTable("Table/Fairy");
 		_Event = ReadTable("Table/Event");
+		_Exploration = ReadTable("Table/Exploration");
+		_RewardBox = ReadTable("Table/RewardBox");
+		_ColosseumReward = ReadTable("Table/ColosseumReward");
+		_HeroInfo = ReadTable("Table/HeroInfo");
 		_Skill = ReadTable("Table/Skill");
 		_StageTable = ReadTable("Table/Stage");
 		_Level = ReadTable("Table/Level");
 		_Attendance = ReadTable("Table/Attendance");
-		_RewardBox = ReadTable("Table/RewardBox");
 		_Artifact = ReadTable("Table/Artifact");
 		_ArtifactAbility = ReadTable("Table/ArtifactAbility");
 		_Awaken_Probability = ReadTable("Table/Awaken_Probability");
@@ -96,12 +118,20 @@ public class TableMgr : SingleTon<TableMgr>
 		_Sell = ReadTable("Table/Sell");
 		_RewardGroup = ReadTable("Table/RewardGroup");
 		_ChargedItem = ReadTable("Table/ChargedItem");
+		_Package = ReadTable("Table/Package");
+		_ResetItem = ReadTable("Table/ResetItem");
 		_EventDay = GroupRows(_Event, "Day");
 		_Achievement = GroupRows(ReadTable("Table/Achievement"), "Category");
 		_Secret_Store = GroupRows(ReadTable("Table/Secret_Store"), "Tab");
 		_Store_Normal = GroupRows(ReadTable("Table/Store_Normal"), "Tab");
 		_Store_Daily = GroupRows(ReadTable("Table/Store_Daily"), "Tab");
 		_Store_Achieve = GroupRows(ReadTable("Table/Store_Achieve"), "Tab");
+		_Achievement_Package = GroupRows(ReadTable("Table/Achievement_Package"), "Package");
+		_Dungeon = ReadTable("Table/Dungeon");
+		_DungeonContent = GroupRows(_Dungeon, "Content");
+		_Raid = ReadTable("Table/Raid");
+		_RaidType = GroupRows(_Raid, "Type");
+		_Tower = ReadTable("Table/Tower");
 	}
 
 	/// <summary>
@@ -194,6 +224,17 @@ public class TableMgr : SingleTon<TableMgr>
 	{
 		string cell = _Row[_Column].Trim();
 		return (cell.Length > 0 ? int.Parse(cell, System.Globalization.CultureInfo.InvariantCulture) : 0);
+	}
+
+	// A cell listing numbers, comma-separated; an empty cell gives none.
+	private static int[] ToInts(Dictionary<string, string> _Row, string _Column)
+	{
+		string cell = _Row[_Column].Trim();
+
+		if (cell.Length == 0)
+			return new int[0];
+
+		return System.Array.ConvertAll(cell.Split(','), (string _Cell) => { return int.Parse(_Cell.Trim()); });
 	}
 
 	private static float ToFloat(Dictionary<string, string> _Row, string _Column)
@@ -654,18 +695,11 @@ public class TableMgr : SingleTon<TableMgr>
 	private int[] GetStageWave(int _Stage, int _Wave)
 	{
 		Dictionary<string, string> row = GetStageRow(_Stage);
-		string cell;
 
-		if (row == null || !row.TryGetValue("Wave" + _Wave, out cell) || cell.Trim().Length == 0)
+		if (row == null || !row.ContainsKey("Wave" + _Wave))
 			return new int[0];
 
-		string[] cells = cell.Split(',');
-		int[] enemies = new int[cells.Length];
-
-		for (int i = 0; i < cells.Length; i++)
-			enemies[i] = int.Parse(cells[i].Trim());
-
-		return enemies;
+		return ToInts(row, "Wave" + _Wave);
 	}
 
 	/// <summary>
@@ -764,61 +798,75 @@ public class TableMgr : SingleTon<TableMgr>
 		return ToInt(_Episode[episode % _Episode.Count], "BossHpMultiply") + 1000 * (episode / _Episode.Count);
 	}
 
-	// **** Heroes: names, grades, items and level-up costs (issue 5)
+	// **** Heroes: Table/HeroInfo, by ID, one row a hero the player can own. A hero starts at Grade
+	// and the Awaken of Table/Hero, and goes up to MaxGrade and MaxAwaken; its pieces are resource
+	// AwakenItem (-1: no pieces, not listed) and its grade items resource UpgradeItem. Level _LV
+	// to the next costs Cost gold, times 1 + CostPer / 1000 for each level before.
 
 	public string GetHeroName(UILabel _Label, int _HeroNum)
 	{
 		return GetLanguage(_Label, GetUnitInt(_HeroNum, "Name", -1));
 	}
 
+	private int GetHeroInfo(int _HeroNum, string _Column, int _Default)
+	{
+		Dictionary<string, string> row = FindRow(_HeroInfo, _HeroNum);
+		return (row != null ? ToInt(row, _Column) : _Default);
+	}
+
 	public string GetHeroDescription(UILabel _Label, int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetLanguage(_Label, GetHeroInfo(_HeroNum, "Description", -1));
 	}
 
 	public int GetGrade(int _TableNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_TableNum, "Grade", 0);
 	}
 
 	public int GetHeroMaxGrade(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_HeroNum, "MaxGrade", 0);
 	}
 
 	public int GetHeroMaxAwaken(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_HeroNum, "MaxAwaken", 0);
 	}
 
 	public int GetAwakenItem(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_HeroNum, "AwakenItem", -1);
 	}
 
+	/// <summary>
+	/// The hero whose pieces resource _ItemIDX is, or -1.
+	/// </summary>
 	public int GetAwakenItemToHeroIDX(int _ItemIDX)
 	{
-		throw new System.NotImplementedException("issue 5");
+		Dictionary<string, string> row = _HeroInfo.Find((Dictionary<string, string> _Row) => { return ToInt(_Row, "AwakenItem") == _ItemIDX; });
+		return (row != null && _ItemIDX >= 0 ? ToInt(row, "ID") : -1);
 	}
 
 	public int GetUpgradeItem(int _HeroNum)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_HeroNum, "UpgradeItem", -1);
 	}
 
 	public double GetCost(int _Num)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_Num, "Cost", 0);
 	}
 
 	public double GetCostPer(int _Num)
 	{
-		throw new System.NotImplementedException("issue 5");
+		return GetHeroInfo(_Num, "CostPer", 0);
 	}
 
 	// **** Fairy: Table/Fairy, one row a fairy of the album, by its number _Num (the album's
 	// order). A fairy works cycles of Time seconds, each paying Reward + AddReward * level gold; a
-	// level costs Cost + AddCost * level gold, up to MaxLv.
+	// level costs Cost + AddCost * level gold, up to MaxLv. It joins the album once the best stage
+	// has reached Stage and the rebirths Resurrection.
 
 	public int GetFairyAlbumCount()
 	{
@@ -882,6 +930,18 @@ public class TableMgr : SingleTon<TableMgr>
 		return (row != null ? ToInt(row, "Cost") + (double)ToInt(row, "AddCost") * _Lv : 0);
 	}
 
+	public int GetFairyStage(int _Num)
+	{
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? ToInt(row, "Stage") : 0);
+	}
+
+	public int GetFairyResurrection(int _Num)
+	{
+		Dictionary<string, string> row = GetFairyRow(_Num);
+		return (row != null ? ToInt(row, "Resurrection") : 0);
+	}
+
 	private Dictionary<string, string> GetFairyRow(int _Num)
 	{
 		return (_Num >= 0 && _Num < _Fairy.Count ? _Fairy[_Num] : null);
@@ -892,6 +952,20 @@ public class TableMgr : SingleTon<TableMgr>
 	// effect asks for ("0,0" = two heroes of race 0); Ability and Value are the buff (Value per
 	// mille for a rate); a hero team (type 2) pays RewardCount of resource RewardIDX once, when the
 	// player has all its heroes.
+
+	/// <summary>
+	/// The party effects of type _Type, and the ID of the _Num-th of them, in the table's order.
+	/// </summary>
+	public int GetPartyEffectCnt(int _Type)
+	{
+		return _PartyEffect.FindAll((Dictionary<string, string> _Row) => { return ToInt(_Row, "Type") == _Type; }).Count;
+	}
+
+	public int GetPartyEffectIDX(int _Type, int _Num)
+	{
+		List<Dictionary<string, string>> rows = _PartyEffect.FindAll((Dictionary<string, string> _Row) => { return ToInt(_Row, "Type") == _Type; });
+		return (_Num >= 0 && _Num < rows.Count ? ToInt(rows[_Num], "ID") : -1);
+	}
 
 	public string GetPartyEffectName(UILabel _Label, int _PE_IDX)
 	{
@@ -1404,83 +1478,113 @@ public class TableMgr : SingleTon<TableMgr>
 		return (row != null ? ToInt(row, "RI_IDX") : -1);
 	}
 
-	// **** Achievement packages (issue 7)
+	// **** Achievement packages: Table/Achievement_Package, rows grouped by Package; a row is one
+	// goal, IDX its claim key (PlayerMgr.GetAchievement_Package), reached at Value of the
+	// achievement counter Type (category 2). Each pays up to three products: ProductType 0
+	// resource, 1 hero, 2 artifact, 3 play speed (the ID the speed), 4 a pick of reward group ID,
+	// 5 exp; -1 none.
 
 	public int GetAchievement_PackageCnt(int _ID)
 	{
-		throw new System.NotImplementedException("issue 7");
+		return (_ID >= 0 && _ID < _Achievement_Package.Count ? _Achievement_Package[_ID].Count : 0);
 	}
 
 	public int GetAchievement_PackageIDX(int _ID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "IDX") : -1);
 	}
 
 	public int GetAchievement_PackageType(int _ID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "Type") : -1);
 	}
 
 	public int GetAchievement_PackageValue(int _ID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "Value") : 0);
 	}
 
+	/// <summary>
+	/// A text whose {0} the row fills with the goal.
+	/// </summary>
 	public string GetAchievement_PackageDescription(UILabel _Label, int _ID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
 	public int GetAchievement_PackageProductType(int _ID, int _Num, int _Product)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "ProductType" + _Product) : -1);
 	}
 
 	public int GetAchievement_PackageProductID(int _ID, int _Num, int _Product)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToInt(row, "ProductID" + _Product) : 0);
 	}
 
 	public float GetAchievement_PackageProductCount(int _ID, int _Num, int _Product)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetRow(_Achievement_Package, _ID, _Num);
+		return (row != null ? ToFloat(row, "ProductCount" + _Product) : 0f);
 	}
 
-	// **** Packages, reset items and charged items (issue 7)
+	// **** Packages: Table/Package, one row an entry of package Package: Value of ID, of Type 0
+	// artifact, 1 resource, 2 gacha draws (ID the gacha), 3 play speed (ID 0 x2, 1 x3; Value
+	// seconds), 4 a reward box by mail. The stores loop over every row of the table, and a row
+	// of another package reads as no entry (type -1).
 
 	public int GetPackageCnt()
 	{
-		throw new System.NotImplementedException("issue 7");
+		return _Package.Count;
+	}
+
+	private Dictionary<string, string> GetPackageRow(int _PackageID, int _Num)
+	{
+		return (_Num >= 0 && _Num < _Package.Count && ToInt(_Package[_Num], "Package") == _PackageID ? _Package[_Num] : null);
 	}
 
 	public int GetPackageType(int _PackageID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetPackageRow(_PackageID, _Num);
+		return (row != null ? ToInt(row, "Type") : -1);
 	}
 
 	public int GetPackageID(int _PackageID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetPackageRow(_PackageID, _Num);
+		return (row != null ? ToInt(row, "ID") : -1);
 	}
 
 	public int GetPackageValue(int _PackageID, int _Num)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = GetPackageRow(_PackageID, _Num);
+		return (row != null ? ToInt(row, "Value") : 0);
 	}
+
+	// Reset items (Table/ResetItem), by ID: purchase counts of up to Max, which the server sets
+	// back to 0 each period of Reset (0 never, 1 a day, 2 a week, 3 a month).
 
 	public int GetResetItemMax(int _RI_IDX)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = FindRow(_ResetItem, _RI_IDX);
+		return (row != null ? ToInt(row, "Max") : 0);
 	}
 
 	public int GetResetItemReset(int _RI_IDX)
 	{
-		throw new System.NotImplementedException("issue 7");
+		Dictionary<string, string> row = FindRow(_ResetItem, _RI_IDX);
+		return (row != null ? ToInt(row, "Reset") : 0);
 	}
 
 	// Charged items (Table/ChargedItem): 0 colosseum tickets, 1 opponent refreshes, 2 raid
-	// tickets, 3 the secret store's free change, 4 event plays, 5 exploration ads; each holds up
-	// to Max and gets one back every Time seconds.
+	// tickets, 3 the secret store's free change, 4 event plays, 5 exploration ads, 6 the store's
+	// free summon, 7 its ad gift; each holds up to Max and gets one back every Time seconds.
 
 	public int GetChargedItemCnt()
 	{
@@ -1700,6 +1804,9 @@ public class TableMgr : SingleTon<TableMgr>
 	// **** Reward boxes and reward groups: a reward box is a reward group (Table/RewardGroup) by its
 	// ID, with the Name and Description of Table/RewardBox.
 
+	/// <summary>
+	/// The name of the reward box of reward group _ItemIDX (Table/RewardBox).
+	/// </summary>
 	public string GetRewardBoxName(UILabel _Label, int _ItemIDX)
 	{
 		Dictionary<string, string> row = FindRow(_RewardBox, _ItemIDX);
@@ -1729,103 +1836,173 @@ public class TableMgr : SingleTon<TableMgr>
 		return list;
 	}
 
-	// **** Dungeon (issue 9)
+	// **** Dungeon: Table/Dungeon, by ID, rows grouped by Content (DungeonContentMgr's rows) in
+	// the order of their Difficulty. Name (the content's) and Description are text ids; Week lists
+	// the days it opens (SystemMgr.GetServerWeek, 0 Sunday); Enemy lists its enemies (unit IDs), at
+	// the stage's level; a win pays RewardCount of resource Reward.
 
 	public int GetDungeonContentCount()
 	{
-		throw new System.NotImplementedException("issue 9");
+		return _DungeonContent.Count;
 	}
 
 	public int GetDungeonDifficultyCount(int _Content)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return (_Content >= 0 && _Content < _DungeonContent.Count ? _DungeonContent[_Content].Count : 0);
 	}
 
+	/// <summary>
+	/// The dungeon of that content and difficulty, or -1.
+	/// </summary>
 	public int GetDungeonIDX(int _Content, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetRow(_DungeonContent, _Content, _Difficulty);
+		return (row != null ? ToInt(row, "ID") : -1);
+	}
+
+	public int GetDungeonContent(int _DungeonIDX)
+	{
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? ToInt(row, "Content") : -1);
 	}
 
 	public string GetDungeonName(UILabel _Label, int _DungeonIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public string GetDungeonName(UILabel _Label, int _Content, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return GetDungeonName(_Label, GetDungeonIDX(_Content, _Difficulty));
 	}
 
 	public string GetDungeonDifficultyName(UILabel _Label, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return GetLanguage(_Label, _DifficultyName + _Difficulty);
 	}
 
 	public string GetDungeonDescription(UILabel _Label, int _DungeonIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Description")) : string.Empty);
 	}
 
 	public int GetDungeonRewardIDX(int _DungeonIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? ToInt(row, "Reward") : -1);
 	}
 
-	// **** Raid (issue 9)
+	public double GetDungeonRewardCount(int _DungeonIDX)
+	{
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? ToInt(row, "RewardCount") : 0);
+	}
+
+	/// <summary>
+	/// True when the dungeon opens on day _Week of the week.
+	/// </summary>
+	public bool GetDungeonOpen(int _DungeonIDX, int _Week)
+	{
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null && System.Array.IndexOf(ToInts(row, "Week"), _Week) >= 0);
+	}
+
+	public int[] GetDungeonEnemy(int _DungeonIDX)
+	{
+		Dictionary<string, string> row = FindRow(_Dungeon, _DungeonIDX);
+		return (row != null ? ToInts(row, "Enemy") : new int[0]);
+	}
+
+	// **** Raid: Table/Raid, by ID, rows grouped by Type (RaidContentMgr's rows) in the order of
+	// their Difficulty (the tiers RaidDifficultyItem unlocks by level). Name is the type's text id,
+	// Enemy lists the enemies (unit IDs, the boss first), at the stage's level, and RewardGroup is
+	// the group a won raid's chest pays from.
 
 	public int GetRaidTypeCnt()
 	{
-		throw new System.NotImplementedException("issue 9");
+		return _RaidType.Count;
 	}
 
 	public string GetRaidName(UILabel _Label, int _Content)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetRow(_RaidType, _Content, 0);
+		return (row != null ? GetLanguage(_Label, ToInt(row, "Name")) : string.Empty);
 	}
 
 	public int GetRaidDifficultyCnt(int _Content)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return (_Content >= 0 && _Content < _RaidType.Count ? _RaidType[_Content].Count : 0);
 	}
 
 	public string GetRaidDifficultyName(UILabel _Label, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		return GetLanguage(_Label, _DifficultyName + _Difficulty);
 	}
 
+	/// <summary>
+	/// The raid of that type and difficulty, or -1.
+	/// </summary>
 	public int GetRaidIDX(int _Content, int _Difficulty)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetRow(_RaidType, _Content, _Difficulty);
+		return (row != null ? ToInt(row, "ID") : -1);
 	}
 
 	public int GetRaidRewardGroup(int _RaidIDX)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = FindRow(_Raid, _RaidIDX);
+		return (row != null ? ToInt(row, "RewardGroup") : -1);
 	}
 
-	// **** Tower (issue 9)
+	public int[] GetRaidEnemy(int _RaidIDX)
+	{
+		Dictionary<string, string> row = FindRow(_Raid, _RaidIDX);
+		return (row != null ? ToInts(row, "Enemy") : new int[0]);
+	}
+
+	// **** Tower: Table/Tower, one row a band of floors, from its Floor (0-based: the floors
+	// cleared) to the next row's. The enemies of its floors (Enemy, unit IDs) have its Grade and
+	// the floor's level; reaching one of its floors earns RewardCount of RewardID, of RewardType
+	// (a mail's item type: 0 resource).
+
+	private Dictionary<string, string> GetTowerRow(int _Floor)
+	{
+		return _Tower.FindLast((Dictionary<string, string> _Row) => { return ToInt(_Row, "Floor") <= _Floor; });
+	}
 
 	public int GetTowerGrade(int _Floor)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInt(row, "Grade") : 0);
 	}
 
 	public int GetTowerRewardType(int _Floor)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInt(row, "RewardType") : -1);
 	}
 
 	public int GetTowerRewardID(int _Floor)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInt(row, "RewardID") : -1);
 	}
 
 	public int GetTowerRewardCount(int _Floor)
 	{
-		throw new System.NotImplementedException("issue 9");
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInt(row, "RewardCount") : 0);
 	}
 
-	// **** Colosseum opponents (issue 10)
+	public int[] GetTowerEnemy(int _Floor)
+	{
+		Dictionary<string, string> row = GetTowerRow(_Floor);
+		return (row != null ? ToInts(row, "Enemy") : new int[0]);
+	}
+
+	// **** Colosseum: party buffs, the opponents' artifacts and the season rewards
 
 	/// <summary>
 	/// One row a party effect these heroes have, indexed by (int)AbilityType and holding the
@@ -1846,6 +2023,10 @@ public class TableMgr : SingleTon<TableMgr>
 		return buffs;
 	}
 
+	/// <summary>
+	/// Whom an artifact's abilities reach (Table/Artifact, by type): TargetType 0 a race, 1 a
+	/// class, 2 one hero, 4 every hero; TargetValue names the race, class or hero.
+	/// </summary>
 	public int GetTargetType(int _Type)
 	{
 		return GetArtifactCell(_Type, "TargetType");
@@ -1856,56 +2037,90 @@ public class TableMgr : SingleTon<TableMgr>
 		return GetArtifactCell(_Type, "TargetValue");
 	}
 
-	// **** Exploration (issue 10)
+	/// <summary>
+	/// Last season's reward for a final score: the resource and count of the best tier of
+	/// Table/ColosseumReward whose Score it reached (ColosseumHelpMgr lists the same tiers); -1 and
+	/// 0 below the last tier.
+	/// </summary>
+	public int GetColosseumRewardIDX(int _Score)
+	{
+		Dictionary<string, string> row = GetColosseumRewardRow(_Score);
+		return (row != null ? ToInt(row, "RewardIDX") : -1);
+	}
+
+	public int GetColosseumRewardCount(int _Score)
+	{
+		Dictionary<string, string> row = GetColosseumRewardRow(_Score);
+		return (row != null ? ToInt(row, "RewardCount") : 0);
+	}
+
+	private Dictionary<string, string> GetColosseumRewardRow(int _Score)
+	{
+		return _ColosseumReward.Find((Dictionary<string, string> _Row) => { return _Score >= ToInt(_Row, "Score"); });
+	}
+
+	// **** Exploration: Table/Exploration, one row a site by its number. Stage is the best stage
+	// that opens it; Race (-1 any) and Awaken (0 any) which heroes may go; Time the seconds it
+	// takes and Exp what it pays; Percent0 to Percent2 (per mille) the chance of each reward
+	// grade and Group0 to Group2 its reward group; BonusGroup the bonus roll's group.
+
+	private int GetExplorationInt(int _Num, string _Column)
+	{
+		Dictionary<string, string> row = FindRow(_Exploration, _Num);
+		return (row != null ? ToInt(row, _Column) : 0);
+	}
 
 	public string GetExplorationName(UILabel _Label, int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetLanguage(_Label, GetExplorationInt(_Num, "Name"));
 	}
 
 	public string GetExplorationDescription(UILabel _Label, int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetLanguage(_Label, GetExplorationInt(_Num, "Description"));
 	}
 
+	/// <summary>
+	/// A site the table does not have never opens.
+	/// </summary>
 	public int GetExplorationStage(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return (FindRow(_Exploration, _Num) != null ? GetExplorationInt(_Num, "Stage") : int.MaxValue);
 	}
 
 	public int GetExplorationRace(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Race");
 	}
 
 	public int GetExplorationAwaken(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Awaken");
 	}
 
 	public double GetExplorationTime(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Time");
 	}
 
 	public int GetExplorationExp(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Exp");
 	}
 
 	public double GetExplorationPercent(int _Num, int _Grade)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Percent" + _Grade);
 	}
 
 	public int GetExplorationGroup(int _Num, int _Grade)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "Group" + _Grade);
 	}
 
 	public int GetExplorationBonusGroup(int _Num)
 	{
-		throw new System.NotImplementedException("issue 10");
+		return GetExplorationInt(_Num, "BonusGroup");
 	}
 
 	// **** Player skills: Table/PlayerSkill, by ID, in the order the rebirth screen lists them.

@@ -38,6 +38,10 @@ namespace GameServer
 		public long AttendanceDay = -1;
 		public int Dungeon;
 		public int Tower;
+		/// <summary>
+		/// The day (Unix days) the daily dungeon entries and tower attempt were last given back.
+		/// </summary>
+		public long Refilled = -1;
 		public int Resurrection;
 		public int PlaySpeed = 1;
 		public double PlaySpeedTime;
@@ -66,6 +70,11 @@ namespace GameServer
 		/// A season reset this player has not been told of yet.
 		/// </summary>
 		public bool SeasonEnded;
+
+		/// <summary>
+		/// The rebirths logged (UpdateResurrectionLog): stage, ad, diamond, stones.
+		/// </summary>
+		public List<int[]> ResurrectionLog = new List<int[]>();
 
 		public List<string> Tuto = new List<string>();
 		public Dictionary<string, List<Dictionary<string, double>>> Tables = new Dictionary<string, List<Dictionary<string, double>>>();

@@ -40,7 +40,7 @@ namespace GameServer
 			{ "UpdateArtifact", new Writer("Artifact", 1, "A_IDX", "A_Type", "A_Enchant", "A_Awaken", "A_Equip") },
 			{ "UpdatePlayerSkill", new Writer("PlayerSkill", 1, "S_IDX", "S_Enchant") },
 			{ "UpdateSecretStore", new Writer("Secret_Store", 2, "S_Tab", "Num", "S_Num", "S_Limit", "S_Cnt") },
-			{ "UpdateResetItem", new Writer("ResetItem", 1, "RI_IDX", "RI_Value") },
+			{ "UpdateResetItem", new Writer("ResetItem", 1, "RI_IDX", "RI_Value", "RI_Reset") },
 			{ "UpdateChargedItem", new Writer("ChargedItem", 1, "CI_IDX", "CI_Cnt", "CI_Time") },
 			{ "UpdateStoreDaily", new Writer("StoreDaily", 1, "PackageID", "SD_Cnt") },
 			{ "UpdateEventValue", new Writer("EventValue", 1, "E_Type", "E_Value") },
@@ -181,6 +181,11 @@ namespace GameServer
 					_Account.Tables["ExplorationHero"].RemoveAll(_Row => _Row["EH_IDX"] == Int(_Request["EH_IDX"]) && _Row["EH_Hero"] == Int(_Request["EH_Hero"]));
 				break;
 
+			case "UpdateResurrectionLog":
+				if (_Account != null)
+					_Account.ResurrectionLog.Add(new int[] { Int(_Request["R_Stage"]), Int(_Request["R_AD"]), Int(_Request["R_Diamond"]), Int(_Request["R_Item"]) });
+				break;
+
 			case "ResetHero":
 				if (_Account != null)
 				{
@@ -247,6 +252,10 @@ namespace GameServer
 				{
 					int[] _Row = Gacha[_Random.Next(Gacha.Count)];
 					_Draws.Add(new JsonObject() { { "G_Type", _Row[0] }, { "G_ID", _Row[1] }, { "G_Cnt", _Row[2] } });
+					// The client adds a drawn hero without telling the server, so the server keeps
+					// it: a new one at level 0 with its table's grade and stars, as AddHero makes it.
+					if (_Row[0] == 1 && _Account != null && _Account.Row("Hero", "H_IDX", _Row[1]) == null)
+						_Account.Tables["Hero"].Add(new Dictionary<string, double>() { { "H_IDX", _Row[1] }, { "H_Lv", 0 }, { "H_Grade", Cell("Table/HeroInfo", _Row[1], "Grade") }, { "H_Awaken", Cell("Table/Hero", _Row[1], "Awaken") } });
 				}
 				_Data["Gacha"] = _Draws;
 				break;
@@ -267,7 +276,12 @@ namespace GameServer
 				if (_Account == null)
 					break;
 				if (_Writers.TryGetValue(_Endpoint, out _Writer))
+				{
 					Upsert(_Account.Tables[_Writer._Table], _Writer, _Request);
+					// A daily package's days and a reset item's count date from when they were written.
+					if (_Writer._Table == "StoreDaily" || _Writer._Table == "ResetItem")
+						_Account.Row(_Writer._Table, _Writer._Fields[0], Num(_Request[_Writer._Fields[0]]))["Time"] = Now();
+				}
 				break;
 			}
 
@@ -276,8 +290,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Finds or makes the account of this login and sends every key LoginReceive reads. A game
-		/// service's first login on a device with a guest account links that account to it. The
-		/// first login of a day counts the next day of the attendance calendar and mails its reward.
+		/// service's first login on a device with a guest account links that account to it.
 		/// </summary>
 		JsonObject Login(JsonObject _Request, Account _Account)
 		{
@@ -300,15 +313,24 @@ namespace GameServer
 			_Account.UUID = (string)_Request["UUID"];
 			// The login hands out the new season number, so a pending reset is already told.
 			_Account.SeasonEnded = false;
-			long _Today = Now() / 86400;
-			if (_Account.AttendanceDay != _Today)
+			// A day's first Login gives back the dungeon entries (PlayerMgr.GetMaxDungeon) and the
+			// tower attempt (GetMaxTower), and an extra dungeon entry can be bought again.
+			if (_Account.Refilled != Now() / 86400)
 			{
-				List<int[]> _Rewards = AttendanceRewards();
+				_Account.Refilled = Now() / 86400;
+				_Account.Dungeon = 3;
+				_Account.Tower = 1;
+				foreach (Dictionary<string, double> _Row in _Account.Tables["DungeonE"])
+					_Row["D_BuyCount"] = 0;
+			}
+			// A day's first Login counts the next day of the attendance calendar (back to the first
+			// after the last) and mails its reward.
+			if (_Account.AttendanceDay != Now() / 86400)
+			{
 				if (_Account.AttendanceDay >= 0)
-					_Account.Attendance = (_Account.Attendance + 1) % Math.Max(1, _Rewards.Count);
-				_Account.AttendanceDay = _Today;
-				if (_Account.Attendance < _Rewards.Count)
-					InsertMail(_Account.IDX, 1, 804, 8010, _Rewards[_Account.Attendance][0], _Rewards[_Account.Attendance][1], _Rewards[_Account.Attendance][2]);
+					_Account.Attendance = Cell("Table/Attendance", _Account.Attendance + 1, "ID") > 0 ? _Account.Attendance + 1 : 0;
+				_Account.AttendanceDay = Now() / 86400;
+				InsertMail(_Account.IDX, 1, 804, 8010, Cell("Table/Attendance", _Account.Attendance, "RewardType"), Cell("Table/Attendance", _Account.Attendance, "RewardIDX"), Cell("Table/Attendance", _Account.Attendance, "RewardCount"));
 			}
 
 			JsonObject _Data = new JsonObject();
@@ -333,6 +355,7 @@ namespace GameServer
 			}
 			_Data["Fairy"] = _Account.Fairy;
 			_Data["FairyLv"] = _Account.FairyLv;
+			Expire(_Account);
 			foreach (string _Table in Account.TableNames)
 				_Data[_Table] = Rows(_Account.Tables[_Table]);
 			JsonArray _Tuto = new JsonArray();
@@ -349,16 +372,57 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The attendance calendar's rewards (type, id, count of each day), from the game's table.
+		/// What the days undo by the next Login: a daily package counts down a day at a time, and a
+		/// reset item's count starts again in a new period of its RI_Reset (1 a day, 2 a week, 3 a
+		/// month; 0 never).
 		/// </summary>
-		static List<int[]> AttendanceRewards()
+		void Expire(Account _Account)
 		{
-			List<int[]> _Rewards = new List<int[]>();
-			UnityEngine.TextAsset _Table = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Table/Attendance");
-			string[] _Lines = _Table == null ? new string[0] : _Table.text.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-			for (int i = 1; i < _Lines.Length; ++i)
-				_Rewards.Add(Array.ConvertAll(_Lines[i].Split('\t'), int.Parse));
-			return _Rewards;
+			foreach (Dictionary<string, double> _Row in _Account.Tables["StoreDaily"])
+			{
+				long _Days = Period(1, Now()) - Period(1, (long)_Row.GetValueOrDefault("Time"));
+				_Row["SD_Cnt"] = Math.Max(0, _Row["SD_Cnt"] - _Days);
+				_Row["Time"] = _Row.GetValueOrDefault("Time") + _Days * 86400;
+			}
+			foreach (Dictionary<string, double> _Row in _Account.Tables["ResetItem"])
+			{
+				int _Reset = (int)_Row.GetValueOrDefault("RI_Reset");
+				if (Period(_Reset, Now()) != Period(_Reset, (long)_Row.GetValueOrDefault("Time")))
+					_Row["RI_Value"] = 0;
+			}
+		}
+
+		static long Period(int _Reset, long _Time)
+		{
+			DateTime _Date = DateTimeOffset.FromUnixTimeSeconds(_Time).UtcDateTime;
+			switch (_Reset)
+			{
+			case 1:
+				return _Time / 86400;
+			case 2:
+				// Weeks from Monday: 1 January 1970 was a Thursday.
+				return (_Time / 86400 + 3) / 7;
+			case 3:
+				return _Date.Year * 12 + _Date.Month;
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// A cell of the row _ID of one of the game's tables, which the server holds too; 0 when
+		/// there is no such cell.
+		/// </summary>
+		static int Cell(string _Table, int _ID, string _Column)
+		{
+			string[] _Lines = UnityEngine.Resources.Load<UnityEngine.TextAsset>(_Table).text.Split('\n');
+			int _At = Array.IndexOf(_Lines[0].TrimEnd('\r').Split('\t'), _Column);
+			foreach (string _Line in _Lines)
+			{
+				string[] _Cells = _Line.TrimEnd('\r').Split('\t');
+				if (_At >= 0 && _Cells[0] == _ID.ToString())
+					return int.Parse(_Cells[_At]);
+			}
+			return 0;
 		}
 
 		/// <summary>
@@ -378,7 +442,12 @@ namespace GameServer
 			_Account.Fairy = Int(_Request, "Fairy", _Account.Fairy);
 			_Account.FairyLv = Int(_Request, "FairyLv", _Account.FairyLv);
 			_Account.PlaySpeed = Int(_Request, "PlaySpeed", _Account.PlaySpeed);
-			_Account.C_Rank = Int(_Request, "C_Rank", _Account.C_Rank);
+			// UpdatePlayerCRank (C_Rank 0) tells that last season's reward was taken.
+			if (_Request["C_Rank"] != null)
+			{
+				_Account.SaveRank = _Account.SaveLast = -1;
+				_Account.SaveScore = 0;
+			}
 			if (_Request["FairyWorkTime"] != null)
 				_Account.FairyWorkTime = Num(_Request["FairyWorkTime"]);
 			if (_Request["PlaySpeedTime"] != null)
@@ -534,15 +603,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Three other players near this player's colosseum score: the same three until a new list
-		/// is asked for (Reset 1), drawn from the six nearest. Missing ones are IDX -1.
+		/// Three other players with a colosseum party near this player's colosseum score: the same
+		/// three until a new list is asked for (Reset 1), drawn from the six nearest. Missing ones
+		/// are IDX -1; with none at all the answer is "Check".
 		/// </summary>
 		JsonObject SelectOpponent(JsonObject _Request, Account _Account)
 		{
 			if (Int(_Request["Reset"]) == 1 || _Account.Opponents.Count == 0 || !_Account.Opponents.TrueForAll(_IDX => _Accounts.ContainsKey(_IDX)))
 			{
 				List<Account> _Near = new List<Account>(_Accounts.Values);
-				_Near.Remove(_Account);
+				_Near.RemoveAll(_Item => _Item == _Account || Array.TrueForAll(_Item.C_HeroSlot, _Hero => _Hero < 0));
 				_Near.Sort((_A, _B) => Math.Abs(_A.C_Score - _Account.C_Score).CompareTo(Math.Abs(_B.C_Score - _Account.C_Score)));
 				if (_Near.Count > 6)
 					_Near.RemoveRange(6, _Near.Count - 6);
@@ -554,6 +624,13 @@ namespace GameServer
 					_Near.Remove(_Pick);
 					_Account.Opponents.Add(_Pick.IDX);
 				}
+			}
+
+			JsonObject _Data = new JsonObject();
+			if (_Account.Opponents.Count == 0)
+			{
+				_Data["Result"] = "Check";
+				return _Data;
 			}
 
 			List<Account> _Ranked = Ranked(2);
@@ -597,7 +674,6 @@ namespace GameServer
 				_List.Add(_Opponent);
 			}
 
-			JsonObject _Data = new JsonObject();
 			_Data["Result"] = "OK";
 			_Data["Opponent"] = _List;
 			return _Data;

@@ -51,8 +51,9 @@ namespace Player
 		}
 
 		/// <summary>
-		/// `Manager Method [argument]`, `Manager row Method [argument]`, `Manager input n text` or
-		/// `Manager slider n value` (a drag to a value from 0 to 1); returns an error text, or null.
+		/// `Manager Method [argument]`, `Manager row Method [argument]`, `Manager input n text`,
+		/// `Manager slider n value` (a drag to a value from 0 to 1) or `Manager select n item` (a choice
+		/// of a popup list); returns an error text, or null.
 		/// </summary>
 		public static string Tap(string[] _Words)
 		{
@@ -79,6 +80,17 @@ namespace Player
 				if (n >= sliders.Length)
 					return _Words[0] + " has no slider " + n + ".";
 				sliders[n].value = float.Parse(_Words[3], CultureInfo.InvariantCulture);
+				return null;
+			}
+
+			if (_Words[1] == "select" && _Words.Length >= 3)
+			{
+				UIPopupList[] lists = manager.GetComponentsInChildren<UIPopupList>();
+				int n = int.Parse(_Words[2]);
+				string item = string.Join(" ", _Words.Skip(3));
+				if (n >= lists.Length || !lists[n].items.Contains(item))
+					return _Words[0] + " has no list " + n + " offering " + item + ".";
+				lists[n].value = item;
 				return null;
 			}
 
@@ -157,7 +169,12 @@ namespace Player
 						lines.Add("  " + label.text.Trim().Replace("\n", " / "));
 						break;
 					case UIButton button:
-						lines.Add("  [" + button.name + (button.isEnabled ? "" : ": off") + "]");
+						// The game also marks a button off by its sprite (Button_006, Button_007).
+						bool off = !button.isEnabled || button.normalSprite == "Button_006" || button.normalSprite == "Button_007";
+						lines.Add("  [" + button.name + (string.IsNullOrEmpty(button.normalSprite) ? "" : " " + button.normalSprite) + (off ? ": off" : "") + "]");
+						break;
+					case UIPopupList list when list.value != null:
+						lines.Add("  [" + list.name + ": " + list.value + "]");
 						break;
 					case UISprite sprite when !string.IsNullOrEmpty(sprite.spriteName) && sprite.spriteName != "Empty":
 						lines.Add("  <" + sprite.spriteName + ">");

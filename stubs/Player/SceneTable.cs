@@ -32,9 +32,12 @@ namespace Player
 			{
 				case "Ready":
 					// The managers that live for the whole run sit in the boot scene.
-					foreach (Type kept in new Type[] { typeof(SystemMgr), typeof(ConfigMgr), typeof(NetworkMgr), typeof(PrefsMgr), typeof(TableMgr), typeof(PlayerMgr), typeof(ResourceMgr), typeof(PopupMgr), typeof(ADColonyMgr) })
+					foreach (Type kept in new Type[] { typeof(SystemMgr), typeof(ConfigMgr), typeof(NetworkMgr), typeof(PrefsMgr), typeof(TableMgr), typeof(PlayerMgr), typeof(ResourceMgr), typeof(PopupMgr), typeof(ADColonyMgr), typeof(OpponentMgr), typeof(UnityIAPMgr), typeof(OneStoreMgr) })
 						new GameObject(kept.Name, typeof(DontDestroyObject), kept);
 					Make(typeof(ReadyUIMgr));
+					// Panels of the UI root whose Start or Update the game relies on before they are first shown.
+					Make(typeof(HeroAndFairyMgr));
+					Make(typeof(HeroViewMgr));
 					break;
 				case "Title":
 					Make(typeof(TitleUIMgr));
@@ -48,6 +51,24 @@ namespace Player
 					break;
 				case "Boss":
 					Battle(typeof(BossUIMgr), typeof(BossMgr));
+					break;
+				case "Colosseum":
+					Battle(typeof(BossUIMgr), typeof(ColosseumMgr));
+					break;
+				case "Dungeon":
+					Battle(typeof(BossUIMgr), typeof(DungeonMgr));
+					break;
+				case "Raid":
+					Battle(typeof(BossUIMgr), typeof(RaidMgr));
+					break;
+				case "Tower":
+					Battle(typeof(BossUIMgr), typeof(TowerMgr));
+					break;
+				case "ServerTableTool":
+					Make(typeof(ServerTableTool));
+					break;
+				case "Pay":
+					Make(typeof(Facebook.Unity.Example.Pay));
 					break;
 			}
 		}
@@ -85,6 +106,15 @@ namespace Player
 					enemy = typeof(BossEnemyMgr);
 					enemies = 1;
 					break;
+				case "Colosseum":
+					hero = typeof(ColosseumHeroMgr);
+					enemy = typeof(ColosseumEnemyMgr);
+					enemies = 4;
+					break;
+				case "Tower":
+					hero = typeof(TowerHeroMgr);
+					enemy = typeof(TowerEnemyMgr);
+					break;
 			}
 			_Units._HeroMgr = new HeroMgr[4];
 			for (int i = 0; i < _Units._HeroMgr.Length; i++)
@@ -117,11 +147,10 @@ namespace Player
 		{
 			// A scroll list is a clipped NGUI panel.
 			_Scroll.gameObject.AddComponent<UIPanel>();
-			Transform owner = _Scroll.transform.parent;
-			// A popup's lists sit on its first panel, under the popup.
-			if (owner != null && owner.GetComponent<MonoBehaviour>() == null)
-				owner = owner.parent;
-			MonoBehaviour popup = owner == null ? null : owner.GetComponent<MonoBehaviour>();
+			// A popup's lists sit on its first panel, so the owner may be further up.
+			MonoBehaviour popup = null;
+			for (Transform owner = _Scroll.transform.parent; owner != null && popup == null; owner = owner.parent)
+				popup = owner.GetComponent<MonoBehaviour>();
 			if (popup == null || !_RowTypes.TryGetValue(popup.GetType().Name + _Scroll.name.Replace("_DynamicScroll", ""), out Type row))
 				return;
 			UnityEngine.Object.Destroy(_Scroll._Item);
@@ -143,9 +172,10 @@ namespace Player
 					break;
 				case ServerTableTool tool:
 					tool._Key = NetworkKey;
+					tool._Path = "/";
 					break;
 				case SystemMgr system:
-					system._LanguageList = new List<SystemLanguage> { SystemLanguage.English, SystemLanguage.Korean };
+					system._LanguageList = new List<SystemLanguage> { SystemLanguage.Korean, SystemLanguage.English };
 					system._Version = 1;
 					break;
 				case PrologueTextMgr prologue:
@@ -165,8 +195,24 @@ namespace Player
 						stage._NewPoint[3].AddComponent<UISprite>().spriteName = "NewEvent";
 					}
 					break;
+				case HeroListMgr heroList:
+					heroList._PopupList[0].onChange.Add(new EventDelegate(heroList, "Change_Type"));
+					heroList._PopupList[1].onChange.Add(new EventDelegate(heroList, "Change_Race"));
+					break;
+				case HeroViewMgr heroView:
+					heroView._PopupList[0].onChange.Add(new EventDelegate(heroView, "Change_Type"));
+					heroView._PopupList[1].onChange.Add(new EventDelegate(heroView, "Change_Race"));
+					break;
+				case HeroInfoMgr heroInfo:
+					// The touch area over the model.
+					new GameObject("HeroInfoCtl", typeof(HeroInfoCtl)).transform.SetParent(heroInfo._Visible[0].transform);
+					break;
 				case BottomUIMgr bottom:
 					bottom._BottomBackground.onFinished.Add(new EventDelegate(bottom, "BottomBackgroundEnd"));
+					// Each button carries its name (Heroes, Resurrection, Equipment, Challenge, Colosseum).
+					int[] labelled = { 0, 3, 2, 1, 4 };
+					for (int i = 0; i < labelled.Length; i++)
+						bottom._Label[i].transform.SetParent(bottom._BottomButton[labelled[i]].transform);
 					break;
 				case UnitMgr units:
 					Units(units);
@@ -228,6 +274,11 @@ namespace Player
 					// The title's colours: success, failure.
 					result._Color = new Color[] { new Color(1, 0.8f, 0.2f, 1), Color.red };
 					break;
+				case ColosseumResultMgr colosseum:
+					// The banners of the two panels.
+					colosseum._Win.AddComponent<UISprite>().spriteName = "Victory";
+					colosseum._Lose.AddComponent<UISprite>().spriteName = "Defeat";
+					break;
 				case TermMgr term:
 					// The tick's colours: unticked, ticked.
 					term._Color = new Color[] { Color.white, new Color(0.3f, 0.8f, 0.3f, 1) };
@@ -248,13 +299,15 @@ namespace Player
 
 		/// <summary>
 		/// Where the placeholders of a component's fields go: a popup's widgets sit on its first
-		/// panel, so they are hidden, and stop, while the popup is closed.
+		/// panel, so they are hidden, and stop, while the popup is closed; a row's on its content.
 		/// </summary>
 		public static Transform PlaceholderParent(Component _Owner)
 		{
 			FieldInfo visible = _Owner.GetType().GetField("_Visible");
 			if (visible != null && visible.GetValue(_Owner) is GameObject[] panels && panels.Length > 0 && panels[0] != null)
 				return panels[0].transform;
+			if (visible != null && visible.GetValue(_Owner) is GameObject content)
+				return content.transform;
 			return null;
 		}
 
@@ -280,6 +333,18 @@ namespace Player
 				case "OpponentListItem._Empty":
 				case "HeroAndFairyMgr._HeroLvUpItems":
 					return 4;
+				case "PartyMgr._PartyItem":
+				case "TeamColorItem._Textures":
+					return 4;
+				case "HeroInfoMgr._Buttons":
+					return 3;
+				case "ScrollObj1._Face":
+				case "ScrollObj1._Race":
+				case "ScrollObj1._Class":
+					return 5;
+				case "HeroInfoMgr._Star":
+				case "SummonEffectMgr._Starts":
+					return 6;
 				case "BottomUIMgr._BottomButton":
 				case "EventMgr._Tabs":
 				case "EventMgr._Locks":
@@ -305,6 +370,30 @@ namespace Player
 				case "ArtifactMgr._ParticleSystemAwaken":
 				case "ArtifactMgr._ParticleSystemCompose":
 					return 6;
+				case "ExplorationMgr._ObjLocation":
+				case "ExplorationMgr._SpriteAnimation":
+					return 10;
+				case "ExplorationListMgr._Texture":
+					return 4;
+				case "ExplorationListMgr._Visible":
+					return 2;
+				case "ExplorationListMgr._Button":
+					return 7;
+				case "ResurrectionMgr._Buttons":
+					return 2;
+				case "ColosseumHelpMgr._RankName":
+				case "ColosseumHelpMgr._RankValue":
+					return 14;
+				case "StoreMgr._Button":
+					return 6;
+				case "GachaEffectMgr._Items":
+					return 11;
+				case "AchievePackageItem._ItemSprite":
+				case "AchievePackageItem._ArtifactSprite":
+				case "AchievePackageItem._HeroTexture":
+					return 3;
+				case "ServerTableTool._Input":
+					return 2;
 				case "AttendanceMgr._AttendanceItem":
 					return 7;
 				case "OptionMgr._LoginButton":
