@@ -13,7 +13,10 @@ public class NormalPopup<T> : SingleTon<T>
 		for (int i = 0; i < _Visible.Length; i++)
 			_Visible[i].SetActive(true);
 
-		SingleTon<PopupMgr>.Instance.AddPopup(gameObject);
+		// The tutorial's overlay sits above the popups and is not one of them: each of its steps
+		// opens it and then clears the popups.
+		if (!(this is TutorialMgr))
+			SingleTon<PopupMgr>.Instance.AddPopup(gameObject);
 	}
 
 	public void Close()

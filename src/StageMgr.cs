@@ -36,11 +36,52 @@ public class StageMgr : BattleMgr<StageMgr>
 
 		SetHero(0, 0);
 
-		Time.timeScale = SingleTon<PlayerMgr>.Instance.GetPlaySpeed();
-
 		SingleTon<BottomUIMgr>.Instance.Show();
+
+		// Time stands still while a tutorial shows (its party step plays the stage again).
+		Time.timeScale = (SingleTon<TutorialMgr>.Instance._Visible[0].activeSelf ? 0 : SingleTon<PlayerMgr>.Instance.GetPlaySpeed());
+		CheckTutorial();
+
 		// The phase chain starts only after the face fade ends.
 		MonoSingleton<InGameUIMgr>.Instance.FaceHide(0.3f, CheckPhase);
+	}
+
+	/// <summary>
+	/// The tutorials the stage reached opens, in the order they chain: each starts only when it is
+	/// not done and the one it follows is, and one at a time. The boss button shows on the
+	/// episode's last stage, a stage past it means the first boss is beaten, and the challenge
+	/// list opens the dungeons at stage 30 and the raids at 40.
+	/// </summary>
+	private void CheckTutorial()
+	{
+		TutorialMgr _Tutorial = SingleTon<TutorialMgr>.Instance;
+		int _Best = SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7);
+
+		_Tutorial.CheckFairy();
+		_Tutorial.CheckParty();
+		_Tutorial.CheckLvUp();
+
+		if(SingleTon<PlayerMgr>.Instance.GetStageInEpisode() == 9)
+			_Tutorial.CheckBoss();
+
+		if(_Best >= 10)
+		{
+			_Tutorial.CheckBossClear();
+			_Tutorial.CheckGachaA();
+			_Tutorial.CheckPartyB();
+		}
+
+		if(_Best >= 30)
+			_Tutorial.CheckDungeon();
+
+		if(_Best >= 40)
+			_Tutorial.CheckRaid();
+
+		if(SingleTon<PlayerMgr>.Instance.GetEnableResurrection())
+			_Tutorial.CheckResurrection();
+
+		_Tutorial.CheckResurrectionB();
+		_Tutorial.CheckGachaC();
 	}
 
 	private void SetZonePosition()

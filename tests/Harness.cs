@@ -92,12 +92,15 @@ public static class Harness
 		return popup != null && popup._Visible[0].activeSelf;
 	}
 
+	public static readonly string[] Tutorials = { "Fairy", "Party", "LvUp", "Boss", "BossClear", "Gacha", "GachaB", "PartyB", "Dungeon", "Raid", "Resurrection", "ResurrectionB", "GachaC" };
+
 	/// <summary>
 	/// A new player's first start, up to the stage screen: the terms, a guest login, the prologue
-	/// skipped.
+	/// skipped. The account has done the tutorials unless _Tutorials asks for them.
 	/// </summary>
-	public static void NewPlayerToStage()
+	public static void NewPlayerToStage(bool _Tutorials = false)
 	{
+		Server.NewAccountTuto = new System.Collections.Generic.List<string>(_Tutorials ? new string[0] : Tutorials);
 		Boot();
 		Assert.True(RunUntil(() => IsOpen<TermMgr>()));
 		Tap("TermMgr Click_Term0");

@@ -53,6 +53,12 @@ namespace GameServer
 		public string EventEnd = DateTime.UtcNow.AddDays(30).ToString("yyyy-MM-dd");
 
 		/// <summary>
+		/// The tutorials a new account starts with as done: none, unless a test of another screen
+		/// starts past them.
+		/// </summary>
+		public List<string> NewAccountTuto = new List<string>();
+
+		/// <summary>
 		/// Where the server keeps its accounts between runs of the program; null keeps them in
 		/// memory only, as a test wants.
 		/// </summary>

@@ -287,6 +287,7 @@ namespace GameServer
 				_Account.Type = (string)_Request["Type"];
 				_Account.ID = (string)_Request["ID"];
 				_Account.Name = "Player" + _Account.IDX;
+				_Account.Tuto.AddRange(NewAccountTuto);
 				_Accounts[_Account.IDX] = _Account;
 				_Logins[_Account.Type + "\n" + _Account.ID] = _Account;
 			}

@@ -126,6 +126,10 @@ namespace Player
 					Print(sb, root, false);
 			foreach (GameObject popup in popups)
 				Print(sb, popup, true);
+			// The tutorial's overlay, above every popup, with the button it points at.
+			TutorialMgr tutorial = Engine.FindAll<TutorialMgr>(false).FirstOrDefault();
+			if (tutorial != null && tutorial._Visible[0].activeSelf)
+				Print(sb, tutorial.gameObject, true);
 			return sb.ToString().TrimEnd();
 		}
 

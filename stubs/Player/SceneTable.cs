@@ -179,7 +179,12 @@ namespace Player
 				case InGameUIMgr hud:
 					hud._Fade.onFinished.Add(new EventDelegate(hud, "FadeEnd"));
 					if (hud is StageUIMgr stage)
+					{
 						stage._BossEffect.onFinished.Add(new EventDelegate(stage, "BossEffectEnd"));
+						// The store and boss buttons carry their names.
+						stage._Label[3].transform.SetParent(stage._TopButton[0].transform);
+						stage._Label[0].transform.SetParent(stage._TopButton[1].transform);
+					}
 					break;
 				case HeroListMgr heroList:
 					heroList._PopupList[0].onChange.Add(new EventDelegate(heroList, "Change_Type"));
@@ -244,6 +249,22 @@ namespace Player
 					colosseum._Win.AddComponent<UISprite>().spriteName = "Victory";
 					colosseum._Lose.AddComponent<UISprite>().spriteName = "Defeat";
 					break;
+				case TutorialMgr tutorial:
+					// A tap on the overlay sends its message to the tutorial; the skip is a button.
+					tutorial._ButtonMessage.target = tutorial.gameObject;
+					// The characters and the text sit in the dialogue box.
+					foreach (UITexture npc in tutorial._NPC)
+						npc.transform.SetParent(tutorial._Obj_Dialogue);
+					tutorial._Dialogue.transform.SetParent(tutorial._Obj_Dialogue);
+					tutorial._SkipBtn.AddComponent<UIButton>();
+					// The buttons the steps point at that no field of their screens holds: the fairy's
+					// x1/x10/x100 toggle, the dungeon entry, the rebirth dialog's confirm, the raid entry.
+					tutorial._TutoBtn = new List<Transform> {
+						Button(SingleTon<HeroAndFairyMgr>.Instance._Labels[3], "Click_Up"),
+						Button(SingleTon<ChallengeMgr>.Instance._ChallengeName[0], "Click_Dungeon"),
+						Button(SingleTon<ThreeButtonMgr>.Instance._Label[3], "Click_3"),
+						Button(SingleTon<ChallengeMgr>.Instance._ChallengeName[1], "Click_Raid") };
+					break;
 				case TermMgr term:
 					// The tick's colours: unticked, ticked.
 					term._Color = new Color[] { Color.white, new Color(0.3f, 0.8f, 0.3f, 1) };
@@ -260,6 +281,17 @@ namespace Player
 				if (_Component.transform.parent == null)
 					UnityEngine.Object.DontDestroyOnLoad(_Component.gameObject);
 			}
+		}
+
+		/// <summary>
+		/// The button a caption of a screen sits on, named after its handler.
+		/// </summary>
+		private static Transform Button(UILabel _Caption, string _Handler)
+		{
+			GameObject button = new GameObject(_Handler, typeof(UIButton));
+			button.transform.SetParent(_Caption.transform.parent);
+			_Caption.transform.SetParent(button.transform);
+			return button.transform;
 		}
 
 		/// <summary>
@@ -302,6 +334,9 @@ namespace Player
 					return 4;
 				case "HeroInfoMgr._Buttons":
 					return 3;
+				case "TutorialMgr._Visible":
+				case "TutorialMgr._NPC":
+					return 2;
 				case "ScrollObj1._Face":
 				case "ScrollObj1._Race":
 				case "ScrollObj1._Class":
