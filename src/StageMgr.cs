@@ -40,7 +40,6 @@ public class StageMgr : BattleMgr<StageMgr>
 
 		// Time stands still while a tutorial shows (its party step plays the stage again).
 		Time.timeScale = (SingleTon<TutorialMgr>.Instance._Visible[0].activeSelf ? 0 : SingleTon<PlayerMgr>.Instance.GetPlaySpeed());
-		CheckTutorial();
 
 		// The phase chain starts only after the face fade ends.
 		MonoSingleton<InGameUIMgr>.Instance.FaceHide(0.3f, CheckPhase);
@@ -106,6 +105,8 @@ public class StageMgr : BattleMgr<StageMgr>
 
 		if(_Phase == 1)
 		{
+			// After the fade, so the welcome back of a login is already up.
+			CheckTutorial();
 			ReadyStart();
 			return;
 		}

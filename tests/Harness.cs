@@ -96,11 +96,11 @@ public static class Harness
 
 	/// <summary>
 	/// A new player's first start, up to the stage screen: the terms, a guest login, the prologue
-	/// skipped. The account has done the tutorials unless _Tutorials asks for them.
+	/// skipped. The account has done the tutorials but those named.
 	/// </summary>
-	public static void NewPlayerToStage(bool _Tutorials = false)
+	public static void NewPlayerToStage(params string[] _Tutorials)
 	{
-		Server.NewAccountTuto = new System.Collections.Generic.List<string>(_Tutorials ? new string[0] : Tutorials);
+		Server.NewAccountTuto = Tutorials.Except(_Tutorials).ToList();
 		Boot();
 		Assert.True(RunUntil(() => IsOpen<TermMgr>()));
 		Tap("TermMgr Click_Term0");
