@@ -26,6 +26,8 @@ public static class Harness
 		SystemInfo.deviceUniqueIdentifier = "test-device";
 		File.Delete(ServerData);
 		RestartServer();
+		// A new account starts past the tutorials, unless NewPlayerToStage names some.
+		Server.NewAccountTuto = Tutorials.ToList();
 	}
 
 	static string ServerData = Path.Combine(Path.GetTempPath(), "game-tests-server.json");
