@@ -46,10 +46,10 @@ public class StageMgr : BattleMgr<StageMgr>
 	}
 
 	/// <summary>
-	/// The tutorials the stage reached opens, in the order they chain: each starts only when it is
-	/// not done and the one it follows is, and one at a time. The boss button shows on the
-	/// episode's last stage, a stage past it means the first boss is beaten, and the challenge
-	/// list opens the dungeons at stage 30 and the raids at 40.
+	/// Starts the tutorial the player has reached, in the order they chain: each starts only when
+	/// it is not done and the one it follows is, one at a time. The boss button shows on the
+	/// episode's last stage, a best stage past it means the first boss is beaten, the challenge
+	/// list opens the dungeons at stage 30 and the raids at 40, and the rebirth once it pays.
 	/// </summary>
 	private void CheckTutorial()
 	{
@@ -105,7 +105,8 @@ public class StageMgr : BattleMgr<StageMgr>
 
 		if(_Phase == 1)
 		{
-			// After the fade, so the welcome back of a login is already up.
+			// After the fade: a login's welcome back is up by then, and a tutorial's popup, which
+			// shares OneButtonMgr with it, comes after it.
 			CheckTutorial();
 			ReadyStart();
 			return;
