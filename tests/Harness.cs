@@ -26,6 +26,8 @@ public static class Harness
 		SystemInfo.deviceUniqueIdentifier = "test-device";
 		File.Delete(ServerData);
 		RestartServer();
+		// A new account starts past the tutorials, unless NewPlayerToStage names some.
+		Server.NewAccountTuto = Tutorials.ToList();
 	}
 
 	static string ServerData = Path.Combine(Path.GetTempPath(), "game-tests-server.json");
@@ -92,12 +94,15 @@ public static class Harness
 		return popup != null && popup._Visible[0].activeSelf;
 	}
 
+	public static readonly string[] Tutorials = { "Fairy", "Party", "LvUp", "Boss", "BossClear", "Gacha", "GachaB", "PartyB", "Dungeon", "Raid", "Resurrection", "ResurrectionB", "GachaC" };
+
 	/// <summary>
 	/// A new player's first start, up to the stage screen: the terms, a guest login, the prologue
-	/// skipped.
+	/// skipped. The account has done the tutorials but those named.
 	/// </summary>
-	public static void NewPlayerToStage()
+	public static void NewPlayerToStage(params string[] _Tutorials)
 	{
+		Server.NewAccountTuto = Tutorials.Except(_Tutorials).ToList();
 		Boot();
 		Assert.True(RunUntil(() => IsOpen<TermMgr>()));
 		Tap("TermMgr Click_Term0");
