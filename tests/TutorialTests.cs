@@ -246,18 +246,52 @@ public class TutorialTests : System.IDisposable
 		Assert.Equal("GachaC", Tuto._PlayingTuto);
 	}
 
-	// The result of a draw (the store's) closes with GachaEffectMgr.Click_OK.
-	static void GachaResultOK()
+	// The draw's result, its reveal skipped, closed with its OK button.
+	static void ResultOK()
 	{
-		SingleTon<GachaEffectMgr>.Instance.Open();
+		Assert.True(Harness.RunUntil(() => Harness.IsOpen<GachaEffectMgr>(), 10));
+		Harness.Tap("GachaEffectMgr Click_Skip");
+		Assert.True(Harness.RunUntil(() => SingleTon<GachaEffectMgr>.Instance._OKButton.gameObject.activeSelf, 10));
 		Harness.Tap("GachaEffectMgr Click_OK");
 	}
 
+	// The store's free draw, which gives hero 4.
+	static void Draw()
+	{
+		Harness.Server.Gacha = new System.Collections.Generic.List<int[]> { new int[] { 1, 4, 1 } };
+		Harness.Tap("StageUIMgr Click_Store");
+		Harness.Tap("StoreMgr Click_StoreMenu0");
+		Harness.Tap("StoreMgr Click_Tab3");
+		Harness.Tap("StoreMgr 1 Click_Buy");
+		Harness.Tap("TwoButtonMgr Click_OK");
+		ResultOK();
+	}
+
 	[Fact]
-	public void GachaBAndPartyBFollowTheGachaResult()
+	public void GachaTutorialDrawsANewHeroFreeInTheStore()
+	{
+		AtStage(10, "Gacha", "GachaB", "PartyB");
+		Assert.True(Shows(799));
+		Button("StageUIMgr Click_Store", 800);
+		Assert.True(Harness.IsOpen<StoreMgr>());
+		Overlay(801);
+		Harness.Tap("StoreMgr 1 Click_Buy");
+		Assert.True(Harness.RunUntil(() => Harness.IsOpen<GachaEffectMgr>(), 10));
+		Assert.False(Tuto._Visible[0].activeSelf);
+		Assert.Equal(Player.GetPlaySpeed(), Time.timeScale);
+		int hero = SingleTon<GachaEffectMgr>.Instance._IDX.Single();
+		Assert.True(hero > 2 && Player.GetHeroLv(hero) == 0);
+		Assert.Equal(1, Player.GetChargedItem(6));
+		Assert.True(Harness.RunUntil(() => Account.Tuto.Contains("Gacha"), 5));
+		ResultOK();
+		Assert.True(Shows(802));
+	}
+
+	[Fact]
+	public void GachaBAndPartyBFollowADrawsResult()
 	{
 		Harness.NewPlayerToStage("GachaB", "PartyB");
-		GachaResultOK();
+		Draw();
 		Assert.True(Shows(802));
 		Assert.True(Tuto._SkipBtn.activeSelf);
 		Overlay(803);
@@ -271,6 +305,20 @@ public class TutorialTests : System.IDisposable
 		Harness.Tap("UIButtonMessage OnClick");
 		Reward(2, 200000000);
 		Assert.Contains("PartyB", Account.Tuto);
+		Assert.Equal(4, Account.HeroSlot[2]);
+	}
+
+	[Fact]
+	public void GachaCGivesAFreeElevenDrawInTheStore()
+	{
+		Harness.NewPlayerToStage("GachaC");
+		Assert.True(Shows(1775));
+		Button("StageUIMgr Click_Store", 801);
+		Harness.Tap("StoreMgr 2 Click_Buy");
+		Assert.True(Harness.RunUntil(() => Harness.IsOpen<GachaEffectMgr>(), 10));
+		Assert.Equal(11, SingleTon<GachaEffectMgr>.Instance._IDX.Count);
+		Assert.False(Tuto._Visible[0].activeSelf);
+		Assert.True(Harness.RunUntil(() => Account.Tuto.Contains("GachaC"), 5));
 	}
 
 	[Fact]
@@ -299,7 +347,7 @@ public class TutorialTests : System.IDisposable
 		Harness.Tap("TwoButtonMgr Click_OK");
 		Assert.True(Harness.RunUntil(() => Account.Tuto.Count == Harness.Tutorials.Length, 5));
 
-		GachaResultOK();
+		Draw();
 		Assert.False(Tuto._Visible[0].activeSelf);
 	}
 
@@ -307,7 +355,7 @@ public class TutorialTests : System.IDisposable
 	public void GachaBSkipAlsoMarksPartyB()
 	{
 		Harness.NewPlayerToStage("GachaB", "PartyB");
-		GachaResultOK();
+		Draw();
 		Harness.Tap("TutorialMgr Click_Skip");
 		Harness.Tap("TwoButtonMgr Click_OK");
 		Harness.RunUntil(() => false, 2);

@@ -248,9 +248,14 @@ namespace GameServer
 
 			case "SelectGacha":
 				JsonArray _Draws = new JsonArray();
-				for (int i = 0; i < Int(_Request["P_Count"]) && Gacha.Count > 0; ++i)
+				// P_ID 2 is only the Gacha tutorial's free draw, which brings a hero the player has
+				// not got yet (its next tutorial puts that hero in the party).
+				List<int[]> _Pool = Gacha.FindAll(_Item => Int(_Request["P_ID"]) != 2 || (_Item[0] == 1 && _Account != null && _Account.Row("Hero", "H_IDX", _Item[1]) == null));
+				if (_Pool.Count == 0)
+					_Pool = Gacha;
+				for (int i = 0; i < Int(_Request["P_Count"]) && _Pool.Count > 0; ++i)
 				{
-					int[] _Row = Gacha[_Random.Next(Gacha.Count)];
+					int[] _Row = _Pool[_Random.Next(_Pool.Count)];
 					_Draws.Add(new JsonObject() { { "G_Type", _Row[0] }, { "G_ID", _Row[1] }, { "G_Cnt", _Row[2] } });
 					// The client adds a drawn hero without telling the server, so the server keeps
 					// it: a new one at level 0 with its table's grade and stars, as AddHero makes it.
