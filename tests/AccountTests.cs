@@ -353,13 +353,15 @@ public class AccountTests : IDisposable
 	public void EventRewardsWaitUntilReached()
 	{
 		Harness.Tap("StageUIMgr Click_Event");
-		Harness.Tap("EventMgr 1 Click_Reward");
-		Harness.Tap("EventMgr Click_FinalReward");
+		Assert.NotNull(Harness.TryTap("EventMgr 1 Click_Reward"));
+		Assert.NotNull(Harness.TryTap("EventMgr Click_FinalReward"));
 		Assert.False(Harness.IsOpen<OneButtonMgr>());
 		Assert.False(Me.GetEventCheck(2) || Me.GetEventCheck(0));
 
 		Me.AddEventValue(3, 10);
 		double diamonds = Me.GetResource(0);
+		Harness.Tap("EventMgr Click_Close");
+		Harness.Tap("StageUIMgr Click_Event");
 		Harness.Tap("EventMgr Click_FinalReward");
 		Assert.True(Me.GetEventCheck(0));
 		Assert.Equal(diamonds + 300, Me.GetResource(0));

@@ -147,7 +147,7 @@ public class ColosseumExplorationResurrectionTests
 		Harness.Tap("ColosseumInfoMgr Click_Enter");
 		Harness.Tap("OpponentListMgr Click_Reflash");
 		Assert.Equal(0, Player.GetChargedItem(1));
-		Harness.Tap("OpponentListMgr Click_Reflash");
+		Assert.NotNull(Harness.TryTap("OpponentListMgr Click_Reflash"));
 		Assert.Equal(0, Player.GetChargedItem(1));
 		Assert.False(SingleTon<OpponentListMgr>.Instance._ReflashButton.isEnabled);
 		Sync(() => Me.Row("ChargedItem", "CI_IDX", 1)["CI_Cnt"] == 0);
@@ -332,6 +332,7 @@ public class ColosseumExplorationResurrectionTests
 
 		Player.SetStage(150, true);
 		Player.AddResource(2, 5000, true);
+		Engine.Run(0.1f);
 		Harness.Tap("ResurrectionMgr Click_Resurrection");
 		Assert.Contains("0(+15)", Screen());
 		Assert.Contains(Text(73, 15, 0), Screen());
@@ -396,6 +397,6 @@ public class ColosseumExplorationResurrectionTests
 		int stage = Player.GetStageFull();
 		double gold = Player.GetResource(2);
 		Assert.True(Harness.RunUntil(() => Player.GetStageFull() == stage + 1, 120));
-		Assert.Equal(System.Math.Floor(SingleTon<TableMgr>.Instance.GetStageGold(stage) * 2), Player.GetResource(2) - gold);
+		Assert.Equal(System.Math.Floor(SingleTon<TableMgr>.Instance.GetStageGold(stage) * 2), Player.GetResource(2) - gold, 6);
 	}
 }

@@ -69,9 +69,20 @@ public static class Harness
 	/// </summary>
 	public static void Tap(string _Line)
 	{
+		string error = TryTap(_Line);
+		Assert.True(error == null, error);
+	}
+
+	/// <summary>
+	/// A console tap that the console may refuse (a button off, a popup closed): the refusal, or
+	/// null when it was tapped.
+	/// </summary>
+	public static string TryTap(string _Line)
+	{
 		string error = Player.Commands.Tap(_Line.Split(' '));
-		Assert.Null(error);
-		Engine.Run(Player.Program.CommandSpan);
+		if (error == null)
+			Engine.Run(Player.Program.CommandSpan);
+		return error;
 	}
 
 	public static void Back()

@@ -72,9 +72,9 @@ public class HeroTests : System.IDisposable
 	{
 		Harness.Tap("BottomUIMgr Click_Hero");
 		Pause();
-		Harness.Tap("HeroAndFairyMgr Click_Up");
 		Player.SetResource(2, _Gold);
-		Harness.Tap("HeroAndFairyMgr 0 Click_LvUp");
+		Harness.Tap("HeroAndFairyMgr Click_Up");
+		Assert.Equal(_Lv > 0, Harness.TryTap("HeroAndFairyMgr 0 Click_LvUp") == null);
 
 		// 100 * (1.1^10 - 1) / 0.1
 		Assert.Equal(_Lv, Player.GetHeroLv(0));
@@ -184,7 +184,8 @@ public class HeroTests : System.IDisposable
 		Harness.Tap("HeroAndFairyMgr Click_Up");
 		Assert.Equal(1, SingleTon<HeroAndFairyMgr>.Instance.GetUp());
 		Player.SetFairyLv(199);
-		Harness.Tap("HeroAndFairyMgr Click_FairyLvUp");
+		Engine.Run(0.1f);
+		Assert.NotNull(Harness.TryTap("HeroAndFairyMgr Click_FairyLvUp"));
 		Assert.Equal(199, Player.GetFairyLv());
 		Assert.Contains("[_FairyLvUpButton: off]", Screen());
 	}
@@ -212,6 +213,7 @@ public class HeroTests : System.IDisposable
 		account.FairyLv = 199;
 		account.Resurrection = _Resurrection;
 		account.Stage = 50;
+		account.Row("Resource", "R_IDX", 2)["R_Cnt"] = 0;
 		account.Tables["AchievementValue"].Add(new System.Collections.Generic.Dictionary<string, double> { { "A_Category", 2 }, { "A_Type", 7 }, { "A_Value", 100 } });
 		account.Row("Hero", "H_IDX", 0)["H_Lv"] = 59;
 		Harness.Boot();
@@ -305,12 +307,13 @@ public class HeroTests : System.IDisposable
 	[Fact]
 	public void SummonPaysThePiecesAndTheServerKeepsTheHero()
 	{
-		SingleTon<HeroInfoMgr>.Instance.Show(3);
 		Player.SetResource(13, 29);
-		Harness.Tap("HeroInfoMgr Click_Summon");
+		SingleTon<HeroInfoMgr>.Instance.Show(3);
+		Assert.NotNull(Harness.TryTap("HeroInfoMgr Click_Summon"));
 		Assert.Equal(-1, Player.GetHeroLv(3));
 
 		Player.SetResource(13, 30);
+		SingleTon<HeroInfoMgr>.Instance.Show(3);
 		Harness.Tap("HeroInfoMgr Click_Summon");
 		Assert.Equal(1, Player.GetHeroAwaken(3));
 		Assert.Equal(0, Player.GetResource(13));
@@ -322,9 +325,9 @@ public class HeroTests : System.IDisposable
 	[Fact]
 	public void AwakenAndUpgradePayTheirItemsUpToTheirCaps()
 	{
-		SingleTon<HeroInfoMgr>.Instance.Show(0);
 		Player.SetResource(10, 100);
 		Player.SetResource(4, 100);
+		SingleTon<HeroInfoMgr>.Instance.Show(0);
 		Harness.Tap("HeroInfoMgr Click_Awaken");
 		Harness.Tap("HeroInfoMgr Click_Upgrade");
 		Assert.Equal(new[] { 1, 1, 70, 75 }, new[] { Player.GetHeroAwaken(0), Player.GetHeroGrade(0), (int)Player.GetResource(10), (int)Player.GetResource(4) });
@@ -335,14 +338,14 @@ public class HeroTests : System.IDisposable
 		Assert.Equal(new[] { 1, 1 }, new[] { Player.GetHeroAwaken(0), Player.GetHeroGrade(0) });
 
 		// The sixth star plays the summon; then both caps hold.
-		SingleTon<HeroInfoMgr>.Instance.Show(0);
 		Player.SetHero(0, 0, 4, 4);
 		Player.SetResource(10, 210);
+		SingleTon<HeroInfoMgr>.Instance.Show(0);
 		Harness.Tap("HeroInfoMgr Click_Awaken");
 		Assert.True(Harness.IsOpen<SummonEffectMgr>());
 		Player.SetResource(10, 1000);
-		Harness.Tap("HeroInfoMgr Click_Awaken");
-		Harness.Tap("HeroInfoMgr Click_Upgrade");
+		Assert.NotNull(Harness.TryTap("HeroInfoMgr Click_Awaken"));
+		Assert.NotNull(Harness.TryTap("HeroInfoMgr Click_Upgrade"));
 		Assert.Equal(new[] { 5, 4, 1000, 75 }, new[] { Player.GetHeroAwaken(0), Player.GetHeroGrade(0), (int)Player.GetResource(10), (int)Player.GetResource(4) });
 	}
 

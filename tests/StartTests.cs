@@ -92,6 +92,22 @@ public class StartTests
 		Assert.True(Application.QuitRequested);
 	}
 
+	[Fact]
+	public void ConsoleTapsNeitherAnOffButtonNorAClosedPopup()
+	{
+		Harness.NewPlayerToStage();
+		Harness.Tap("BottomUIMgr Click_Colosseum");
+		Assert.True(Harness.RunUntil(() => Harness.IsOpen<ColosseumInfoMgr>(), 5));
+
+		// With no colosseum party the entry is off.
+		Assert.Equal("ColosseumInfoMgr's button for Click_Enter is off.", Harness.TryTap("ColosseumInfoMgr Click_Enter"));
+		Assert.False(Harness.IsOpen<OpponentListMgr>());
+
+		Harness.Tap("BottomUIMgr Click_Close");
+		Assert.Equal("Nothing called ColosseumInfoMgr is on the screen.", Harness.TryTap("ColosseumInfoMgr Click_Party"));
+		Assert.False(Harness.IsOpen<PartyMgr>());
+	}
+
 	[Theory]
 	[InlineData("Version", 0)]
 	[InlineData("Maintenance", 1)]

@@ -91,6 +91,9 @@ public class TutorialTests : System.IDisposable
 		Button("BottomUIMgr Click_Hero", 783);
 		Overlay(784);
 		Button("HeroAndFairyMgr Click_FairyLvUp", 785);
+		// The step bought the fairy's level with the gold a new player starts with.
+		Assert.Equal(1, Player.GetFairyLv());
+		Assert.Equal(0, Player.GetResource(2));
 		Harness.Tap("UIButtonMessage OnClick");
 		Assert.Contains(string.Format(Harness.Text(1769), "200A"), global::Player.Commands.Screen());
 		Reward(2, 200000);
@@ -126,6 +129,10 @@ public class TutorialTests : System.IDisposable
 	public void LvUpTutorialForcesTenLevelsAndGivesTripleSpeed()
 	{
 		Harness.NewPlayerToStage("LvUp");
+		// The Fairy tutorial's reward and the Party tutorial's heroes.
+		Player.AddResource(2, 200000);
+		Player.SetHeroSlot(1, 1);
+		Player.SetHeroSlot(2, 2);
 		Assert.True(Harness.RunUntil(() => Shows(795), 5));
 		Button("BottomUIMgr Click_Hero", 796);
 		Overlay(1750);

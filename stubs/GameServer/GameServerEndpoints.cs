@@ -313,6 +313,9 @@ namespace GameServer
 				_Account.ID = (string)_Request["ID"];
 				_Account.Name = "Player" + _Account.IDX;
 				_Account.Tuto.AddRange(NewAccountTuto);
+				// A new player starts with the gold of the fairy's first level, which the Fairy
+				// tutorial has the player buy.
+				_Account.Tables["Resource"].Add(new Dictionary<string, double>() { { "R_IDX", 2 }, { "R_Cnt", Cell("Table/Fairy", _Account.Fairy, "Cost") } });
 				_Accounts[_Account.IDX] = _Account;
 				_Logins[_Account.Type + "\n" + _Account.ID] = _Account;
 			}

@@ -1,9 +1,14 @@
-// Stand-in for NGUI's UIButton: holds whether the button is enabled and its normal sprite.
+// Stand-in for NGUI's UIButton: holds whether the button is enabled, its normal sprite and the
+// handlers a tap on it sends.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
 	public bool isEnabled = true;
+
+	// As the prefab wires it; NGUI sends nothing while the button is off.
+	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	string mNormalSprite;
 

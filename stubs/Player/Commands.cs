@@ -53,11 +53,12 @@ namespace Player
 		/// <summary>
 		/// `Manager Method [argument]`, `Manager row Method [argument]`, `Manager input n text`,
 		/// `Manager slider n value` (a drag to a value from 0 to 1) or `Manager select n item` (a choice
-		/// of a popup list); returns an error text, or null.
+		/// of a popup list); returns an error text, or null. Only what a player could tap is tapped:
+		/// not a closed popup, a hidden row, or a handler whose buttons are all off or hidden.
 		/// </summary>
 		public static string Tap(string[] _Words)
 		{
-			MonoBehaviour manager = Engine.FindAll<MonoBehaviour>(false).FirstOrDefault(c => c.GetType().Name == _Words[0]);
+			MonoBehaviour manager = Engine.FindAll<MonoBehaviour>(false).FirstOrDefault(c => c.GetType().Name == _Words[0] && Shown(c));
 			if (manager == null)
 				return "Nothing called " + _Words[0] + " is on the screen.";
 			if (_Words.Length < 2)
@@ -103,15 +104,39 @@ namespace Player
 					.Where(c => c != manager && HasMethod(c.GetType(), method)).Cast<Component>().ToList();
 				if (row >= rows.Count)
 					return _Words[0] + " has no row " + row + " with " + method + ".";
+				if (!Shown(rows[row]))
+					return _Words[0] + "'s row " + row + " is not on the screen.";
 				target = rows[row].gameObject;
 				first = 2;
 			}
+
+			string handler = _Words[first];
+			List<UIButton> buttons = Engine.FindAll<UIButton>(true)
+				.Where(b => b.onClick.Any(d => d.target != null && d.target.gameObject == target && d.methodName == handler)).ToList();
+			if (buttons.Count > 0 && !buttons.Any(b => b.isEnabled && b.gameObject.activeInHierarchy))
+				return _Words[0] + "'s button for " + handler + " is off.";
 
 			if (_Words.Length > first + 1)
 				target.SendMessage(_Words[first], string.Join(" ", _Words.Skip(first + 1)));
 			else
 				target.SendMessage(_Words[first]);
 			return null;
+		}
+
+		/// <summary>
+		/// A popup whose panels are all hidden is closed, a row whose content is hidden is empty:
+		/// neither is on the screen.
+		/// </summary>
+		private static bool Shown(Component _Component)
+		{
+			switch (_Component.GetType().GetField("_Visible")?.GetValue(_Component))
+			{
+				case GameObject[] panels:
+					return panels.Length == 0 || panels.Any(p => p != null && p.activeSelf);
+				case GameObject content:
+					return content.activeSelf;
+			}
+			return true;
 		}
 
 		private static bool HasMethod(Type _Type, string _Name)

@@ -143,6 +143,27 @@ namespace Player
 			{ "InventoryMgr0", typeof(InventoryItem) }, { "EquipMgr0", typeof(EquipItem) }, { "TeamColorMgr0", typeof(TeamColorItem) },
 		};
 
+		/// <summary>
+		/// The handler that each button the code turns off sends when tapped (NGUI's UIButton.onClick
+		/// in the prefab): the owner's field, then a handler for each button of it.
+		/// </summary>
+		private static readonly Dictionary<string, string[]> _OnClick = new Dictionary<string, string[]>
+		{
+			{ "ColosseumInfoMgr._EnterButton", new[] { "Click_Enter" } },
+			{ "ResurrectionMgr._Buttons", new[] { "Click_Resurrection", "Click_UpgradeResurrection" } },
+			{ "HeroLVUPItem._LvUpButton", new[] { "Click_LvUp" } },
+			{ "HeroInfoMgr._Buttons", new[] { "Click_Summon", "Click_Upgrade", "Click_Awaken" } },
+			{ "AchieveItem._RewardButton", new[] { "Click_Reward" } }, { "EventItem._RewardButton", new[] { "Click_Reward" } },
+			{ "EventMgr._RewardButton", new[] { "Click_FinalReward" } },
+			{ "OpponentListMgr._ReflashButton", new[] { "Click_Reflash" } },
+			{ "DungeonContentItem._Button", new[] { "Click_Enter" } },
+			{ "StageUIMgr._EventButton", new[] { "Click_Event" } }, { "BossUIMgr._EventButton", new[] { "Click_Event" } },
+			{ "HeroAndFairyMgr._FairyLvUpButton", new[] { "Click_FairyLvUp" } },
+			{ "ChallengeHelpMgr._TabButtons", new[] { "Tab_Dungeon", "Tab_Raid" } },
+			{ "HeroInfoHelpMgr._TabButtons", new[] { "Tab_Grade", "Tab_Awaken" } },
+			{ "ColosseumHelpMgr._TabButtons", new[] { "Tab_Rule", "Tab_Reward" } },
+		};
+
 		private static void Rows(DynamicScroll _Scroll)
 		{
 			// A scroll list is a clipped NGUI panel.
@@ -302,6 +323,14 @@ namespace Player
 					// The tick's colours: unticked, ticked.
 					term._Color = new Color[] { Color.white, new Color(0.3f, 0.8f, 0.3f, 1) };
 					break;
+			}
+
+			foreach (KeyValuePair<string, string[]> click in _OnClick.Where(c => c.Key.StartsWith(_Component.GetType().Name + ".")))
+			{
+				object field = _Component.GetType().GetField(click.Key.Split('.')[1]).GetValue(_Component);
+				UIButton[] buttons = field as UIButton[] ?? new[] { (UIButton)field };
+				for (int i = 0; i < click.Value.Length; i++)
+					buttons[i].onClick.Add(new EventDelegate((MonoBehaviour)_Component, click.Value[i]));
 			}
 
 			// A popup starts closed, on the UI root that lives for the whole run (a boss result or a
