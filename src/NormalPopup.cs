@@ -14,8 +14,9 @@ public class NormalPopup<T> : SingleTon<T>
 			_Visible[i].SetActive(true);
 
 		// The tutorial's overlay sits above the popups and is not one of them: each of its steps
-		// opens it and then clears the popups.
-		if (!(this is TutorialMgr))
+		// opens it and then clears the popups. Nor is the bottom bar, which ClearPopup folds on its
+		// own and whose Click_Close folds it without closing it.
+		if (!(this is TutorialMgr) && !(this is BottomUIMgr))
 			SingleTon<PopupMgr>.Instance.AddPopup(gameObject);
 	}
 

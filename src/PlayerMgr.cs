@@ -376,7 +376,7 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		_Resource[_Num] = _Value;
 	}
 
-	public void AddResource(int _Num, double _Value, bool _Update = false)
+	public void AddResource(int _Num, double _Value, bool _Update = true)
 	{
 		_Resource[_Num] = GetResource(_Num) + _Value;
 

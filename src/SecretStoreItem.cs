@@ -159,7 +159,7 @@ public class SecretStoreItem : DynamicScrollItem
         switch (_ProductType)
         {
             case 1:
-                SingleTon<PlayerMgr>.Instance.AddResource(_ProductID, _ProductValue, true);
+                SingleTon<PlayerMgr>.Instance.AddResource(_ProductID, _ProductValue);
                 SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1777, 0, _ProductID, _ProductValue);
                 break;
             case 2:

@@ -75,7 +75,7 @@ public class SellMgr : NormalPopup<SellMgr> {
             int _GetItemIDX = SingleTon<TableMgr>.Instance.GetItemSellIDX(_ItemIDX);
             int _GetItemPrice = SingleTon<TableMgr>.Instance.GetItemSellPrice(_ItemIDX);
 
-            SingleTon<PlayerMgr>.Instance.AddResource(_GetItemIDX, _Quantity * _GetItemPrice, true);
+            SingleTon<PlayerMgr>.Instance.AddResource(_GetItemIDX, _Quantity * _GetItemPrice);
 
             // Clearing the inventory selection before redrawing keeps it from pointing at an item
             // that may now be used up.

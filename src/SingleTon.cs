@@ -25,11 +25,15 @@ public class SingleTon<T> : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A battle manager drives its own scene: where the scene holds none, there is none (HeroBtn
-	/// and HeroAndFairyMgr test for one to know the scene).
+	/// A battle manager drives its own scene, and UnitMgr holds that scene's units: where the scene
+	/// holds none, there is none (HeroBtn, HeroAndFairyMgr and BottomUIMgr test for one to know the
+	/// scene).
 	/// </summary>
 	private static bool SceneBound()
 	{
+		if (typeof(T) == typeof(UnitMgr))
+			return true;
+
 		for (System.Type t = typeof(T); t != null; t = t.BaseType)
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(BattleMgr<>))
 				return true;

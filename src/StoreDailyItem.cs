@@ -142,15 +142,15 @@ public class StoreDailyItem : DynamicScrollItem {
                 case 0: SingleTon<PlayerMgr>.Instance.AddArtifact(_GetPackageID, _GetPackageValue); break;
                 case 1: 
                     if (_GetPackageID == 0 || _GetPackageID == 1) {
-                        SingleTon<PlayerMgr>.Instance.AddResource(_GetPackageID, _GetPackageValue, true);
+                        SingleTon<PlayerMgr>.Instance.AddResource(_GetPackageID, _GetPackageValue);
                     }
                     else if (_GetPackageID == 2) {
                         // Resource 2 is granted through GetRewardGoldWhenBuyProduct, not taken as
                         // the table value.
-                        SingleTon<PlayerMgr>.Instance.AddResource(2, SingleTon<PlayerMgr>.Instance.GetRewardGoldWhenBuyProduct(_PackageID, i), true);
+                        SingleTon<PlayerMgr>.Instance.AddResource(2, SingleTon<PlayerMgr>.Instance.GetRewardGoldWhenBuyProduct(_PackageID, i));
                     }
                     else {
-                        SingleTon<PlayerMgr>.Instance.AddResource(_GetPackageID, _GetPackageValue, true);
+                        SingleTon<PlayerMgr>.Instance.AddResource(_GetPackageID, _GetPackageValue);
                     }
                 break;
                 case 2: SingleTon<NetworkMgr>.Instance.UpdateGacha(_GetPackageID, _GetPackageValue); break;

@@ -117,6 +117,9 @@ public class BattleTests
 		PlayStage(9);
 		Harness.Tap("StageUIMgr Click_Boss");
 		Assert.True(Harness.RunUntil(() => Harness.Scene == "Boss", 10));
+		Assert.True(Harness.RunUntil(() => BossUIMgr.Instance._Boss.gameObject.activeSelf, 10));
+		EnemyMgr boss = SingleTon<UnitMgr>.Instance.GetEnemyList(0);
+		Assert.Contains(string.Format("LV{0} {1}", boss.GetLV(), SingleTon<TableMgr>.Instance.GetHeroName(null, boss._TableNum)), Player_Screen());
 
 		Assert.True(Harness.RunUntil(() => Harness.IsOpen<BossResultMgr>(), 300));
 		double owned = Player.GetResource(0) + Player.GetResource(2) + Player.GetResource(3);

@@ -206,9 +206,9 @@ public class ColosseumExplorationResurrectionTests
 		Harness.Tap("BottomUIMgr Click_Colosseum");
 		Harness.Tap("ColosseumInfoMgr Click_Reward");
 		Assert.True(Harness.IsOpen<ColosseumHelpMgr>());
-		Assert.Contains(Harness.Text(1523), Screen());
 		Harness.Tap("ColosseumHelpMgr Tab_Reward");
 		Assert.True(SingleTon<ColosseumHelpMgr>.Instance._TabViews[1].activeSelf);
+		Assert.Contains(Harness.Text(1523), Screen());
 
 		Harness.Tap("ColosseumHelpMgr Click_Close");
 		Harness.Tap("ColosseumInfoMgr Click_Rank");

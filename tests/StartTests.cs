@@ -93,6 +93,31 @@ public class StartTests
 	}
 
 	[Fact]
+	public void BackOnTheStageAsksToQuitOnceNothingIsOpen()
+	{
+		Harness.NewPlayerToStage();
+		Harness.Tap("BottomUIMgr Click_Equip");
+		Assert.True(Harness.RunUntil(() => Harness.IsOpen<EquipMgr>(), 5));
+
+		Harness.Back();
+		Assert.False(Harness.IsOpen<EquipMgr>() || Harness.IsOpen<TwoButtonMgr>());
+		Harness.Back();
+		Assert.True(Harness.IsOpen<TwoButtonMgr>());
+		Assert.Contains(Harness.Text(4), Player.Commands.Screen());
+	}
+
+	[Fact]
+	public void UnreachableFirstStartLogsNoException()
+	{
+		Harness.Server.Stop();
+		Harness.Boot();
+		Engine.Run(10);
+
+		Assert.Equal("Title", Harness.Scene);
+		Assert.DoesNotContain(Engine.Errors, _Error => _Error.Contains("Exception"));
+	}
+
+	[Fact]
 	public void ConsoleTapsNeitherAnOffButtonNorAClosedPopup()
 	{
 		Harness.NewPlayerToStage();

@@ -119,6 +119,8 @@ public class TutorialTests : System.IDisposable
 		Assert.Equal(0, Time.timeScale);
 		Harness.Tap("UIButtonMessage OnClick");
 		Reward(1, 100);
+		Restart();
+		Assert.Equal(100, Player.GetResource(1));
 
 		Assert.Equal(new[] { 0, 1, 2, -1 }, Account.HeroSlot);
 		Assert.False(Tuto._Visible[0].activeSelf);

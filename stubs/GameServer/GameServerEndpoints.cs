@@ -59,14 +59,14 @@ namespace GameServer
 		};
 
 		/// <summary>
-		/// The gacha table, rows of G_Type (0 resource, 1 hero), G_ID, G_Cnt. InsertGachaTable.php
-		/// replaces it.
+		/// The gacha table, rows of G_Type (0 a hero piece, its resource; 1 a hero), G_ID, G_Cnt.
+		/// InsertGachaTable.php replaces it.
 		/// </summary>
 		public List<int[]> Gacha = new List<int[]>()
 		{
 			new int[] { 1, 0, 1 }, new int[] { 1, 1, 1 }, new int[] { 1, 2, 1 },
 			new int[] { 1, 3, 1 }, new int[] { 1, 4, 1 }, new int[] { 1, 5, 1 },
-			new int[] { 0, 1, 10 }, new int[] { 0, 2, 1000 }
+			new int[] { 0, 13, 10 }, new int[] { 0, 15, 10 }
 		};
 
 		Dictionary<int, Account> _Accounts = new Dictionary<int, Account>();

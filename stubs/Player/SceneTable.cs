@@ -218,6 +218,30 @@ namespace Player
 						stage._Label[3].transform.SetParent(stage._TopButton[0].transform);
 						stage._Label[0].transform.SetParent(stage._TopButton[1].transform);
 					}
+					if (hud is BossUIMgr boss)
+					{
+						// The boss panel (face, name, bar) starts hidden; the first frame with a boss fills it.
+						Under(boss._Boss.gameObject, new Component[] { boss._BossName, boss._BossHP });
+						boss._Boss.gameObject.SetActive(false);
+					}
+					break;
+				// The help popups' tab captions sit on their tab buttons, each tab's texts in its view.
+				case ChallengeHelpMgr help:
+					Tabs(help._TabButtons, help._Labels.Skip(1).Take(2), help._TabViews, new[] { help._Labels[3] }, new[] { help._Labels[4] });
+					break;
+				case HeroInfoHelpMgr help:
+					Tabs(help._TabButtons, help._Labels.Skip(1).Take(2), help._TabViews, help._Labels.Skip(3).Take(1).Concat(help._Labels.Skip(5).Take(5)), help._Labels.Skip(4).Take(1).Concat(help._Labels.Skip(10).Take(5)));
+					break;
+				case ColosseumHelpMgr help:
+					Tabs(help._TabButtons, help._Labels.Skip(1).Take(2), help._TabViews, new[] { help._Labels[4] }, help._RankName.Concat(help._RankValue).Append(help._Labels[3]));
+					break;
+				case StoreMgr store:
+					// Each tab's caption sits on its button.
+					for (int i = 0; i < store._Button.Length; i++)
+						Under(store._Button[i].gameObject, new[] { store._LabelTab[i] });
+					break;
+				case RaidResultMgr raidResult:
+					Under(raidResult._CloseBtn, new[] { raidResult._Label[2] });
 					break;
 				case HeroListMgr heroList:
 					heroList._PopupList[0].onChange.Add(new EventDelegate(heroList, "Change_Type"));
@@ -269,8 +293,14 @@ namespace Player
 					day._Obj[1].AddComponent<UISprite>().spriteName = "Past";
 					break;
 				case ArtifactMgr artifact:
-					// The waiting cover starts hidden; each slot knows its number.
+					// The waiting cover starts hidden; each slot knows its number. Each tab's widgets sit
+					// in its panel, and only the first tab's panel shows.
 					artifact._Waiting.SetActive(false);
+					Under(artifact._Obj[0], artifact._SpriteEnchant, artifact._LabelEnchant, artifact._ButtonEnchant);
+					Under(artifact._Obj[1], artifact._AwakenArtifactSlot, artifact._LabelAwaken, artifact._TweenPositionAwaken, artifact._ParticleSystemAwaken, artifact._ButtonAwaken);
+					Under(artifact._Obj[2], artifact._ComposeArtifactSlot, artifact._LabelCompose, artifact._TweenPositionCompose, artifact._ParticleSystemCompose, artifact._ButtonCompose);
+					artifact._Obj[1].SetActive(false);
+					artifact._Obj[2].SetActive(false);
 					for (int i = 0; i < 5; i++)
 					{
 						artifact._AwakenArtifactSlot[i]._Slot = i;
@@ -346,6 +376,28 @@ namespace Player
 		}
 
 		/// <summary>
+		/// Puts widgets under the object they sit on in the prefab.
+		/// </summary>
+		private static void Under(GameObject _Parent, params IEnumerable<Component>[] _Widgets)
+		{
+			foreach (IEnumerable<Component> widgets in _Widgets)
+				foreach (Component widget in widgets)
+					widget.transform.SetParent(_Parent.transform);
+		}
+
+		/// <summary>
+		/// A popup's two tabs: each caption on its tab button, each tab's widgets in its view.
+		/// </summary>
+		private static void Tabs(UIButton[] _Buttons, IEnumerable<UILabel> _Captions, GameObject[] _Views, IEnumerable<Component> _First, IEnumerable<Component> _Second)
+		{
+			UILabel[] captions = _Captions.ToArray();
+			for (int i = 0; i < 2; i++)
+				Under(_Buttons[i].gameObject, new[] { captions[i] });
+			Under(_Views[0], _First);
+			Under(_Views[1], _Second);
+		}
+
+		/// <summary>
 		/// The button a caption of a screen sits on, named after its handler.
 		/// </summary>
 		private static Transform Button(UILabel _Caption, string _Handler)
@@ -396,7 +448,16 @@ namespace Player
 				case "TeamColorItem._Textures":
 					return 4;
 				case "HeroInfoMgr._Buttons":
+				case "ArtifactMgr._Obj":
+				case "ArtifactMgr._Tab":
 					return 3;
+				case "ChallengeHelpMgr._TabButtons":
+				case "ChallengeHelpMgr._TabViews":
+				case "HeroInfoHelpMgr._TabButtons":
+				case "HeroInfoHelpMgr._TabViews":
+				case "ColosseumHelpMgr._TabButtons":
+				case "ColosseumHelpMgr._TabViews":
+					return 2;
 				case "TutorialMgr._Visible":
 				case "TutorialMgr._NPC":
 					return 2;
