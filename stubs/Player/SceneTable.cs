@@ -1,7 +1,8 @@
 // Stand-in for the scene and prefab files, which are not written: for each scene, the components
 // it starts with, and the few inspector values the code reads and nothing computes (the AES keys,
 // the version, the language list, the array lengths loops depend on, the row type of each scroll
-// list). Everything else a scene would hold is made by SingleTon when first used.
+// list, the handler of each button the code turns off, which widget sits under which). Everything
+// else a scene would hold is made by SingleTon when first used.
 using System;
 using System.Collections.Generic;
 using System.Linq;
