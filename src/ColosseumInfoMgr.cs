@@ -132,7 +132,7 @@ public class ColosseumInfoMgr : NormalPopup<ColosseumInfoMgr>
     {
         SingleTon<SystemMgr>.Instance._FX[0].Play();
         SingleTon<BottomUIMgr>.Instance.Click_Close();
-        SingleTon<RankingMgr>.Instance.Show((int)SC_RANKTYPE.COLOSSEUM_MYSCORE);
+        SingleTon<RankingMgr>.Instance.Show(SC_RANKTYPE.COLOSSEUM_MYSCORE);
     }
 
     public void Click_Reward()

@@ -1,6 +1,7 @@
 /// <summary>
 /// The game's enums that belong to no single class. Where a caller casts a member to an int, the
-/// value is the int the other callers pass for the same thing.
+/// value is the int the other callers pass for the same thing; where callers pass a member as an
+/// int with no cast, it is a class of int constants.
 /// </summary>
 
 // A unit's stat or skill effect; the values index the buff arrays (_ActiveBuff, _PassiveBuff,
@@ -90,9 +91,9 @@ public enum E_Achievement
 }
 
 // Achievement and event counters of PlayerMgr.AddAchievementValue/AddEventValue.
-public enum ACHIEVEMENT_TYPE
+public static class ACHIEVEMENT_TYPE
 {
-	TOWER_KILL = 23,	// no other caller counts tower kills: 22 counts tower attempts (TowerInfoMgr), 24 colosseum entries (OpponentListMgr)
+	public const int TOWER_KILL = 23;	// no other caller counts tower kills: 22 counts tower attempts (TowerInfoMgr), 24 colosseum entries (OpponentListMgr)
 }
 
 // The type of a gacha result (G_Type): 0 a resource (a hero piece), 1 a hero (NetworkMgr.UpdateGachaReceive).
@@ -115,44 +116,44 @@ public enum ShopType
 	Store = 3,	// the one charged item left: 0, 1, 2, 4, 5 are colosseum tickets and refreshes, raid, event, exploration
 }
 
-public enum SC_CHARGETYPE
+public static class SC_CHARGETYPE
 {
-	EVENT_PLAY = 4,
+	public const int EVENT_PLAY = 4;
 }
 
-public enum PACKAGE_ID
+public static class PACKAGE_ID
 {
-	MONTHLY_CARD_2 = 3,
+	public const int MONTHLY_CARD_2 = 3;
 }
 
 // The resources of the stage HUD, in BossUIMgr's order.
-public enum POINT_ITEM_ID
+public static class POINT_ITEM_ID
 {
-	DIAMOND = 0,	// BossUIMgr has no such label: diamonds are resource 0, as ResourceID.Diamond
-	GOLD = 1,	// the HUD's second currency label: BossUIMgr shows GetResource(1) there, as StoreMgr does beside UI_Diamond
-	DIMENSION_COIN = 2,	// the HUD's first currency label: BossUIMgr shows GetResource(2) there
-	RESURRECTION = (int)DB_Item.Season_Jump,	// the quick boss jumps stages with it, as the offline reward mails Season_Jump after a resurrection
+	public const int DIAMOND = 0;	// BossUIMgr has no such label: diamonds are resource 0, as ResourceID.Diamond
+	public const int GOLD = 1;	// the HUD's second currency label: BossUIMgr shows GetResource(1) there, as StoreMgr does beside UI_Diamond
+	public const int DIMENSION_COIN = 2;	// the HUD's first currency label: BossUIMgr shows GetResource(2) there
+	public const int RESURRECTION = (int)DB_Item.Season_Jump;	// the quick boss jumps stages with it, as the offline reward mails Season_Jump after a resurrection
 }
 
 // Price types, which are resource ids (EquipItem pays GetResource(pType)).
-public enum CommonResourceType
+public static class CommonResourceType
 {
-	NEW_DIA = 0,
-	DIA = 1,
-	NEW_GOLD = 2,
-	SS = 3,
+	public const int NEW_DIA = 0;
+	public const int DIA = 1;
+	public const int NEW_GOLD = 2;
+	public const int SS = 3;
 }
 
 // Ranking types of RankingMgr.Show and NetworkMgr.SelectRanking.
-public enum SC_RANKTYPE
+public static class SC_RANKTYPE
 {
-	COLOSSEUM_MYSCORE = 2,	// RankingMgr.Show opens tab 0 or 2, and ranking 2 is the colosseum's (C_Rank, C_Score)
+	public const int COLOSSEUM_MYSCORE = 2;	// RankingMgr.Show opens tab 0 or 2, and ranking 2 is the colosseum's (C_Rank, C_Score)
 }
 
 // Unit counts of SystemMgr.GetDateTime.
-public enum DateTimeType
+public static class DateTimeType
 {
-	CHARGE = 2,	// as the charge countdowns of RaidContentMgr and ExplorationListMgr
+	public const int CHARGE = 2;	// as the charge countdowns of RaidContentMgr and ExplorationListMgr
 }
 
 // Rows of EventContentMgr's list.

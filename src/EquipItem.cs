@@ -120,14 +120,14 @@ public class EquipItem : DynamicScrollItem
             // Both diamond types share one icon. Any other price type gets a transparent sprite.
             switch(pType)
             {
-                case (int)CommonResourceType.NEW_DIA:
-                case (int)CommonResourceType.DIA:
+                case CommonResourceType.NEW_DIA:
+                case CommonResourceType.DIA:
                     _PriceIcon.spriteName = "UI_Diamond";
                     break;
-                case (int)CommonResourceType.NEW_GOLD:
+                case CommonResourceType.NEW_GOLD:
                     _PriceIcon.spriteName = "UI_Gold";
                     break;
-                case (int)CommonResourceType.SS:
+                case CommonResourceType.SS:
                     _PriceIcon.spriteName = "UI_ReincarnationStone";
                     break;
                 default:

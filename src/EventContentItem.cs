@@ -12,14 +12,14 @@ public class EventContentItem : DynamicScrollItem
     {
         // With a play ticket the button shows the enter text. Otherwise it shows the time to the
         // next ticket: interval + (last charge - now).
-        if(SingleTon<PlayerMgr>.Instance.GetChargedItem((int)SC_CHARGETYPE.EVENT_PLAY) > 0)
+        if(SingleTon<PlayerMgr>.Instance.GetChargedItem(SC_CHARGETYPE.EVENT_PLAY) > 0)
         {
             _Labels[1].text = SingleTon<TableMgr>.Instance.GetLanguage(_Labels[1], 891);
             _Button.normalSprite = "Button_005";
         }
         else
         {
-            _Labels[1].text = SingleTon<SystemMgr>.Instance.GetDateTime(SingleTon<TableMgr>.Instance.GetChargedItemTime((int)SC_CHARGETYPE.EVENT_PLAY) + (SingleTon<PlayerMgr>.Instance.GetChargedTime((int)SC_CHARGETYPE.EVENT_PLAY) - SingleTon<SystemMgr>.Instance.GetTimestamp()), (int)DateTimeType.CHARGE);
+            _Labels[1].text = SingleTon<SystemMgr>.Instance.GetDateTime(SingleTon<TableMgr>.Instance.GetChargedItemTime(SC_CHARGETYPE.EVENT_PLAY) + (SingleTon<PlayerMgr>.Instance.GetChargedTime(SC_CHARGETYPE.EVENT_PLAY) - SingleTon<SystemMgr>.Instance.GetTimestamp()), DateTimeType.CHARGE);
             _Button.normalSprite = "Button_006";
         }
     }

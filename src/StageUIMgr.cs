@@ -36,14 +36,14 @@ public class StageUIMgr : InGameUIMgr
     {
         // The dimension-coin label is only reformatted when the value changes; gold, diamonds and
         // the speed line are rebuilt every frame.
-        if (this._Resource != SingleTon<PlayerMgr>.Instance.GetResource((int)POINT_ITEM_ID.DIMENSION_COIN))
+        if (this._Resource != SingleTon<PlayerMgr>.Instance.GetResource(POINT_ITEM_ID.DIMENSION_COIN))
         {
-            this._Resource = SingleTon<PlayerMgr>.Instance.GetResource((int)POINT_ITEM_ID.DIMENSION_COIN);
+            this._Resource = SingleTon<PlayerMgr>.Instance.GetResource(POINT_ITEM_ID.DIMENSION_COIN);
             this._LabelResource[0].text = SingleTon<SystemMgr>.Instance.GetDoubleString(_Resource);
         }
         
-        this._LabelResource[1].text = string.Format("{0:n0}", SingleTon<PlayerMgr>.Instance.GetResource((int)POINT_ITEM_ID.GOLD));
-        this._Label[14].text = string.Format("{0:n0}", SingleTon<PlayerMgr>.Instance.GetResource((int)POINT_ITEM_ID.DIAMOND));
+        this._LabelResource[1].text = string.Format("{0:n0}", SingleTon<PlayerMgr>.Instance.GetResource(POINT_ITEM_ID.GOLD));
+        this._Label[14].text = string.Format("{0:n0}", SingleTon<PlayerMgr>.Instance.GetResource(POINT_ITEM_ID.DIAMOND));
         // The speed line shows the multiplier and the time left until the boost's end timestamp,
         // for example x2 with 600 seconds remaining.
         this._Label[2].text = string.Format("x{0}\n{1}", SingleTon<PlayerMgr>.Instance.GetPlaySpeed(), SingleTon<SystemMgr>.Instance.GetDateTime(SingleTon<PlayerMgr>.Instance.GetPlaySpeedTime() - SingleTon<SystemMgr>.Instance.GetTimestamp(), 1));
@@ -71,7 +71,7 @@ public class StageUIMgr : InGameUIMgr
 			_NewPoint[2].SetActive(SingleTon<MailMgr>.Instance._New);
 			_NewPoint[3].SetActive(_Value);
 			_NewPoint[4].SetActive(SingleTon<InventoryMgr>.Instance._New);
-            _NewPoint[5].SetActive(SingleTon<PlayerMgr>.Instance.GetChargedItem((int)PACKAGE_ID.MONTHLY_CARD_2) >= 1);
+            _NewPoint[5].SetActive(SingleTon<PlayerMgr>.Instance.GetChargedItem(PACKAGE_ID.MONTHLY_CARD_2) >= 1);
             _NewPoint[6].SetActive(SingleTon<PlayerMgr>.Instance._ConnectionCheck);
             _NewPoint[7].SetActive(SingleTon<PlayerMgr>.Instance._ExplorationCheck);
         }
@@ -289,7 +289,7 @@ public class StageUIMgr : InGameUIMgr
 			// for confirmation; QuickBoss checks both again because they can change before the
 			// player confirms.
 			if (SingleTon<PlayerMgr>.Instance.GetResurrection () > 0) {
-                if (SingleTon<PlayerMgr>.Instance.GetResource ((int)POINT_ITEM_ID.RESURRECTION) > 0) {
+                if (SingleTon<PlayerMgr>.Instance.GetResource (POINT_ITEM_ID.RESURRECTION) > 0) {
                     SingleTon<TwoButtonMgr>.Instance.Show (QuickBoss, null, 2, 3, 772, 1768);
                 } else {
 					SingleTon<OneButtonMgr>.Instance.Show (null, 2, 772, 1779);
@@ -312,7 +312,7 @@ public class StageUIMgr : InGameUIMgr
             {
                 // Spends one resurrection item; if UseResource fails, the player is shown the
                 // not-enough message instead.
-                if (SingleTon<PlayerMgr>.Instance.UseResource((int)POINT_ITEM_ID.RESURRECTION, 1))
+                if (SingleTon<PlayerMgr>.Instance.UseResource(POINT_ITEM_ID.RESURRECTION, 1))
                 {
                     // Jumps to the last stage of the current block of ten, for example full stage
                     // 23 becomes (2+1)*10-1 = 29.

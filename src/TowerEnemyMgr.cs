@@ -43,7 +43,7 @@ public class TowerEnemyMgr : EnemyMgr
     {
         base.Dead();
         // Each tower kill adds one to both the achievement counter and the event counter.
-        SingleTon<PlayerMgr>.Instance.AddAchievementValue((int)ACHIEVEMENT_TYPE.TOWER_KILL, 1);
-        SingleTon<PlayerMgr>.Instance.AddEventValue((int)ACHIEVEMENT_TYPE.TOWER_KILL, 1);
+        SingleTon<PlayerMgr>.Instance.AddAchievementValue(ACHIEVEMENT_TYPE.TOWER_KILL, 1);
+        SingleTon<PlayerMgr>.Instance.AddEventValue(ACHIEVEMENT_TYPE.TOWER_KILL, 1);
     }
 }

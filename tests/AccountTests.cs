@@ -52,8 +52,16 @@ public class AccountTests : IDisposable
 		Engine.Run(1);
 	}
 
+	/// <summary>
+	/// Links the guest account to Google, as a guest has no logout, then logs out.
+	/// </summary>
 	static void LogOut()
 	{
+		Social.StandInUserID = "id-7";
+		Harness.Tap("StageUIMgr Click_Option");
+		Harness.Tap("OptionMgr Click_GPGS");
+		Assert.True(Harness.RunUntil(() => Harness.Scene == "Stage" && Me.GetIDX() > 0, 30));
+		Engine.Run(1);
 		Harness.Tap("StageUIMgr Click_Option");
 		Harness.Tap("OptionMgr Click_LogOut");
 		Assert.True(Harness.RunUntil(() => Harness.IsOpen<LoginMgr>(), 30));
@@ -108,9 +116,11 @@ public class AccountTests : IDisposable
 		Assert.True(Harness.IsOpen<OptionMgr>());
 		Assert.Equal("Stage", Harness.Scene);
 		Assert.Equal("UUID", SingleTon<PrefsMgr>.Instance.GetLoginType());
+		Assert.Equal("OptionMgr's button for Click_LogOut is off.", Harness.TryTap("OptionMgr Click_LogOut"));
 
-		Harness.Tap("OptionMgr Click_LogOut");
-		Assert.True(Harness.RunUntil(() => Harness.IsOpen<LoginMgr>(), 30));
+		Harness.Tap("OptionMgr Click_Close");
+		LogOut();
+		Social.StandInUserID = null;
 		Harness.Tap("LoginMgr Click_GPGS");
 		Harness.Tap("LoginMgr Click_Facebook");
 		Assert.True(Harness.IsOpen<LoginMgr>());

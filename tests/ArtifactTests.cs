@@ -357,7 +357,7 @@ public class ArtifactTests
 
 		Assert.Contains(string.Format(Harness.Text(6053), 50), Player_Screen());
 		Assert.False(SingleTon<InventoryMgr>.Instance._Button[1].gameObject.activeSelf);
-		Harness.Tap("InventoryMgr Click_Sell");
+		Assert.Equal("InventoryMgr's button for Click_Sell is off.", Harness.TryTap("InventoryMgr Click_Sell"));
 		Assert.False(Harness.IsOpen<SellMgr>());
 	}
 

@@ -231,7 +231,7 @@ public class HeroTests : System.IDisposable
 	{
 		Harness.Tap("BottomUIMgr Click_Hero");
 		Harness.Tap("HeroAndFairyMgr Click_FairyAlbum");
-		Harness.Tap("FairyAlbumMgr 1 Click_Change");
+		Assert.Equal("FairyAlbumMgr's button for Click_Change is off.", Harness.TryTap("FairyAlbumMgr 1 Click_Change"));
 		Assert.Equal(0, Player.GetFairy());
 
 		// The login collects the fairy of stage 100, as a boss win there does.

@@ -121,6 +121,17 @@ public class StartTests
 	public void ConsoleTapsNeitherAnOffButtonNorAClosedPopup()
 	{
 		Harness.NewPlayerToStage();
+		// The stage prints its bottom bar; the colosseum's button is hidden until a rebirth.
+		foreach (int caption in new[] { 9, 11, 12, 883 })
+			Assert.Contains(Harness.Text(caption), Player.Commands.Screen());
+		Assert.Equal("BottomUIMgr's button for Click_Colosseum is off.", Harness.TryTap("BottomUIMgr Click_Colosseum"));
+		Assert.False(Harness.IsOpen<ColosseumInfoMgr>());
+
+		SingleTon<PlayerMgr>.Instance.AddResurrection();
+		Assert.True(Harness.RunUntil(() => Harness.Server.Find("UUID", "test-device").Resurrection == 1, 10));
+		Harness.Boot();
+		Assert.True(Harness.RunUntil(() => Harness.Scene == "Stage"));
+		Engine.Run(1);
 		Harness.Tap("BottomUIMgr Click_Colosseum");
 		Assert.True(Harness.RunUntil(() => Harness.IsOpen<ColosseumInfoMgr>(), 5));
 

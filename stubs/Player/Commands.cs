@@ -156,9 +156,10 @@ namespace Player
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine("[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "]");
 
+			// The bottom bar, which is on no popup stack, shows with the scene's own objects.
 			List<GameObject> popups = OpenPopups();
 			foreach (GameObject root in Engine.Roots())
-				if (!popups.Contains(root) && !IsPopup(root))
+				if (!popups.Contains(root) && (!IsPopup(root) || root.GetComponent<BottomUIMgr>() != null && Shown(root.GetComponent<BottomUIMgr>())))
 					Print(sb, root, false);
 			foreach (GameObject popup in popups)
 				Print(sb, popup, true);

@@ -1,7 +1,7 @@
 // Stand-in for the scene and prefab files, which are not written: for each scene, the components
 // it starts with, and the few inspector values the code reads and nothing computes (the AES keys,
 // the version, the language list, the array lengths loops depend on, the row type of each scroll
-// list, the handler of each button the code turns off, which widget sits under which). Everything
+// list, the handler of each button the code turns off or hides, which widget sits under which). Everything
 // else a scene would hold is made by SingleTon when first used.
 using System;
 using System.Collections.Generic;
@@ -145,8 +145,10 @@ namespace Player
 		};
 
 		/// <summary>
-		/// The handler that each button the code turns off sends when tapped (NGUI's UIButton.onClick
-		/// in the prefab): the owner's field, then a handler for each button of it.
+		/// The handler that each button the code turns off or hides sends when tapped (NGUI's
+		/// UIButton.onClick in the prefab): the owner's field, then a handler for each button of it
+		/// (null for one the code never hides). A field holding a GameObject or a widget has the
+		/// button on that object.
 		/// </summary>
 		private static readonly Dictionary<string, string[]> _OnClick = new Dictionary<string, string[]>
 		{
@@ -163,6 +165,25 @@ namespace Player
 			{ "ChallengeHelpMgr._TabButtons", new[] { "Tab_Dungeon", "Tab_Raid" } },
 			{ "HeroInfoHelpMgr._TabButtons", new[] { "Tab_Grade", "Tab_Awaken" } },
 			{ "ColosseumHelpMgr._TabButtons", new[] { "Tab_Rule", "Tab_Reward" } },
+			{ "BottomUIMgr._BottomButton", new[] { "Click_Hero", "Click_Challenge", "Click_Equip", "Click_Resurrection", "Click_Colosseum" } },
+			{ "StageUIMgr._TopButton", new[] { null, "Click_Boss" } },
+			{ "BossResultMgr._CloseBtn", new[] { "Click_Close" } }, { "RaidResultMgr._CloseBtn", new[] { "Click_Close" } },
+			{ "EventResultMgr._CloseBtn", new[] { "Click_Close" } },
+			{ "StoreMgr._Button", new[] { "Click_Tab0", "Click_Tab1", "Click_Tab2", "Click_Tab3", "Click_Tab4", "Click_Tab5" } },
+			{ "StoreMgr._BtnBack", new[] { "Click_Back" } },
+			{ "ScrollObj1._Face", new[] { "Click_Face0", "Click_Face1", "Click_Face2", "Click_Face3", "Click_Face4" } },
+			{ "GachaEffectMgr._OKButton", new[] { "Click_OK" } },
+			{ "TutorialMgr._SkipBtn", new[] { "Click_Skip" } }, { "PrologueMgr._SkipButton", new[] { "Click_Skip" } },
+			{ "OptionMgr._LoginButton", new[] { "Click_GPGS", "Click_Facebook", "Click_LogOut" } },
+			{ "OptionMgr._ObjCoupon", new[] { "Click_Coupon" } },
+			{ "EquipItem._Button", new[] { "Click_Equip", "Click_Upgrade" } },
+			{ "InventoryMgr._Button", new[] { "Click_Equip", "Click_Sell" } },
+			{ "HeroListItem._BtnChange", new[] { "Click_Change" } }, { "FairyAlbumItem._ChangeButton", new[] { "Click_Change" } },
+			{ "TeamColorItem._Reward", new[] { "Click_Reward" } },
+			// An artifact tab's buttons sit in its panel, which the other tabs hide.
+			{ "ArtifactMgr._ButtonEnchant", new[] { "Click_Enchant", "Click_EnchantMax" } },
+			{ "ArtifactMgr._ButtonAwaken", new[] { "Click_AwakenScroll", "Click_Awaken" } },
+			{ "ArtifactMgr._ButtonCompose", new[] { "Click_ComposeScroll", "Click_Compose" } },
 		};
 
 		private static void Rows(DynamicScroll _Scroll)
@@ -237,9 +258,18 @@ namespace Player
 					Tabs(help._TabButtons, help._Labels.Skip(1).Take(2), help._TabViews, new[] { help._Labels[4] }, help._RankName.Concat(help._RankValue).Append(help._Labels[3]));
 					break;
 				case StoreMgr store:
-					// Each tab's caption sits on its button.
+					// The top menu holds each menu's button with its caption and line; the menu view
+					// holds the tab buttons, each with its caption, and the lists.
+					for (int i = 0; i < 3; i++)
+					{
+						Under(store._Store[0], new[] { store._Label[2 + 2 * i] });
+						Transform menu = Button(store._Label[2 + 2 * i], "Click_StoreMenu" + i);
+						store._Label[3 + 2 * i].transform.SetParent(menu);
+						menu.GetComponent<UIButton>().onClick.Add(new EventDelegate(store, "Click_StoreMenu" + i));
+					}
 					for (int i = 0; i < store._Button.Length; i++)
 						Under(store._Button[i].gameObject, new[] { store._LabelTab[i] });
+					Under(store._Store[1], store._Button, store._DynamicScroll);
 					break;
 				case RaidResultMgr raidResult:
 					Under(raidResult._CloseBtn, new[] { raidResult._Label[2] });
@@ -335,13 +365,12 @@ namespace Player
 					colosseum._Lose.AddComponent<UISprite>().spriteName = "Defeat";
 					break;
 				case TutorialMgr tutorial:
-					// A tap on the overlay sends its message to the tutorial; the skip is a button.
+					// A tap on the overlay sends its message to the tutorial.
 					tutorial._ButtonMessage.target = tutorial.gameObject;
 					// The characters and the text sit in the dialogue box.
 					foreach (UITexture npc in tutorial._NPC)
 						npc.transform.SetParent(tutorial._Obj_Dialogue);
 					tutorial._Dialogue.transform.SetParent(tutorial._Obj_Dialogue);
-					tutorial._SkipBtn.AddComponent<UIButton>();
 					// The buttons the steps point at that no field of their screens holds: the fairy's
 					// x1/x10/x100 toggle, the dungeon entry, the rebirth dialog's confirm, the raid entry.
 					tutorial._TutoBtn = new List<Transform> {
@@ -359,9 +388,10 @@ namespace Player
 			foreach (KeyValuePair<string, string[]> click in _OnClick.Where(c => c.Key.StartsWith(_Component.GetType().Name + ".")))
 			{
 				object field = _Component.GetType().GetField(click.Key.Split('.')[1]).GetValue(_Component);
-				UIButton[] buttons = field as UIButton[] ?? new[] { (UIButton)field };
+				GameObject[] buttons = (field as Array ?? new[] { field }).Cast<object>().Select(o => o as GameObject ?? ((Component)o).gameObject).ToArray();
 				for (int i = 0; i < click.Value.Length; i++)
-					buttons[i].onClick.Add(new EventDelegate((MonoBehaviour)_Component, click.Value[i]));
+					if (click.Value[i] != null)
+						(buttons[i].GetComponent<UIButton>() ?? buttons[i].AddComponent<UIButton>()).onClick.Add(new EventDelegate((MonoBehaviour)_Component, click.Value[i]));
 			}
 
 			// A popup starts closed, on the UI root that lives for the whole run (a boss result or a
