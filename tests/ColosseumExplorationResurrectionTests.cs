@@ -73,16 +73,6 @@ public class ColosseumExplorationResurrectionTests
 		Harness.NewPlayerToStage();
 	}
 
-	/// <summary>
-	/// A rebirth, which the colosseum's button waits for, and a new start that shows the button.
-	/// </summary>
-	void Reborn()
-	{
-		Player.AddResurrection();
-		Sync(() => Me.Resurrection == 1);
-		Restart();
-	}
-
 	void GiveHero(int _Hero)
 	{
 		Player.SetHero(_Hero, 0, 0, SingleTon<TableMgr>.Instance.GetAwaken(_Hero));
@@ -95,7 +85,7 @@ public class ColosseumExplorationResurrectionTests
 	public void ColosseumFightIsWonScoredAndKept()
 	{
 		Rival(0);
-		Reborn();
+		Harness.Reborn();
 		Player.SetLv(30);
 		ColosseumParty(0, 1, 2);
 		Harness.Tap("BottomUIMgr Click_Colosseum");
@@ -145,7 +135,7 @@ public class ColosseumExplorationResurrectionTests
 	public void EntryNeedsAHeroAndATicketAndTheFreeRefreshIsSpent()
 	{
 		Rival(0);
-		Reborn();
+		Harness.Reborn();
 		Harness.Tap("BottomUIMgr Click_Colosseum");
 		Assert.False(SingleTon<ColosseumInfoMgr>.Instance._EnterButton.isEnabled);
 		ColosseumParty(1);
@@ -169,7 +159,7 @@ public class ColosseumExplorationResurrectionTests
 	public void NoOpponentAnywhereShowsTheMessageAndGoesBack()
 	{
 		Harness.NewPlayerToStage();
-		Reborn();
+		Harness.Reborn();
 		ColosseumParty(0);
 		Harness.Tap("BottomUIMgr Click_Colosseum");
 		Harness.Tap("ColosseumInfoMgr Click_Enter");
@@ -183,7 +173,7 @@ public class ColosseumExplorationResurrectionTests
 	public void SeasonResetAnswersTheChallengeAndTheRankRewardIsPaidOnce()
 	{
 		Rival(0);
-		Reborn();
+		Harness.Reborn();
 		ColosseumParty(0, 1, 2);
 		Player.SetColosseumScore(1250);
 		Player.SetColosseumCnt(3);
@@ -217,7 +207,7 @@ public class ColosseumExplorationResurrectionTests
 	public void RulesTabsAndRankingOpenFromTheColosseum()
 	{
 		Harness.NewPlayerToStage();
-		Reborn();
+		Harness.Reborn();
 		Harness.Tap("BottomUIMgr Click_Colosseum");
 		Harness.Tap("ColosseumInfoMgr Click_Reward");
 		Assert.True(Harness.IsOpen<ColosseumHelpMgr>());

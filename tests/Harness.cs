@@ -125,4 +125,16 @@ public static class Harness
 		Assert.True(RunUntil(() => Scene == "Stage"));
 		Engine.Run(1);
 	}
+
+	/// <summary>
+	/// A rebirth, which the colosseum's button waits for, and a new start that shows the button.
+	/// </summary>
+	public static void Reborn()
+	{
+		SingleTon<PlayerMgr>.Instance.AddResurrection();
+		Assert.True(RunUntil(() => Server.Find("UUID", "test-device").Resurrection == 1, 10));
+		Boot();
+		Assert.True(RunUntil(() => Scene == "Stage"));
+		Engine.Run(1);
+	}
 }

@@ -127,11 +127,7 @@ public class StartTests
 		Assert.Equal("BottomUIMgr's button for Click_Colosseum is off.", Harness.TryTap("BottomUIMgr Click_Colosseum"));
 		Assert.False(Harness.IsOpen<ColosseumInfoMgr>());
 
-		SingleTon<PlayerMgr>.Instance.AddResurrection();
-		Assert.True(Harness.RunUntil(() => Harness.Server.Find("UUID", "test-device").Resurrection == 1, 10));
-		Harness.Boot();
-		Assert.True(Harness.RunUntil(() => Harness.Scene == "Stage"));
-		Engine.Run(1);
+		Harness.Reborn();
 		Harness.Tap("BottomUIMgr Click_Colosseum");
 		Assert.True(Harness.RunUntil(() => Harness.IsOpen<ColosseumInfoMgr>(), 5));
 

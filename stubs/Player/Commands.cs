@@ -159,7 +159,7 @@ namespace Player
 			// The bottom bar, which is on no popup stack, shows with the scene's own objects.
 			List<GameObject> popups = OpenPopups();
 			foreach (GameObject root in Engine.Roots())
-				if (!popups.Contains(root) && (!IsPopup(root) || root.GetComponent<BottomUIMgr>() != null && Shown(root.GetComponent<BottomUIMgr>())))
+				if (!popups.Contains(root) && (!IsPopup(root) || root.GetComponent<BottomUIMgr>() is BottomUIMgr bar && Shown(bar)))
 					Print(sb, root, false);
 			foreach (GameObject popup in popups)
 				Print(sb, popup, true);
