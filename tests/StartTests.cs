@@ -120,6 +120,12 @@ public class StartTests
 	[Fact]
 	public void ConsoleTapsNeitherAnOffButtonNorAClosedPopup()
 	{
+		// The first tutorial's overlay covers the scene.
+		Harness.NewPlayerToStage("Fairy");
+		Assert.Equal("StageUIMgr is under the tutorial's overlay.", Harness.TryTap("StageUIMgr Click_Option"));
+		Assert.False(Harness.IsOpen<OptionMgr>());
+
+		Harness.Reset();
 		Harness.NewPlayerToStage();
 		// The stage prints its bottom bar; the colosseum's button is hidden until a rebirth.
 		foreach (int caption in new[] { 9, 11, 12, 883 })

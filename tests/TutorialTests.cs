@@ -413,7 +413,6 @@ public class TutorialTests : System.IDisposable
 		Overlay(781);
 		Overlay(782);
 		Overlay(782);
-		Button("BottomUIMgr Click_Challenge", 782);
 		Button("BottomUIMgr Click_Hero", 783);
 	}
 }

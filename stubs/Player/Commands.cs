@@ -54,7 +54,8 @@ namespace Player
 		/// `Manager Method [argument]`, `Manager row Method [argument]`, `Manager input n text`,
 		/// `Manager slider n value` (a drag to a value from 0 to 1) or `Manager select n item` (a choice
 		/// of a popup list); returns an error text, or null. Only what a player could tap is tapped:
-		/// not a closed popup, a hidden row, or a handler whose buttons are all off or hidden.
+		/// not a closed popup, a hidden row, a handler whose buttons are all off or hidden, or what
+		/// the tutorial's overlay covers.
 		/// </summary>
 		public static string Tap(string[] _Words)
 		{
@@ -115,6 +116,12 @@ namespace Player
 				.Where(b => b.onClick.Any(d => d.target != null && d.target.gameObject == target && d.methodName == handler)).ToList();
 			if (buttons.Count > 0 && !buttons.Any(b => b.isEnabled && b.gameObject.activeInHierarchy))
 				return _Words[0] + "'s button for " + handler + " is off.";
+			// The tutorial's overlay covers the scene and the bottom bar, all but the button its step
+			// lifts above it; the open popups were opened by the step.
+			TutorialMgr tutorial = Engine.FindAll<TutorialMgr>(false).FirstOrDefault();
+			if (tutorial != null && tutorial._Visible[0].activeSelf && manager.transform.root != tutorial.transform
+				&& !OpenPopups().Contains(manager.transform.root.gameObject) && !buttons.Any(b => b.transform.root == tutorial.transform))
+				return _Words[0] + " is under the tutorial's overlay.";
 
 			if (_Words.Length > first + 1)
 				target.SendMessage(_Words[first], string.Join(" ", _Words.Skip(first + 1)));

@@ -145,9 +145,9 @@ namespace Player
 		};
 
 		/// <summary>
-		/// The handler that each button the code turns off or hides sends when tapped (NGUI's
-		/// UIButton.onClick in the prefab): the owner's field, then a handler for each button of it
-		/// (null for one the code never hides). A field holding a GameObject or a widget has the
+		/// The handler that each button the code turns off or hides, or a tutorial's step points at,
+		/// sends when tapped (NGUI's UIButton.onClick in the prefab): the owner's field, then a handler
+		/// for each button of it (null for one of neither kind). A field holding a GameObject or a widget has the
 		/// button on that object.
 		/// </summary>
 		private static readonly Dictionary<string, string[]> _OnClick = new Dictionary<string, string[]>
@@ -166,9 +166,11 @@ namespace Player
 			{ "HeroInfoHelpMgr._TabButtons", new[] { "Tab_Grade", "Tab_Awaken" } },
 			{ "ColosseumHelpMgr._TabButtons", new[] { "Tab_Rule", "Tab_Reward" } },
 			{ "BottomUIMgr._BottomButton", new[] { "Click_Hero", "Click_Challenge", "Click_Equip", "Click_Resurrection", "Click_Colosseum" } },
-			{ "StageUIMgr._TopButton", new[] { null, "Click_Boss" } },
+			{ "StageUIMgr._TopButton", new[] { "Click_Store", "Click_Boss" } },
 			{ "BossResultMgr._CloseBtn", new[] { "Click_Close" } }, { "RaidResultMgr._CloseBtn", new[] { "Click_Close" } },
 			{ "EventResultMgr._CloseBtn", new[] { "Click_Close" } },
+			{ "RaidResultMgr._Sprite", new[] { "Click_Box0", "Click_Box1", "Click_Box2" } }, { "BossResultMgr._Sprite", new[] { "Click_Box" } },
+			{ "PartyItem._Portrait", new[] { "Click_Portrait" } },
 			{ "StoreMgr._Button", new[] { "Click_Tab0", "Click_Tab1", "Click_Tab2", "Click_Tab3", "Click_Tab4", "Click_Tab5" } },
 			{ "StoreMgr._BtnBack", new[] { "Click_Back" } },
 			{ "ScrollObj1._Face", new[] { "Click_Face0", "Click_Face1", "Click_Face2", "Click_Face3", "Click_Face4" } },
@@ -179,7 +181,7 @@ namespace Player
 			{ "EquipItem._Button", new[] { "Click_Equip", "Click_Upgrade" } },
 			{ "InventoryMgr._Button", new[] { "Click_Equip", "Click_Sell" } },
 			{ "HeroListItem._BtnChange", new[] { "Click_Change" } }, { "FairyAlbumItem._ChangeButton", new[] { "Click_Change" } },
-			{ "TeamColorItem._Reward", new[] { "Click_Reward" } },
+			{ "TeamColorItem._ButtonReward", new[] { "Click_Reward" } },
 			// An artifact tab's buttons sit in its panel, which the other tabs hide.
 			{ "ArtifactMgr._ButtonEnchant", new[] { "Click_Enchant", "Click_EnchantMax" } },
 			{ "ArtifactMgr._ButtonAwaken", new[] { "Click_AwakenScroll", "Click_Awaken" } },
@@ -271,8 +273,21 @@ namespace Player
 						Under(store._Button[i].gameObject, new[] { store._LabelTab[i] });
 					Under(store._Store[1], store._Button, store._DynamicScroll);
 					break;
+				// A result's caption sits on its close button.
 				case RaidResultMgr raidResult:
 					Under(raidResult._CloseBtn, new[] { raidResult._Label[2] });
+					break;
+				case BossResultMgr bossResult:
+					Under(bossResult._CloseBtn, new[] { bossResult._Label[2] });
+					break;
+				case EventResultMgr eventResult:
+					Under(eventResult._CloseBtn, new[] { eventResult._Label[2] });
+					break;
+				case GachaEffectMgr gacha:
+					Under(gacha._OKButton.gameObject, new[] { gacha._OKLabel });
+					break;
+				case TeamColorItem team:
+					Under(team._Reward, new Component[] { team._ButtonReward, team._SpriteReward }, team._LabelReward);
 					break;
 				case HeroListMgr heroList:
 					heroList._PopupList[0].onChange.Add(new EventDelegate(heroList, "Change_Type"));
@@ -285,6 +300,10 @@ namespace Player
 				case HeroInfoMgr heroInfo:
 					// The touch area over the model.
 					new GameObject("HeroInfoCtl", typeof(HeroInfoCtl)).transform.SetParent(heroInfo._Visible[0].transform);
+					// Each button carries its caption; the upgrade's cost sits in its own object.
+					for (int i = 0; i < heroInfo._Buttons.Length; i++)
+						Under(heroInfo._Buttons[i].gameObject, new[] { heroInfo._ButtonLabels[i] });
+					Under(heroInfo._UpgradeIconObject, new Component[] { heroInfo._UpgradeIcon, heroInfo._UpgradeLabel });
 					break;
 				case BottomUIMgr bottom:
 					bottom._BottomBackground.onFinished.Add(new EventDelegate(bottom, "BottomBackgroundEnd"));
@@ -308,6 +327,11 @@ namespace Player
 					option._OnOffColor = new Color[] { new Color(0.3f, 0.8f, 0.3f, 1), Color.gray };
 					option._Slider[0].onChange.Add(new EventDelegate(option, "Slider_FX"));
 					option._Slider[1].onChange.Add(new EventDelegate(option, "Slider_BGM"));
+					// Each login button carries its caption, the first its icon; the coupon's captions sit on it.
+					for (int i = 0; i < option._LoginButton.Length; i++)
+						Under(option._LoginButton[i].gameObject, new[] { option._LoginLabel[i] });
+					Under(option._LoginButton[0].gameObject, new[] { option._ButtonSprite });
+					Under(option._ObjCoupon, option._CouponLabel);
 					break;
 				case EventMgr events:
 					// Each day tab's lock and claimable badge.
