@@ -118,8 +118,8 @@ namespace Player
 				return _Words[0] + "'s button for " + handler + " is off.";
 			// The tutorial's overlay covers the scene and the bottom bar, all but the button its step
 			// lifts above it; the open popups were opened by the step.
-			TutorialMgr tutorial = Engine.FindAll<TutorialMgr>(false).FirstOrDefault();
-			if (tutorial != null && tutorial._Visible[0].activeSelf && manager.transform.root != tutorial.transform
+			TutorialMgr tutorial = Overlay();
+			if (tutorial != null && manager.transform.root != tutorial.transform
 				&& !OpenPopups().Contains(manager.transform.root.gameObject) && !buttons.Any(b => b.transform.root == tutorial.transform))
 				return _Words[0] + " is under the tutorial's overlay.";
 
@@ -171,10 +171,19 @@ namespace Player
 			foreach (GameObject popup in popups)
 				Print(sb, popup, true);
 			// The tutorial's overlay, above every popup, with the button it points at.
-			TutorialMgr tutorial = Engine.FindAll<TutorialMgr>(false).FirstOrDefault();
-			if (tutorial != null && tutorial._Visible[0].activeSelf)
+			TutorialMgr tutorial = Overlay();
+			if (tutorial != null)
 				Print(sb, tutorial.gameObject, true);
 			return sb.ToString().TrimEnd();
+		}
+
+		/// <summary>
+		/// The tutorial, while its overlay shows; else null.
+		/// </summary>
+		private static TutorialMgr Overlay()
+		{
+			TutorialMgr tutorial = Engine.FindAll<TutorialMgr>(false).FirstOrDefault();
+			return tutorial != null && tutorial._Visible[0].activeSelf ? tutorial : null;
 		}
 
 		private static List<GameObject> OpenPopups()

@@ -147,8 +147,8 @@ namespace Player
 		/// <summary>
 		/// The handler that each button the code turns off or hides, or a tutorial's step points at,
 		/// sends when tapped (NGUI's UIButton.onClick in the prefab): the owner's field, then a handler
-		/// for each button of it (null for one of neither kind). A field holding a GameObject or a widget has the
-		/// button on that object.
+		/// for each button of it (null for one of neither kind). A field holding a GameObject or a
+		/// widget has the button on that object.
 		/// </summary>
 		private static readonly Dictionary<string, string[]> _OnClick = new Dictionary<string, string[]>
 		{
