@@ -29,9 +29,8 @@ public class AchievePackageItem : DynamicScrollItem
         if (_i_Check < 1)
         {
             int _i_Achieve  = SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, _Type);
-            // Claimable once progress reaches _Value - 1 or more; for a goal value of 10, progress
-            // 9 already unlocks it.
-            if (_i_Achieve >= _Value - 1)
+            // Claimable once progress reaches the goal value.
+            if (_i_Achieve >= _Value)
             {
                 // Click_Reward treats this sprite name as the only sign that claiming is allowed,
                 // so both places must use the same name.
@@ -85,8 +84,7 @@ public class AchievePackageItem : DynamicScrollItem
 
                 if (_i_Type == 0 && _i_ID == 2)
                 {
-                    // Item 2 takes its count from MailMgr by row index, not from the table count.
-                    _Label[_i + 1].text         = SingleTon<SystemMgr>.Instance.GetDoubleString(SingleTon<MailMgr>.Instance.GetMailItemValue(_Num));
+                    _Label[_i + 1].text         = SingleTon<SystemMgr>.Instance.GetDoubleString(_f_Count);
                 }
                 else
                 {

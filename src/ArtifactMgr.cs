@@ -274,7 +274,7 @@ public class ArtifactMgr : ScrollPopup<ArtifactMgr>
             }
         }
         _LabelEnchant[4].text = SingleTon<TableMgr>.Instance.GetLanguage(_LabelEnchant[4], 576) ;
-        _LabelEnchant[6].text = SingleTon<TableMgr>.Instance.GetLanguage(_LabelEnchant[7], 1832) ;
+        _LabelEnchant[6].text = SingleTon<TableMgr>.Instance.GetLanguage(_LabelEnchant[6], 1832) ;
     }
 
     public void Click_Enchant()

@@ -12,11 +12,11 @@ public class BossEnemyMgr : EnemyMgr
 
         if(SingleTon<PlayerMgr>.Instance.GetStageFull() > 1000)
         {
-            _Grade = SingleTon<PlayerMgr>.Instance.GetStageFull() / 3000;
+            _Grade = (SingleTon<PlayerMgr>.Instance.GetStageFull() - 1000) / 3000;
         }
         else
         {
-            _Grade = (SingleTon<PlayerMgr>.Instance.GetStageFull() - 1000) / 3000;
+            _Grade = SingleTon<PlayerMgr>.Instance.GetStageFull() / 3000;
         }
 
         _Awaken = SingleTon<TableMgr>.Instance.GetAwaken(_TableNum);

@@ -123,7 +123,7 @@ public class BossUIMgr : InGameUIMgr
 		_Label[13].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[13], 1749);
 		_Label[15].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[15], 1684);
 		_Label[16].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[16], 69);
-		_Label[17].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[16], 1950);
+		_Label[17].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[17], 1950);
 		_Label[18].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[18], 2009);
 
 		_LabelEpisode[0].text = SingleTon<TableMgr>.Instance.GetEpisodeName(_LabelEpisode[0]);

@@ -68,8 +68,8 @@ public class EnemyMgr : Unit
 		gameObject.SetActive(true);
 
 		_LV = SingleTon<PlayerMgr>.Instance.GetStageFull();
-		// As for the boss: a grade every 3000 stages.
-		_Grade = SingleTon<PlayerMgr>.Instance.GetStageFull() / 3000;
+		// As for the boss: a grade every 3000 stages past stage 1000.
+		_Grade = Mathf.Max(0, SingleTon<PlayerMgr>.Instance.GetStageFull() - 1000) / 3000;
 
 		_Awaken = SingleTon<TableMgr>.Instance.GetAwaken(_TableNum);
 		_Race = SingleTon<TableMgr>.Instance.GetRace(_TableNum);

@@ -26,7 +26,7 @@ public class EventItem : DynamicScrollItem
 
         _Labels[0].text = SingleTon<TableMgr>.Instance.GetEventName(_Labels[0], _EventIDX);
         // The description is a format string whose {0} is filled with the goal value.
-        _Labels[1].text = string.Format(SingleTon<TableMgr>.Instance.GetEventDescription(_Labels[0], _EventIDX), _AchivementValue);
+        _Labels[1].text = string.Format(SingleTon<TableMgr>.Instance.GetEventDescription(_Labels[1], _EventIDX), _AchivementValue);
         // This is a placeholder until Update writes the real progress on the next frame.
         _Labels[2].text = string.Format("{0} / {1}", 0, _AchivementValue);
 
@@ -59,7 +59,7 @@ public class EventItem : DynamicScrollItem
             _ArtifactIcon.gameObject.SetActive(false);
             _ExpIcon.gameObject.SetActive(false);
 				
-            _ArtifactIcon.spriteName = string.Format("Artifact{0}", SingleTon<TableMgr>.Instance.GetEventRewardIDX(_EventIDX));
+            _HeroIcon.mainTexture = SingleTon<ResourceMgr>.Instance.GetTexture("face", SingleTon<TableMgr>.Instance.GetEventRewardIDX(_EventIDX));
             break;
         case 2:
             _Labels[4].text = string.Format("x {0}", SingleTon<TableMgr>.Instance.GetEventRewardCount(_EventIDX));
@@ -69,7 +69,7 @@ public class EventItem : DynamicScrollItem
             _ArtifactIcon.gameObject.SetActive(true);
             _ExpIcon.gameObject.SetActive(false);
 				
-            _HeroIcon.mainTexture = SingleTon<ResourceMgr>.Instance.GetTexture("face", SingleTon<TableMgr>.Instance.GetEventRewardIDX(_EventIDX));
+            _ArtifactIcon.spriteName = string.Format("Artifact{0}", SingleTon<TableMgr>.Instance.GetEventRewardIDX(_EventIDX));
             break;
         case 3:
             _Labels[4].text = string.Format("x {0}", SingleTon<TableMgr>.Instance.GetEventRewardCount(_EventIDX));

@@ -211,14 +211,14 @@ public class EventMgr : ScrollPopup<EventMgr>
             _ItemIcon.gameObject.SetActive(false);
             _ArtifactIcon.gameObject.SetActive(false);
 				
-            _ArtifactIcon.spriteName = string.Format("Artifact{0}", _RewardIDX);
+            _HeroIcon.mainTexture = SingleTon<ResourceMgr>.Instance.GetTexture("face", _RewardIDX);
             break;
         case 2:
             _HeroIcon.gameObject.SetActive(false);
             _ItemIcon.gameObject.SetActive(false);
             _ArtifactIcon.gameObject.SetActive(true);
 				
-            _HeroIcon.mainTexture = SingleTon<ResourceMgr>.Instance.GetTexture("face", _RewardIDX);
+            _ArtifactIcon.spriteName = string.Format("Artifact{0}", _RewardIDX);
             break;
         case 3:
             _HeroIcon.gameObject.SetActive(false);

@@ -115,7 +115,9 @@ public class HeroBtn : MonoBehaviour
 
     public void Click_Skill()
     {
-        if(SingleTon<UnitMgr>.Instance.GetHeroMgr(_Num).ActiveSkillCheck())
+        // The same unlock as SkillOnOff: any resurrection, stage 10 on, or a boss fight.
+        if((SingleTon<PlayerMgr>.Instance.GetResurrection() > 0 || SingleTon<PlayerMgr>.Instance.GetStageFull() >= 10 || SingleTon<BossMgr>.Instance != null) &&
+            SingleTon<UnitMgr>.Instance.GetHeroMgr(_Num).ActiveSkillCheck())
         {
             SingleTon<UnitMgr>.Instance.SetActiveSkill(SingleTon<UnitMgr>.Instance.GetHeroMgr(_Num));
             SingleTon<UnitMgr>.Instance.GetHeroMgr(_Num).ActiveSkillStart();

@@ -135,7 +135,7 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
     }
 
     /// <summary>
-    /// Click_Upgrade caps grades at this constant, while ShowInfo and HeroListItem compare against
+    /// A constant grade cap; Click_Upgrade, ShowInfo and HeroListItem compare against
     /// TableMgr.GetHeroMaxGrade.
     /// </summary>
     public int GetHeroMaxGrade()
@@ -432,7 +432,7 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
         SingleTon<SystemMgr>.Instance._FX[0].Play();
 
         if (SingleTon<PlayerMgr>.Instance.GetHeroLv(_HeroNum) >= 0 &&
-            SingleTon<PlayerMgr>.Instance.GetHeroGrade(_HeroNum) < GetHeroMaxGrade() &&
+            SingleTon<PlayerMgr>.Instance.GetHeroGrade(_HeroNum) < SingleTon<TableMgr>.Instance.GetHeroMaxGrade(_HeroNum) &&
             SingleTon<PlayerMgr>.Instance.UseResource(SingleTon<TableMgr>.Instance.GetUpgradeItem(_HeroNum), (int)GetHeroUpgradeItem(_HeroNum)) == true)
         {
             SingleTon<PlayerMgr>.Instance.AddHeroGrade(_HeroNum);

@@ -39,8 +39,8 @@ public class HeroListMgr : ScrollPopup<HeroListMgr> {
 		_PopupList[1].value = SingleTon<TableMgr>.Instance.GetLanguage(null, 473);	
 		
 		_CheckLabel[0].text = SingleTon<TableMgr>.Instance.GetLanguage(_CheckLabel[0], 523);
-		_CheckLabel[1].text = SingleTon<TableMgr>.Instance.GetLanguage(_CheckLabel[0], 524);
-		_CheckLabel[2].text = SingleTon<TableMgr>.Instance.GetLanguage(_CheckLabel[0], 525);
+		_CheckLabel[1].text = SingleTon<TableMgr>.Instance.GetLanguage(_CheckLabel[1], 524);
+		_CheckLabel[2].text = SingleTon<TableMgr>.Instance.GetLanguage(_CheckLabel[2], 525);
 		
 		Reflesh();
 	}

@@ -96,7 +96,7 @@ public class MailItem : DynamicScrollItem
             case 4:
                 // Box mails replace the mail name and text with the box's table entries.
                 _Mail[0].text = SingleTon<TableMgr>.Instance.GetRewardBoxName(_Mail[0], _ItemIDX);
-                _Mail[1].text = SingleTon<TableMgr>.Instance.GetRewardBoxDescription(_Mail[0], _ItemIDX);
+                _Mail[1].text = SingleTon<TableMgr>.Instance.GetRewardBoxDescription(_Mail[1], _ItemIDX);
                 _ItemSprite.spriteName = "TreasureChest_01";
                 _ArtifactSprite.spriteName = "Empty";
                 _HeroTexture.mainTexture = null;

@@ -57,11 +57,22 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 			StopCoroutine( "TimeOut" );
 			if( www.error == null )
 			{
-				JSONNode _JsonNode = JSON.Parse( CryptUtil.AESDecryptString( www.text, _Key ) );
+				// A reply that cannot be read, or a callback that fails on it, restarts as a failed
+				// request does, instead of ending this queue.
+				try
+				{
+					JSONNode _JsonNode = JSON.Parse( CryptUtil.AESDecryptString( www.text, _Key ) );
 
-				if( _JsonNode[ "Check" ] != null && Check( _JsonNode[ "Check" ] ) && _Data._OnFinished != null )
-					_Data._OnFinished( _JsonNode[ "Data" ] );
-				RemoveDataList( _Data );
+					if( _JsonNode[ "Check" ] != null && Check( _JsonNode[ "Check" ] ) && _Data._OnFinished != null )
+						_Data._OnFinished( _JsonNode[ "Data" ] );
+					RemoveDataList( _Data );
+				}
+				catch( System.Exception e )
+				{
+					Debug.LogException( e );
+					SingleTon<WaitingMgr>.Instance.Close();
+					SingleTon<SystemMgr>.Instance.Restart();
+				}
 			}
 			else
 			{
@@ -268,7 +279,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 		WWWForm _Form = new WWWForm();
 		_Form.AddField( "Data", _Json );
 
-		Data _Data = new Data( "UpdateSecretStore.php", _Form, "UpdateSecret_Store"+_Num, null );
+		Data _Data = new Data( "UpdateSecretStore.php", _Form, "UpdateSecret_Store"+_Tab+","+_Num, null );
 		AddDatatList( _Data );
 	}
 

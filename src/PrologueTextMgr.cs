@@ -41,12 +41,12 @@ public class PrologueTextMgr : SingleTon<PrologueTextMgr>
 	{
 		_IsPlaying = true;
 		_Label.text = string.Empty;
-		StartCoroutine(PlayRoutine());
+		StartCoroutine("PlayRoutine");
 	}
 
 	public void Stop()
 	{
-		StopCoroutine(PlayRoutine());
+		StopCoroutine("PlayRoutine");
 		StopCoroutine("ShowTextRoutine");
 		StopCoroutine("HideTextRoutine");
 		_Label.text = string.Empty;

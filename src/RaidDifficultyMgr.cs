@@ -58,8 +58,6 @@ public class RaidDifficultyItem : DynamicScrollItem {
                 }
                 break;
             case 3:
-                // Unlike the other tiers, this branch never sets the enabled sprite, so the button
-                // keeps whatever sprite it already has.
                 if(_Lv < 2000) {
                     _Labels[1].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Labels[1], new int[1] { 595 }), 2000);
                     _EnterButton.normalSprite = "Button_006";
@@ -69,6 +67,7 @@ public class RaidDifficultyItem : DynamicScrollItem {
                         case 1: _Labels[1].text = SingleTon<TableMgr>.Instance.GetLanguage(_Labels[1], new int[1] { 1656 }); break;
                         case 2: _Labels[1].text = SingleTon<TableMgr>.Instance.GetLanguage(_Labels[1], new int[1] { 1657 }); break;
                     }
+                    _EnterButton.normalSprite = "Button_005";
                 }
                 break;
         }

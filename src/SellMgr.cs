@@ -93,9 +93,10 @@ public class SellMgr : NormalPopup<SellMgr> {
     }
 
     public void Input_Submit() {
-        // int.Parse throws on text that is empty or not a number; a number in range is clamped to
-        // between 1 and the owned count.
-        int _Quantity = Mathf.Clamp(int.Parse(_Input.value), 1, (int)SingleTon<PlayerMgr>.Instance.GetResource(_ItemIDX));
+        // Text that is empty or not a number keeps the quantity; a number is clamped to between 1
+        // and the owned count.
+        int _Value;
+        int _Quantity = int.TryParse(_Input.value, out _Value) ? Mathf.Clamp(_Value, 1, (int)SingleTon<PlayerMgr>.Instance.GetResource(_ItemIDX)) : this._Quantity;
         SetQuantity(_Quantity);
     }
 }

@@ -50,15 +50,15 @@ public class SystemMgr : SingleTon<SystemMgr>
 	{
 		if (_Focus)
 		{
-			IgaworksUnityAOS.IgaworksUnityPluginAOS.Common.endSession();
+			IgaworksUnityAOS.IgaworksUnityPluginAOS.Common.startSession();
+			IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.resume();
 
 			if (SingleTon<NetworkMgr>.Instance != null)
 				SingleTon<NetworkMgr>.Instance.Time();
 		}
 		else
 		{
-			IgaworksUnityAOS.IgaworksUnityPluginAOS.Common.startSession();
-			IgaworksUnityAOS.IgaworksUnityPluginAOS.LiveOps.resume();
+			IgaworksUnityAOS.IgaworksUnityPluginAOS.Common.endSession();
 		}
 	}
 

@@ -345,7 +345,7 @@ public class ArtifactTests
 
 		Harness.Tap("SellMgr input 0");
 		Harness.Tap("SellMgr Input_Submit");
-		Assert.Contains(Engine.Errors, e => e.Contains("FormatException"));
+		Assert.Equal("1", sell._Input.value);
 		Assert.Equal(3, Player.GetResource(5));
 	}
 

@@ -78,6 +78,11 @@ public class BattleTests
 		Assert.True(Harness.RunUntil(() => SingleTon<StageMgr>.Instance.GetState() == StageMgr.GameState.Battle, 60));
 		hero._SkillCool = 0;
 
+		// Before stage 10, a rebirth or a boss fight the skill stays locked.
+		Harness.Tap("BottomUIMgr 0 Click_Skill");
+		Assert.True(hero.ActiveSkillCheck());
+
+		Player.SetStage(10, false);
 		Harness.Tap("BottomUIMgr 0 Click_Skill");
 		Assert.True(hero.GetSkillCoolPercent() < 0.5f);
 		Assert.False(hero.ActiveSkillCheck());
@@ -128,6 +133,16 @@ public class BattleTests
 
 		Assert.True(Harness.RunUntil(() => Harness.Scene == "Stage", 10));
 		Assert.Equal(10, Player.GetStageFull());
+	}
+
+	[Fact]
+	public void BossGradeRisesEvery3000StagesPastStage1000()
+	{
+		PlayStage(3009);
+		Harness.Tap("StageUIMgr Click_Boss");
+		Assert.True(Harness.RunUntil(() => Harness.Scene == "Boss", 10));
+		Assert.True(Harness.RunUntil(() => BossUIMgr.Instance._Boss.gameObject.activeSelf, 10));
+		Assert.Equal(0, SingleTon<UnitMgr>.Instance.GetEnemyList(0)._Grade);
 	}
 
 	[Fact]

@@ -230,6 +230,21 @@ public class ChallengeTests
 	}
 
 	[Fact]
+	public void RaidTopTierOpensWhenLevel2000IsReached()
+	{
+		Reach(1998, false);
+		Open("Click_Raid");
+		Harness.Tap("RaidContentMgr 1 Click_Enter");
+		Harness.Tap("RaidDifficultyMgr 3 Click_Enter");
+		Assert.Equal("Stage", Harness.Scene);
+
+		Player.SetStage(1999, true);
+		Engine.Run(0.1f);
+		Harness.Tap("RaidDifficultyMgr 3 Click_Enter");
+		Assert.True(Harness.RunUntil(() => Harness.Scene == "Raid", 5));
+	}
+
+	[Fact]
 	public void RaidWithoutTicketsIsRefused()
 	{
 		Reach(100, false);

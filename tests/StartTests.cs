@@ -190,6 +190,18 @@ public class StartTests
 	}
 
 	[Fact]
+	public void UnreadableReplyRestartsToTitle()
+	{
+		Harness.NewPlayerToStage();
+		Harness.Server.Stop();
+		Harness.Server = new GameServer.GameServer(Player.SceneTable.ServerPort, "another key");
+		Harness.Server.Start();
+
+		SingleTon<NetworkMgr>.Instance.Time();
+		Assert.True(Harness.RunUntil(() => Harness.Scene == "Title", 30));
+	}
+
+	[Fact]
 	public void SilentServerTimesOutIntoARestart()
 	{
 		Harness.NewPlayerToStage();

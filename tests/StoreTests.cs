@@ -206,6 +206,11 @@ public class StoreTests
 		P.AddAchievementValue(0, 9);
 		Harness.Tap("AchievePackageMgr 0 Click_Reward");
 		Harness.Tap("AchievePackageMgr 0 Click_Reward");
+		Assert.Equal(0, P.GetResource(0));
+
+		P.AddAchievementValue(0, 1);
+		Harness.Tap("AchievePackageMgr 0 Click_Reward");
+		Harness.Tap("AchievePackageMgr 0 Click_Reward");
 		Assert.Equal(50, P.GetResource(0));
 		Assert.True(P.GetLv() >= 1);
 		Assert.Contains(Harness.Text(235), Screen());
