@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The colosseum, the expeditions and the rebirth, from a new player's start. The colosseum party
-/// is set through PlayerMgr and UpdateColosseum, as the party screen (issue 5) would set it.
+/// is set through PlayerMgr and UpdateColosseum, as the party screen would set it.
 /// </summary>
 [Collection("Game")]
 public class ColosseumExplorationResurrectionTests
