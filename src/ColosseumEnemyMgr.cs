@@ -97,7 +97,7 @@ public class ColosseumEnemyMgr : EnemyMgr
 		float _EquipAvoid = GetTotalEquipAbility(AbilityType.AddAvoidRate) / 1000;
 		float _BuffValue = GetTotalBuffAbilityRate(AbilityType.AddAvoidRate, GetBuffAbilityFlag.All);
 		
-		return (double)Math.Round(_Avoid * (1 + _BuffValue + _EquipAvoid));
+		return Math.Round(_Avoid * (1 + _BuffValue + _EquipAvoid));
 	}
 	#endregion
 	#region Buff	

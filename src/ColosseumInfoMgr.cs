@@ -113,7 +113,7 @@ public class ColosseumInfoMgr : NormalPopup<ColosseumInfoMgr>
             double time = (SingleTon<PlayerMgr>.Instance.GetChargedTime(0) + SingleTon<TableMgr>.Instance.GetChargedItemTime(0)) - SingleTon<SystemMgr>.Instance.GetTimestamp();
             // The skill buff is per thousand off the wait. A buff of 250 gives 0.75, so 600 s left
             // shows as 450 s. The clamp keeps a buff over 1000 from turning the time negative.
-            float dp = (float)(1000f - SingleTon<PlayerMgr>.Instance.GetPlayerSkillBuff(AbilityType.ReduceColosseumWaitTimeRate)) / 1000f;
+            float dp = (1000f - SingleTon<PlayerMgr>.Instance.GetPlayerSkillBuff(AbilityType.ReduceColosseumWaitTimeRate)) / 1000f;
             dp = Mathf.Max(0f, dp);
             // TimeSpan.Minutes is the 0 to 59 component, so whole hours do not appear in the
             // label.
