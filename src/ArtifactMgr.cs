@@ -141,8 +141,7 @@ public class ArtifactMgr : ScrollPopup<ArtifactMgr>
                     break ;
             }
         }
-        ArtifactCompare _Com = new ArtifactCompare() ;
-        _ArtifactIDX.Sort(_Com) ;
+        _ArtifactIDX.Sort(new ArtifactCompare()) ;
     }
 
     void SetList (){

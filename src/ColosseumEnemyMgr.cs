@@ -34,8 +34,7 @@ public class ColosseumEnemyMgr : EnemyMgr
 		double _TotalActiveBuff = GetTotalBuffAbilityValue(AbilityType.AddAttackValue, GetBuffAbilityFlag.All);
 		double _TotalActiveBuffRate = GetTotalBuffAbilityRate(AbilityType.AddAttackRate, GetBuffAbilityFlag.All);
 
-		double _Total = (_ATK * (1 + _TotalActiveBuffRate + _ATKRate + GetGradeRate() + GetPlayerLvRate())) + _Additional + _TotalActiveBuff;
-		return Math.Round(_Total);
+		return Math.Round((_ATK * (1 + _TotalActiveBuffRate + _ATKRate + GetGradeRate() + GetPlayerLvRate())) + _Additional + _TotalActiveBuff);
 	}
 
 

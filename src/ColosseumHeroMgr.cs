@@ -103,8 +103,7 @@ public class ColosseumHeroMgr : HeroMgr
 		
 		double _TotalActiveBuff = GetTotalBuffAbilityValue(AbilityType.AddAttackValue, GetBuffAbilityFlag.PassiveSkill | GetBuffAbilityFlag.ActiveSkill | GetBuffAbilityFlag.PartyEffect);
 		double _TotalActiveBuffRate = GetTotalBuffAbilityRate(AbilityType.AddAttackRate, GetBuffAbilityFlag.PassiveSkill | GetBuffAbilityFlag.ActiveSkill | GetBuffAbilityFlag.PartyEffect);
-		double _Total = (_ATK * (1 + _TotalActiveBuffRate + _ATKRate + GetGradeRate() + GetPlayerLvRate())) + _Additional + _TotalActiveBuff;
-		return Math.Round(_Total);
+		return Math.Round((_ATK * (1 + _TotalActiveBuffRate + _ATKRate + GetGradeRate() + GetPlayerLvRate())) + _Additional + _TotalActiveBuff);
 	}
 
 	public override double GetDefense()
