@@ -38,7 +38,7 @@ public class ADColonyMgr : SingleTon <ADColonyMgr>
 	{
 		SingleTon<WaitingMgr>.Instance.Close();
 
-		SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 579);
+		SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 579);
 		_OnFinished();
 	}
 

@@ -361,7 +361,7 @@ public class ArtifactMgr : ScrollPopup<ArtifactMgr>
         {
             if (SingleTon<PlayerMgr>.Instance.GetArtifactGrade(_AwakenArray[0]) != SingleTon<PlayerMgr>.Instance.GetArtifactGrade(_ArtifactNum))
             {
-                SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1847) ;
+                SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1847) ;
                 return ;
             }
         }
@@ -565,7 +565,7 @@ public class ArtifactMgr : ScrollPopup<ArtifactMgr>
         {
             if (SingleTon<PlayerMgr>.Instance.GetArtifactGrade(_ComposeArray[0]) != SingleTon<PlayerMgr>.Instance.GetArtifactGrade(_ArtifactNum))
             {
-                SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1847) ;
+                SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1847) ;
                 return ;
             }
         }

@@ -90,7 +90,7 @@ public class ChallengeMgr : NormalPopup<ChallengeMgr>
         }
         else
         {
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2,
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton,
             string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1633), 30));
         }
     }
@@ -106,7 +106,7 @@ public class ChallengeMgr : NormalPopup<ChallengeMgr>
         }
         else
         {
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2,
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton,
             string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1633), 40));
         }
     }
@@ -122,7 +122,7 @@ public class ChallengeMgr : NormalPopup<ChallengeMgr>
         }
         else
         {
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2,
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton,
             string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1633), 100));
         }
     }
