@@ -82,7 +82,7 @@ public class AchievePackageItem : DynamicScrollItem
                 _ArtifactSprite[_i].spriteName  = "Empty";
 				_HeroTexture[_i].mainTexture = null;
 
-                if (_i_Type == 0 && _i_ID == 2)
+                if (_i_Type == 0 && _i_ID == (int)ResourceID.Gold)
                 {
                     _Label[_i + 1].text         = SingleTon<SystemMgr>.Instance.GetDoubleString(_f_Count);
                 }
@@ -206,7 +206,7 @@ public class AchievePackageItem : DynamicScrollItem
                             case 0:
                                 // Only resource 2 keeps the fractional amount; other resources are
                                 // cut to whole numbers.
-                                if (_i_ID2 != 2)
+                                if (_i_ID2 != (int)ResourceID.Gold)
                                 {
                                     SingleTon<PlayerMgr>.Instance.AddResource(_i_ID2, (int)_d_Cht2, true);
                                 }

@@ -193,7 +193,7 @@ public class BossResultMgr : NormalPopup<BossResultMgr>
                 {
                     // Resource 2 is held as a double and is formatted and added without the int
                     // cast that other resources get.
-                    if (_ID == 2)
+                    if (_ID == (int)ResourceID.Gold)
                         _Label[3].text = SingleTon<SystemMgr>.Instance.GetDoubleString(_Count);
                     else
                         _Label[3].text = _Count.ToString();
@@ -201,7 +201,7 @@ public class BossResultMgr : NormalPopup<BossResultMgr>
                     _Item[1].spriteName = "Item" + _ID;
                     _Item[1].gameObject.SetActive(true);
 
-                    if(_ID != 2)
+                    if(_ID != (int)ResourceID.Gold)
                         SingleTon<PlayerMgr>.Instance.AddResource(_ID, (int)_Count, true);
                     else
                         SingleTon<PlayerMgr>.Instance.AddResource(_ID, _Count, true);

@@ -134,7 +134,7 @@ public class DungeonContentItem : DynamicScrollItem
 	{
 		// Charges a fixed 500 of resource type 0. The entry is granted and the difficulty list
 		// opened only if that payment succeeds.
-		if (SingleTon<PlayerMgr>.Instance.UseResource(0, 500d))
+		if (SingleTon<PlayerMgr>.Instance.UseResource((int)ResourceID.Diamond, 500d))
 		{
 			SingleTon<PlayerMgr>.Instance.AddDungeonE(_Num);
 			SingleTon<DungeonContentMgr>.Instance.Close();
