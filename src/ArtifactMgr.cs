@@ -223,16 +223,16 @@ public class ArtifactMgr : ScrollPopup<ArtifactMgr>
             // the previous selection in place.
             switch (_PriceType)
             {
-                case 0 :
-                case 1 :
+                case CommonResourceType.NEW_DIA :
+                case CommonResourceType.DIA :
                     _SpriteEnchant[7].spriteName = "UI_Diamond" ;
                     _SpriteEnchant[8].spriteName = "UI_Diamond" ;
                     break ;
-                case 2 :
+                case CommonResourceType.NEW_GOLD :
                     _SpriteEnchant[7].spriteName = "UI_Gold" ;
                     _SpriteEnchant[8].spriteName = "UI_Gold" ;
                     break ;
-                case 3 :
+                case CommonResourceType.SS :
                     _SpriteEnchant[7].spriteName = "UI_ReincarnationStone" ;
                     _SpriteEnchant[8].spriteName = "UI_ReincarnationStone" ;
                     break ;

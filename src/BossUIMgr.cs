@@ -33,14 +33,14 @@ public class BossUIMgr : InGameUIMgr
 	{
 		// Caches resource 2 so its formatted string is rebuilt only when the value changes, not
 		// every frame.
-		if(_Resource != SingleTon<PlayerMgr>.Instance.GetResource(2))
+		if(_Resource != SingleTon<PlayerMgr>.Instance.GetResource(POINT_ITEM_ID.DIMENSION_COIN))
 		{
-			_Resource = SingleTon<PlayerMgr>.Instance.GetResource(2);
+			_Resource = SingleTon<PlayerMgr>.Instance.GetResource(POINT_ITEM_ID.DIMENSION_COIN);
 			_LabelResource[0].text =  SingleTon<SystemMgr>.Instance.GetDoubleString(_Resource);
 		}
 
 		// Resource 1 is reformatted every frame with thousands separators and is not cached.
-		_LabelResource[1].text = string.Format("{0:n0}",  SingleTon<PlayerMgr>.Instance.GetResource(1));
+		_LabelResource[1].text = string.Format("{0:n0}",  SingleTon<PlayerMgr>.Instance.GetResource(POINT_ITEM_ID.GOLD));
 		// Second line is the time left on the play-speed boost: its end timestamp minus the
 		// current timestamp.
 		_Label[2].text = string.Format("x{0}\n{1}",  SingleTon<PlayerMgr>.Instance.GetPlaySpeed(), SingleTon<SystemMgr>.Instance.GetDateTime((SingleTon<PlayerMgr>.Instance.GetPlaySpeedTime() - SingleTon<SystemMgr>.Instance.GetTimestamp()), 1));
@@ -72,7 +72,7 @@ public class BossUIMgr : InGameUIMgr
 			_NewPoint[3].SetActive(_Checked);
 			_NewPoint[4].SetActive(SingleTon<InventoryMgr>.Instance._New);
 			// Badge shows once at least one charged item of kind 3 is held.
-			_NewPoint[5].SetActive(SingleTon<PlayerMgr>.Instance.GetChargedItem(3) >= 1);
+			_NewPoint[5].SetActive(SingleTon<PlayerMgr>.Instance.GetChargedItem(PACKAGE_ID.MONTHLY_CARD_2) >= 1);
 			_NewPoint[6].SetActive(SingleTon<PlayerMgr>.Instance._ConnectionCheck);
 			_NewPoint[7].SetActive(SingleTon<PlayerMgr>.Instance._ExplorationCheck);
 		}

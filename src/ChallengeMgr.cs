@@ -41,17 +41,17 @@ public class ChallengeMgr : NormalPopup<ChallengeMgr>
             // Achievement (2, 7) works as the level gate: 30 for dungeons, 40 for raids and 100
             // for the tower. Below the gate the label shows the required value, otherwise the
             // current and maximum entries.
-            if (SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, 7) < 30)
+            if (SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) < 30)
                 _Entrance[0].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Entrance[0], 1764), 30);
             else
                 _Entrance[0].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Entrance[0], 886), SingleTon<PlayerMgr>.Instance.GetDungeon(), SingleTon<PlayerMgr>.Instance.GetMaxDungeon());
 
-            if (SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, 7) < 40)
+            if (SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) < 40)
                 _Entrance[1].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Entrance[1], 1764), 40);
             else
                 _Entrance[1].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Entrance[1], 886), SingleTon<PlayerMgr>.Instance.GetChargedItem(2), SingleTon<TableMgr>.Instance.GetChargedItemMax(2));
 
-            if (SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, 7) < 100)
+            if (SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) < 100)
                 _Entrance[2].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Entrance[2], 1764), 100);
             else
                 _Entrance[2].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Entrance[2], 886), SingleTon<PlayerMgr>.Instance.GetTower(), 1);
@@ -83,7 +83,7 @@ public class ChallengeMgr : NormalPopup<ChallengeMgr>
         SingleTon<SystemMgr>.Instance._FX[0].Play();
         // The gate must match the threshold used in Update, or the label and the click would
         // disagree.
-        if (SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, 7) >= 30)
+        if (SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) >= 30)
         {
             Close();
             SingleTon<DungeonContentMgr>.Instance.Show();
@@ -99,7 +99,7 @@ public class ChallengeMgr : NormalPopup<ChallengeMgr>
     {
         SingleTon<SystemMgr>.Instance._FX[0].Play();
 
-        if (SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, 7) >= 40)
+        if (SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) >= 40)
         {
             Close();
             SingleTon<RaidContentMgr>.Instance.Show();
@@ -115,7 +115,7 @@ public class ChallengeMgr : NormalPopup<ChallengeMgr>
     {
         SingleTon<SystemMgr>.Instance._FX[0].Play();
 
-        if (SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, 7) >= 100)
+        if (SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) >= 100)
         {
             Close();
             SingleTon<TowerInfoMgr>.Instance.Show();
