@@ -192,12 +192,12 @@ public class AchievePackageItem : DynamicScrollItem
 
                         int _i_Type2    = _list[_i_Rnd2]._RewardType;
                         int _i_ID2      = _list[_i_Rnd2]._RewardID;
-                        double _d_Cht2  = _list[_i_Rnd2]._RewardCount;
+                        double _d_Cnt2  = _list[_i_Rnd2]._RewardCount;
 
                         switch (_i_Type2)
                         {
                             case 2:
-                                SingleTon<PlayerMgr>.Instance.AddArtifact(_i_ID2, (int)_d_Cht2, 0);
+                                SingleTon<PlayerMgr>.Instance.AddArtifact(_i_ID2, (int)_d_Cnt2, 0);
                                 break;
                             case 1:
                                 // Chest heroes pass 3 where direct rewards pass 2.
@@ -208,11 +208,11 @@ public class AchievePackageItem : DynamicScrollItem
                                 // cut to whole numbers.
                                 if (_i_ID2 != (int)ResourceID.Gold)
                                 {
-                                    SingleTon<PlayerMgr>.Instance.AddResource(_i_ID2, (int)_d_Cht2, true);
+                                    SingleTon<PlayerMgr>.Instance.AddResource(_i_ID2, (int)_d_Cnt2, true);
                                 }
                                 else
                                 {
-                                    SingleTon<PlayerMgr>.Instance.AddResource(_i_ID2, _d_Cht2, true);
+                                    SingleTon<PlayerMgr>.Instance.AddResource(_i_ID2, _d_Cnt2, true);
                                 }
 
                                 break;

@@ -199,11 +199,11 @@ public class ColosseumEnemyMgr : EnemyMgr
 		this._Agent.enabled = true;
 		gameObject.SetActive(true);
 
-		int _Slot = SingleTon<OpponentMgr>.Instance._Selected;
+		int _Player = SingleTon<OpponentMgr>.Instance._Selected;
 		
 		this._LV = SingleTon<OpponentMgr>.Instance.GetPlayerLv(SingleTon<OpponentMgr>.Instance._Selected);
-		this._Grade = SingleTon<OpponentMgr>.Instance.GetHeroGrade(_Slot, _SlotNum);
-		this._Awaken = SingleTon<OpponentMgr>.Instance.GetHeroAwaken(_Slot, _SlotNum);
+		this._Grade = SingleTon<OpponentMgr>.Instance.GetHeroGrade(_Player, _SlotNum);
+		this._Awaken = SingleTon<OpponentMgr>.Instance.GetHeroAwaken(_Player, _SlotNum);
 		
 		this._Race = SingleTon<TableMgr>.Instance.GetRace(_TableNum);
 		this._Type = SingleTon<TableMgr>.Instance.GetType(_TableNum);

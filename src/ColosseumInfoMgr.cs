@@ -113,11 +113,11 @@ public class ColosseumInfoMgr : NormalPopup<ColosseumInfoMgr>
             double time = (SingleTon<PlayerMgr>.Instance.GetChargedTime(0) + SingleTon<TableMgr>.Instance.GetChargedItemTime(0)) - SingleTon<SystemMgr>.Instance.GetTimestamp();
             // The skill buff is per thousand off the wait. A buff of 250 gives 0.75, so 600 s left
             // shows as 450 s. The clamp keeps a buff over 1000 from turning the time negative.
-            float dp = (1000f - SingleTon<PlayerMgr>.Instance.GetPlayerSkillBuff(AbilityType.ReduceColosseumWaitTimeRate)) / 1000f;
-            dp = Mathf.Max(0f, dp);
+            float waitrate = (1000f - SingleTon<PlayerMgr>.Instance.GetPlayerSkillBuff(AbilityType.ReduceColosseumWaitTimeRate)) / 1000f;
+            waitrate = Mathf.Max(0f, waitrate);
             // TimeSpan.Minutes is the 0 to 59 component, so whole hours do not appear in the
             // label.
-            TimeSpan timespan = new TimeSpan(0, 0, (int)(time * dp));
+            TimeSpan timespan = new TimeSpan(0, 0, (int)(time * waitrate));
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             sb.AppendFormat(SingleTon<TableMgr>.Instance.GetLanguage(_Labels[12], 509), SingleTon<PlayerMgr>.Instance.GetChargedItem(0));
             sb.AppendLine();
