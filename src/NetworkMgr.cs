@@ -1300,7 +1300,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 		int _Title = 0;
 		int _Info = 0;
 		int _Type = -1;
-		int _IDidX = -1;
+		int _IDX = -1;
 		int _Value = -1;
 
 		switch( _Data[ "Result" ] )
@@ -1311,11 +1311,11 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 				_Title = int.Parse( _Data[ "Title" ] );
 				_Info = int.Parse( _Data[ "Info" ] );
 				_Type = int.Parse( _Data[ "RewardType" ][ i ] );
-				_IDidX = int.Parse( _Data[ "RewardIDX" ][ i ] );
+				_IDX = int.Parse( _Data[ "RewardIDX" ][ i ] );
 				_Value = int.Parse( _Data[ "RewardValue" ][ i ] );
 
 				if( _Type >= 0 )
-					InsertMail( _Title, _Info, _Type, _IDidX, _Value );
+					InsertMail( _Title, _Info, _Type, _IDX, _Value );
 			}
 			SingleTon<OneButtonMgr>.Instance.Show( null, 2, 772, 1088 );
 			break;
