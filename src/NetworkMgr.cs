@@ -122,7 +122,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 			{
 				StopPost();
 				SingleTon<WaitingMgr>.Instance.Close();
-				SingleTon<OneButtonMgr>.Instance.Show( SingleTon<TitleUIMgr>.Instance.Version, 2, 772, 0 );
+				SingleTon<OneButtonMgr>.Instance.Show( SingleTon<TitleUIMgr>.Instance.Version, (int)E_OneButtonType.OneButton, 772, 0 );
 			}
 			else
 			{
@@ -137,7 +137,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 			{
 				StopPost();
 				SingleTon<WaitingMgr>.Instance.Close();
-				SingleTon<OneButtonMgr>.Instance.Show( SingleTon<SystemMgr>.Instance.Quit, 2, 772, 1 );
+				SingleTon<OneButtonMgr>.Instance.Show( SingleTon<SystemMgr>.Instance.Quit, (int)E_OneButtonType.OneButton, 772, 1 );
 			}
 			else
 			{
@@ -157,7 +157,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 			{
 				StopPost();
 				SingleTon<WaitingMgr>.Instance.Close();
-				SingleTon<OneButtonMgr>.Instance.Show( SingleTon<SystemMgr>.Instance.Quit, 2, 772, 1652 );
+				SingleTon<OneButtonMgr>.Instance.Show( SingleTon<SystemMgr>.Instance.Quit, (int)E_OneButtonType.OneButton, 772, 1652 );
 			}
 			else
 			{
@@ -920,7 +920,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 		{
 			StopPost();
 			SingleTon<WaitingMgr>.Instance.Close();
-			SingleTon<OneButtonMgr>.Instance.Show( SingleTon<SystemMgr>.Instance.Quit, 2, 772, 779 );
+			SingleTon<OneButtonMgr>.Instance.Show( SingleTon<SystemMgr>.Instance.Quit, (int)E_OneButtonType.OneButton, 772, 779 );
 		}
 	}
 
@@ -1171,7 +1171,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 			SingleTon<PlayerMgr>.Instance.CheckColosseumTeamColor();
 			for( int i = 0; i < _Data[ "ChargedItem" ].Count; i++ )
 				SingleTon<PlayerMgr>.Instance.SetChargedItem( int.Parse( _Data[ "ChargedItem" ][ i ][ "CI_IDX" ] ), int.Parse( _Data[ "ChargedItem" ][ i ][ "CI_Cnt" ] ), double.Parse( _Data[ "ChargedItem" ][ i ][ "CI_Time" ] ) );
-			SingleTon<OneButtonMgr>.Instance.Show( null, 2, 772, 1641 );
+			SingleTon<OneButtonMgr>.Instance.Show( null, (int)E_OneButtonType.OneButton, 772, 1641 );
 			break;
 		}
 		SingleTon<WaitingMgr>.Instance.Close();
@@ -1185,7 +1185,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 		{
 		case "Check":
 			SingleTon<WaitingMgr>.Instance.Close();
-			SingleTon<OneButtonMgr>.Instance.Show( null, 2, 772, 1634 );
+			SingleTon<OneButtonMgr>.Instance.Show( null, (int)E_OneButtonType.OneButton, 772, 1634 );
 			SingleTon<OpponentListMgr>.Instance.Click_Close();
 			break;
 
@@ -1253,7 +1253,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 			SingleTon<PlayerMgr>.Instance.CheckColosseumTeamColor();
 			for( int i = 0; i < _Data[ "ChargedItem" ].Count; i++ )
 				SingleTon<PlayerMgr>.Instance.SetChargedItem( int.Parse( _Data[ "ChargedItem" ][ i ][ "CI_IDX" ] ), int.Parse( _Data[ "ChargedItem" ][ i ][ "CI_Cnt" ] ), double.Parse( _Data[ "ChargedItem" ][ i ][ "CI_Time" ] ) );
-			SingleTon<OneButtonMgr>.Instance.Show( null, 2, 772, 1641 );
+			SingleTon<OneButtonMgr>.Instance.Show( null, (int)E_OneButtonType.OneButton, 772, 1641 );
 			SingleTon<BottomUIMgr>.Instance.Click_Close();
 			break;
 		}
@@ -1317,26 +1317,26 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 				if( _Type >= 0 )
 					InsertMail( _Title, _Info, _Type, _IDX, _Value );
 			}
-			SingleTon<OneButtonMgr>.Instance.Show( null, 2, 772, 1088 );
+			SingleTon<OneButtonMgr>.Instance.Show( null, (int)E_OneButtonType.OneButton, 772, 1088 );
 			break;
 
 		case "Failed":
 			switch( _Data[ "Error" ] )
 			{
 			case "0":
-				SingleTon<OneButtonMgr>.Instance.Show( null, 2, 772, 1086 );
+				SingleTon<OneButtonMgr>.Instance.Show( null, (int)E_OneButtonType.OneButton, 772, 1086 );
 				break;
 
 			case "1":
-				SingleTon<OneButtonMgr>.Instance.Show( null, 2, 772, 1952 );
+				SingleTon<OneButtonMgr>.Instance.Show( null, (int)E_OneButtonType.OneButton, 772, 1952 );
 				break;
 
 			case "2":
-				SingleTon<OneButtonMgr>.Instance.Show( null, 2, 772, 1086 );
+				SingleTon<OneButtonMgr>.Instance.Show( null, (int)E_OneButtonType.OneButton, 772, 1086 );
 				break;
 
 			case "3":
-				SingleTon<OneButtonMgr>.Instance.Show( null, 2, 772, 1087 );
+				SingleTon<OneButtonMgr>.Instance.Show( null, (int)E_OneButtonType.OneButton, 772, 1087 );
 				break;
 			}
 			break;

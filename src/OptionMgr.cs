@@ -489,7 +489,7 @@ public class OptionMgr : NormalPopup<OptionMgr>
 		}
 		else
 		{
-			SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1086);
+			SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1086);
 		}
 	}
 }

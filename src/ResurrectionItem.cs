@@ -129,7 +129,7 @@ public class ResurrectionItem : DynamicScrollItem
         }
         else
         {
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 27);
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 27);
         }
 	}
 
@@ -161,7 +161,7 @@ public class ResurrectionItem : DynamicScrollItem
 	    }
 	    else
 	    {
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 27);
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 27);
 	    }
 	}
 

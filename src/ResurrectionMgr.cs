@@ -211,6 +211,6 @@ public class ResurrectionMgr : ScrollPopup<ResurrectionMgr>
         // The scene change comes before the reward popup is shown.
         SingleTon<SystemMgr>.Instance.MoveScene("Stage");
 
-        SingleTon<OneButtonMgr>.Instance.Show(null, 2, 1747, 1748, 0, (int)ResourceID.Stone, _BaseValue + _BonusValue);	
+        SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 1747, 1748, 0, (int)ResourceID.Stone, _BaseValue + _BonusValue);	
     }
 }

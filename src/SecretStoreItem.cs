@@ -109,7 +109,7 @@ public class SecretStoreItem : DynamicScrollItem
                 }
                 else
                 {
-                    SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 571);
+                    SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 571);
                 }
                 break;
             case 1:
@@ -125,7 +125,7 @@ public class SecretStoreItem : DynamicScrollItem
                 }
                 else
                 {
-                    SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 571);
+                    SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 571);
                 }
                 break;
             case 4:
@@ -135,7 +135,7 @@ public class SecretStoreItem : DynamicScrollItem
                 }
                 else
                 {
-                    SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 571);
+                    SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 571);
                 }
                 break;
         }
@@ -160,11 +160,11 @@ public class SecretStoreItem : DynamicScrollItem
         {
             case 1:
                 SingleTon<PlayerMgr>.Instance.AddResource(_ProductID, _ProductValue);
-                SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1777, 0, _ProductID, _ProductValue);
+                SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1777, 0, _ProductID, _ProductValue);
                 break;
             case 2:
                 SingleTon<PlayerMgr>.Instance.AddArtifact(_ProductID, _ProductValue);
-                SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1777, 2, _ProductID, _ProductValue);
+                SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1777, 2, _ProductID, _ProductValue);
                 break;
         }
 
