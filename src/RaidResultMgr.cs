@@ -123,7 +123,7 @@ public class RaidResultMgr : NormalPopup<RaidResultMgr> {
                 switch(_RewardID) {
                     // Resource 2 is added at full double precision; every other resource is
                     // truncated to int.
-                    case 2: SingleTon<PlayerMgr>.Instance.AddResource(2, _RewardCount, true); break;
+                    case (int)ResourceID.Gold: SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, _RewardCount, true); break;
                     default: SingleTon<PlayerMgr>.Instance.AddResource(_RewardID, (int)_RewardCount, true); break;
                 }
                 break;

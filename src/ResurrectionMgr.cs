@@ -184,7 +184,7 @@ public class ResurrectionMgr : ScrollPopup<ResurrectionMgr>
             }
             else
             {
-                if (!SingleTon<PlayerMgr>.Instance.UseResource(0, 500d))
+                if (!SingleTon<PlayerMgr>.Instance.UseResource((int)ResourceID.Diamond, 500d))
                 {
                     return;
                 }
