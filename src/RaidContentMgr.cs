@@ -21,7 +21,7 @@ public class RaidContentItem : DynamicScrollItem {
             } else {
                 // Remaining time is the refill interval plus the last charge time minus now; with
                 // an interval of 600, a last charge at 1000 and now at 1300, 300 seconds remain.
-                _Labels[2].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Labels[2], new int[1] { 1658 }), SingleTon<SystemMgr>.Instance.GetDateTime(SingleTon<TableMgr>.Instance.GetChargedItemTime(2) + (SingleTon<PlayerMgr>.Instance.GetChargedTime(2) - SingleTon<SystemMgr>.Instance.GetTimestamp()), 2));
+                _Labels[2].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Labels[2], new int[1] { 1658 }), SingleTon<SystemMgr>.Instance.GetDateTime(SingleTon<TableMgr>.Instance.GetChargedItemTime(2) + (SingleTon<PlayerMgr>.Instance.GetChargedTime(2) - SingleTon<SystemMgr>.Instance.GetTimestamp()), DateTimeType.CHARGE));
             }
             
             // The sprite name doubles as the enabled state: Click_Enter checks for it, so both

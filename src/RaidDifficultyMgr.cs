@@ -12,7 +12,7 @@ public class RaidDifficultyItem : DynamicScrollItem {
     private void Update() {
         // Level is read from an achievement value and made one-based, matching the displayed
         // level.
-        double _Lv = SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, 7) + 1;
+        double _Lv = SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) + 1;
         switch(_Num) {
             case 0:
                 // Below the tier's level the label shows the required level and the button is set
