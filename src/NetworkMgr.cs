@@ -1277,12 +1277,12 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 
 				switch( _Type )
 				{
-				case 0:
+				case (int)E_GachaType.HeroPiece:
 					SingleTon<PlayerMgr>.Instance.AddResource( _IDX, _Value, true );
 					SingleTon<GachaEffectMgr>.Instance.AddItem( _Type, _IDX, false );
 					break;
 
-				case 1:
+				case (int)E_GachaType.Hero:
 					if( !SingleTon<PlayerMgr>.Instance.AddHero( _IDX, 6, false ) )
 						SingleTon<GachaEffectMgr>.Instance.AddItem( _Type, _IDX, true );
 					else
