@@ -1082,7 +1082,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 						SingleTon<RankingMgr>.Instance.SetRanking( int.Parse( _Data[ "Ranking" ][ i ][ "R_Rank" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "Resurrection" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "Lv" ] ), _Data[ "Ranking" ][ i ][ "Name" ], int.Parse( _Data[ "Ranking" ][ i ][ "HeroSlot0" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "HeroSlot1" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "HeroSlot2" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "HeroSlot3" ] ) );
 						break;
 
-					case 2:
+					case SC_RANKTYPE.COLOSSEUM_MYSCORE:
 						SingleTon<RankingMgr>.Instance.SetRanking( int.Parse( _Data[ "Ranking" ][ i ][ "C_Rank" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "C_Score" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "Lv" ] ), _Data[ "Ranking" ][ i ][ "Name" ], int.Parse( _Data[ "Ranking" ][ i ][ "C_HeroSlot0" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "C_HeroSlot1" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "C_HeroSlot2" ] ), int.Parse( _Data[ "Ranking" ][ i ][ "C_HeroSlot3" ] ) );
 						break;
 					}
@@ -1100,7 +1100,7 @@ public class NetworkMgr : SingleTon<NetworkMgr>
 						SingleTon<RankingMgr>.Instance._MyLabels[ 1 ].text = _Data[ "MyScore" ];
 						break;
 
-					case 2:
+					case SC_RANKTYPE.COLOSSEUM_MYSCORE:
 						SingleTon<RankingMgr>.Instance._MyLabels[ 1 ].text = _Data[ "MyScore" ];
 						break;
 					}

@@ -81,7 +81,7 @@ public class RankingMgr : ScrollPopup<RankingMgr> {
             case 0:
                 Tab_Ranking0();
                 break;
-            case 2:
+            case SC_RANKTYPE.COLOSSEUM_MYSCORE:
                 Tab_Ranking2();
                 break;
         }
