@@ -83,16 +83,16 @@ public class ResurrectionItem : DynamicScrollItem
         // PriceType
         switch (_PriceType)
         {
-            case 0:
-            case 1:
+            case CommonResourceType.NEW_DIA:
+            case CommonResourceType.DIA:
                 _PriceIcon.spriteName = "UI_Diamond";
                 _PriceIcon10.spriteName = "UI_Diamond";
                 break;
-            case 2:
+            case CommonResourceType.NEW_GOLD:
                 _PriceIcon.spriteName = "UI_Coin";
                 _PriceIcon10.spriteName = "UI_Coin";
                 break;
-            case 3:
+            case CommonResourceType.SS:
                 _PriceIcon.spriteName = "UI_ReincarnationStone";
                 _PriceIcon10.spriteName = "UI_ReincarnationStone";
                 break;
@@ -117,7 +117,7 @@ public class ResurrectionItem : DynamicScrollItem
             {
                 int _PriceType = SingleTon<TableMgr>.Instance.GetPlayerSkillEnchantPriceType(_IDX);
 
-                if (_PriceType == 0 || _PriceType == 1)
+                if (_PriceType == CommonResourceType.NEW_DIA || _PriceType == CommonResourceType.DIA)
                 {
                     SingleTon<TwoButtonMgr>.Instance.Show(Purchase10OK, null, 2, 3, 772, 1643);
                 }
@@ -149,7 +149,7 @@ public class ResurrectionItem : DynamicScrollItem
 	        {
                 int _PriceType = SingleTon<TableMgr>.Instance.GetPlayerSkillEnchantPriceType(_IDX);
 
-                if (_PriceType == 0 || _PriceType == 1)
+                if (_PriceType == CommonResourceType.NEW_DIA || _PriceType == CommonResourceType.DIA)
                 {
                     SingleTon<TwoButtonMgr>.Instance.Show(PurchaseOK, null, 2, 3, 772, 1643);
                 }
