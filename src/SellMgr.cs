@@ -82,7 +82,7 @@ public class SellMgr : NormalPopup<SellMgr> {
             SingleTon<InventoryMgr>.Instance.SelectItem(-1);
             SingleTon<InventoryMgr>.Instance.SetScreen();
 
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1644 , 0 , _GetItemIDX , _Quantity * _GetItemPrice );
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1644 , 0 , _GetItemIDX , _Quantity * _GetItemPrice );
             Close();
         }
     }

@@ -292,15 +292,15 @@ public class StageUIMgr : InGameUIMgr
                 if (SingleTon<PlayerMgr>.Instance.GetResource (POINT_ITEM_ID.RESURRECTION) > 0) {
                     SingleTon<TwoButtonMgr>.Instance.Show (QuickBoss, null, 2, 3, 772, 1768);
                 } else {
-					SingleTon<OneButtonMgr>.Instance.Show (null, 2, 772, 1779);
+					SingleTon<OneButtonMgr>.Instance.Show (null, (int)E_OneButtonType.OneButton, 772, 1779);
 				}
 			} else {
-				SingleTon<OneButtonMgr>.Instance.Show (null, 2, 772, 1786);
+				SingleTon<OneButtonMgr>.Instance.Show (null, (int)E_OneButtonType.OneButton, 772, 1786);
 			}
         }
         else
 		{ 
-			SingleTon<OneButtonMgr>.Instance.Show (null, 2, 772, 1787);
+			SingleTon<OneButtonMgr>.Instance.Show (null, (int)E_OneButtonType.OneButton, 772, 1787);
 		}
     }
 
@@ -321,16 +321,16 @@ public class StageUIMgr : InGameUIMgr
                     this.Click_Boss();
                 }
                 else
-                    SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1779);
+                    SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1779);
             }
             else
             {
-                SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1786);
+                SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1786);
             }
         }
         else
         {
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1787);
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1787);
         }
     }
 

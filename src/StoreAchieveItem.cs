@@ -131,7 +131,7 @@ public class StoreAchieveItem : DynamicScrollItem {
         SingleTon<PlayerMgr>.Instance.AddResetItem(_RI_IDX, 1);
 
         if (SingleTon<TableMgr>.Instance.GetStore_AchieveBuyTextIDX(SingleTon<StoreMgr>.Instance._Tab, _Num) >= 0) {
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, SingleTon<TableMgr>.Instance.GetStore_AchieveBuyTextIDX(SingleTon<StoreMgr>.Instance._Tab, _Num));
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, SingleTon<TableMgr>.Instance.GetStore_AchieveBuyTextIDX(SingleTon<StoreMgr>.Instance._Tab, _Num));
         }
     }
 }

@@ -129,7 +129,7 @@ public class StoreDailyItem : DynamicScrollItem {
     /// </summary>
     private void BuyPackage() {
         if (SingleTon<TableMgr>.Instance.GetStore_DailyBuyTextIDX(SingleTon<StoreMgr>.Instance._Tab, _Num) >= 0) {
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, SingleTon<TableMgr>.Instance.GetStore_DailyBuyTextIDX(SingleTon<StoreMgr>.Instance._Tab, _Num));
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, SingleTon<TableMgr>.Instance.GetStore_DailyBuyTextIDX(SingleTon<StoreMgr>.Instance._Tab, _Num));
         }
 
         // The loop runs to GetPackageCnt for every pack, so rows a pack lacks must come back

@@ -404,7 +404,7 @@ public class StoreNormalItem : DynamicScrollItem
 
         if (SingleTon<TableMgr>.Instance.GetStore_NormalBuyTextIDX(SingleTon<StoreMgr>.Instance._Tab, _Num) >= 0)
         {
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, SingleTon<TableMgr>.Instance.GetStore_NormalBuyTextIDX(SingleTon<StoreMgr>.Instance._Tab, _Num));
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, SingleTon<TableMgr>.Instance.GetStore_NormalBuyTextIDX(SingleTon<StoreMgr>.Instance._Tab, _Num));
         }
 
         var _PackageID = SingleTon<TableMgr>.Instance.GetStore_NormalPackageID(SingleTon<StoreMgr>.Instance._Tab, _Num);

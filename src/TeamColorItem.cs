@@ -158,7 +158,7 @@ public class TeamColorItem : DynamicScrollItem
             SingleTon<PlayerMgr>.Instance.AddConnection(_PE_IDX, true);
             CheckReward();
 
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1642, 0, _ID, _Value);
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1642, 0, _ID, _Value);
         }
     }
 }

@@ -61,7 +61,7 @@ public class TitleUIMgr : SingleTon<TitleUIMgr>
     public void Maintenance()
     {
         LoadingStop();
-        SingleTon<OneButtonMgr>.Instance.Show(new System.Action(SingleTon<SystemMgr>.Instance.Quit), 2, 772, 1);
+        SingleTon<OneButtonMgr>.Instance.Show(new System.Action(SingleTon<SystemMgr>.Instance.Quit), (int)E_OneButtonType.OneButton, 772, 1);
     }
 
     public void Version()

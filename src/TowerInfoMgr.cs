@@ -193,18 +193,18 @@ public class TowerInfoMgr : NormalPopup<TowerInfoMgr>
 				// The reward is not granted directly. It is sent as mail, and the popup then tells
 				// the player to check it.
 				SingleTon<NetworkMgr>.Instance.InsertMail(1701, 1702, nType, nID, nCount);
-				SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1088);
+				SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1088);
 				// Redraw so the attempt count reflects the attempt that was just used.
 				SetScreen();
 			}
 			else
 			{
-				SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1645);
+				SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1645);
 			}            
 		}
 		else
 		{
-			SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1645);
+			SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1645);
 		}
 	}
 }

@@ -235,7 +235,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				// default branch and grants the reward.
 				SingleTon<OneButtonMgr>.Instance.Show(
 					Fairy,
-					2,
+					(int)E_OneButtonType.OneButton,
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1769), "200A"),
 					0,
@@ -372,7 +372,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				_ButtonMessage.functionName = string.Empty;
 				SingleTon<OneButtonMgr>.Instance.Show(
 					Party,
-					2,
+					(int)E_OneButtonType.OneButton,
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1770), 100),
 					0,
@@ -491,7 +491,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				_ButtonMessage.functionName = string.Empty;
 				SingleTon<OneButtonMgr>.Instance.Show(
 					LvUp,
-					2,
+					(int)E_OneButtonType.OneButton,
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1771), SingleTon<SystemMgr>.Instance.GetDateTime(3600, 1)),
 					3,
@@ -613,7 +613,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				Time.timeScale = 0;
 				SingleTon<OneButtonMgr>.Instance.Show(
 					BossClear,
-					2,
+					(int)E_OneButtonType.OneButton,
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1769), "20B"),
 					0,
@@ -841,7 +841,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				_ButtonMessage.functionName = string.Empty;
 				SingleTon<OneButtonMgr>.Instance.Show(
 					PartyB,
-					2,
+					(int)E_OneButtonType.OneButton,
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1769), "200B"),
 					0,
@@ -929,7 +929,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				ResetArrow();
 				SingleTon<OneButtonMgr>.Instance.Show(
 					Dungeon,
-					2,
+					(int)E_OneButtonType.OneButton,
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1772),25),
 					0,
@@ -1026,7 +1026,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				_ButtonMessage.functionName = string.Empty;
 				SingleTon<OneButtonMgr>.Instance.Show(
 					Raid,
-					2,
+					(int)E_OneButtonType.OneButton,
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1773),1),
 					2,
@@ -1197,7 +1197,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				_ButtonMessage.functionName = string.Empty;
 				SingleTon<OneButtonMgr>.Instance.Show(
 					ResurrectionB,
-					2,
+					(int)E_OneButtonType.OneButton,
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1769), "10C"),
 					0,
