@@ -147,7 +147,7 @@ public class StoreDailyItem : DynamicScrollItem {
                     else if (_GetPackageID == 2) {
                         // Resource 2 is granted through GetRewardGoldWhenBuyProduct, not taken as
                         // the table value.
-                        SingleTon<PlayerMgr>.Instance.AddResource(2, SingleTon<PlayerMgr>.Instance.GetRewardGoldWhenBuyProduct(_PackageID, i));
+                        SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, SingleTon<PlayerMgr>.Instance.GetRewardGoldWhenBuyProduct(_PackageID, i));
                     }
                     else {
                         SingleTon<PlayerMgr>.Instance.AddResource(_GetPackageID, _GetPackageValue);

@@ -431,7 +431,7 @@ public class StoreNormalItem : DynamicScrollItem
                         case 2:
                             // The gold amount comes from GetRewardGoldWhenBuyProduct, not the
                             // table value, so it matches what GetStoreDescription shows.
-                            SingleTon<PlayerMgr>.Instance.AddResource(2, SingleTon<PlayerMgr>.Instance.GetRewardGoldWhenBuyProduct(_PackageID, i), true);
+                            SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, SingleTon<PlayerMgr>.Instance.GetRewardGoldWhenBuyProduct(_PackageID, i), true);
                             break;
                         default:
                             SingleTon<PlayerMgr>.Instance.AddResource(_ID, _Value, true);

@@ -146,7 +146,7 @@ public class TeamColorItem : DynamicScrollItem
                     SingleTon<PlayerMgr>.Instance.AddResource(_ID, _Value, true);
                     break;
                 case 2:
-                    SingleTon<PlayerMgr>.Instance.AddResource(2, _Value, true);
+                    SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, _Value, true);
                     break;
                 default:
                     SingleTon<PlayerMgr>.Instance.AddResource(_ID, _Value, true);

@@ -70,7 +70,7 @@ public class TowerInfoMgr : NormalPopup<TowerInfoMgr>
 		// 886 text must take {0} and {1}.
 		_Labels[2].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Labels[2],	886), SingleTon<PlayerMgr>.Instance.GetTower(), SingleTon<PlayerMgr>.Instance.GetMaxTower());		//"도전가능횟수"
          _Labels[3].text =																		SingleTon<TableMgr>.Instance.GetLanguage(_Labels[3],	890);	//"도전횟수 구입"
-		_Labels[4].text =																		SingleTon<PlayerMgr>.Instance.GetResource(7).ToString();										//"도전횟수 가격"
+		_Labels[4].text =																		SingleTon<PlayerMgr>.Instance.GetResource((int)ResourceID.Crystal).ToString();										//"도전횟수 가격"
 		_Labels[5].text =																		SingleTon<TableMgr>.Instance.GetLanguage(_Labels[5],	1685);	//"코스트 값 반영"
 		_Labels[6].text =																		SingleTon<TableMgr>.Instance.GetLanguage(_Labels[6], 	529);	//"공격력"
 		_Labels[7].text =																		SingleTon<TableMgr>.Instance.GetLanguage(_Labels[7],	518);	//"방어력"

@@ -239,7 +239,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1769), "200A"),
 					0,
-					2,
+					(int)ResourceID.Gold,
 					200000
 				);
 				break;
@@ -247,7 +247,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				FairySkip();
 				// The default branch is reached when the reward popup at step 6 calls Fairy again;
 				// the reward is granted only here, after the tutorial has been closed.
-				SingleTon<PlayerMgr>.Instance.AddResource(2, 200000);
+				SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, 200000);
 				break;
 		}
 		// Every call ends by advancing the saved step, so the next click runs the following case;
@@ -617,13 +617,13 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1769), "20B"),
 					0,
-					2,
+					(int)ResourceID.Gold,
 					20000000
 				);
 				break;
 			default:
 				BossClearSkip();
-				SingleTon<PlayerMgr>.Instance.AddResource(2, 20000000);
+				SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, 20000000);
 				break;
 		}
 		SingleTon<PlayerMgr>.Instance.SetTuto("BossClear");
@@ -845,13 +845,13 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1769), "200B"),
 					0,
-					2,
+					(int)ResourceID.Gold,
 					200000000
 				);
 				break;
 			default:
 				PartyBSkip();
-				SingleTon<PlayerMgr>.Instance.AddResource(2, 200000000);
+				SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, 200000000);
 				break;
 		}
 		SingleTon<PlayerMgr>.Instance.SetTuto("PartyB");
@@ -1201,7 +1201,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 					778,
 					string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 1769), "10C"),
 					0,
-					2,
+					(int)ResourceID.Gold,
 					10000000000
 				);
 				ResetTutoBtn();
@@ -1211,7 +1211,7 @@ public class TutorialMgr : NormalPopup<TutorialMgr> {
 				ResurrectionBSkip();
 				// This value does not fit in an int, so AddResource must take a long (or wider)
 				// amount here.
-				SingleTon<PlayerMgr>.Instance.AddResource(2, 10000000000);
+				SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, 10000000000);
 				break;
 		}
 		SingleTon<PlayerMgr>.Instance.SetTuto("ResurrectionB");
