@@ -503,7 +503,7 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 
 	public void ChangeSpeed(int _Speed, int _Time)
 	{
-		ChangeSpeed(_Speed, (double)_Time, false);
+		ChangeSpeed(_Speed, _Time, false);
 	}
 
 	/// <summary>
