@@ -52,6 +52,6 @@ public class AchieveItem : DynamicScrollItem
 		SingleTon<PlayerMgr>.Instance.UpdateAchiveCheck();
 
 		SetScreen();
-		SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1642, 0, _ID, _Count);
+		SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1642, 0, _ID, _Count);
 	}
 }

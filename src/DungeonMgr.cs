@@ -32,11 +32,11 @@ public class DungeonMgr : ContentBattleMgr<DungeonMgr>
 			double _RewardCount = SingleTon<TableMgr>.Instance.GetDungeonRewardCount(_DungeonIDX);
 
 			SingleTon<PlayerMgr>.Instance.AddResource(_RewardID, _RewardCount, true);
-			SingleTon<OneButtonMgr>.Instance.Show(null, 2, 920, 9030, 0, _RewardID, _RewardCount);
+			SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 920, 9030, 0, _RewardID, _RewardCount);
 		}
 		else
 		{
-			SingleTon<OneButtonMgr>.Instance.Show(null, 2, 921, 9031);
+			SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 921, 9031);
 		}
 
 		Next();

@@ -184,7 +184,7 @@ public class InventoryMgr : ScrollPopup<InventoryMgr>
 		}
 		else
 		{
-			SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 6052);
+			SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 6052);
 			return;
 		}
 

@@ -1468,7 +1468,7 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 
 		if (_SaveRank < 0 || _RewardIDX < 0)
 		{
-			SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 10000);
+			SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 10000);
 			return;
 		}
 
@@ -1478,7 +1478,7 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		AddResource(_RewardIDX, _RewardCount, true);
 		SetSaveRank(-1, 0, -1);
 		SingleTon<NetworkMgr>.Instance.UpdatePlayerCRank();
-		SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, _Info, 0, _RewardIDX, _RewardCount);
+		SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, _Info, 0, _RewardIDX, _RewardCount);
 	}
 
 	// Resurrection

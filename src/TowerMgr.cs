@@ -34,7 +34,7 @@ public class TowerMgr : ContentBattleMgr<TowerMgr>
 			}
 		}
 
-		SingleTon<OneButtonMgr>.Instance.Show(null, 2, 521, string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 9032), SingleTon<PlayerMgr>.Instance.GetFloor()));
+		SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 521, string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 9032), SingleTon<PlayerMgr>.Instance.GetFloor()));
 		Next();
 	}
 }
