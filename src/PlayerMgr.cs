@@ -345,7 +345,7 @@ public class PlayerMgr : SingleTon<PlayerMgr>
 		if (_Update)
 			SingleTon<NetworkMgr>.Instance.UpdatePlayerStage();
 
-		if (_Stage > GetAchievementValue(2, 7))
+		if (_Stage > GetAchievementValue((int)E_Achievement.Stage, 7))
 		{
 			for (int c = 0; c < 3; c++)
 			{
