@@ -86,7 +86,7 @@ public class OneButtonMgr : NormalPopup<OneButtonMgr>
 			_SpriteInfo2.spriteName = "Item" + _RewardID;
 			_TextureInfo2.mainTexture = null;
 			// Resource 2 is a double and is written with GetDoubleString.
-			if (_RewardID == 2)
+			if (_RewardID == (int)ResourceID.Gold)
 			{
 				_LabelInfo2.text = SingleTon<SystemMgr>.Instance.GetDoubleString(_RewardValue);
 			}
