@@ -93,7 +93,6 @@ public class StageUIMgr : InGameUIMgr
         this._Label[13].text = SingleTon<TableMgr>.Instance.GetLanguage(this._Label[13], new int[] { 1749 });
         this._Label[15].text = SingleTon<TableMgr>.Instance.GetLanguage(this._Label[15], new int[] { 1684 });
         this._Label[16].text = SingleTon<TableMgr>.Instance.GetLanguage(this._Label[16], new int[] { 69 });
-		// Looks up the text for label 17 using label 16 as the target.
 		this._Label[17].text = SingleTon<TableMgr>.Instance.GetLanguage(this._Label[17], new int[] { 1950 });
         //Alert
         this._Label[18].text = SingleTon<TableMgr>.Instance.GetLanguage(this._Label[18], new int[] { 2009 });
