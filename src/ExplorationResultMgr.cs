@@ -89,7 +89,7 @@ public class ExplorationResultMgr : NormalPopup<ExplorationResultMgr> {
 					SingleTon<PlayerMgr>.Instance.AddResource(_RewardID, (int)_RewardCount, true);
 				}
 				else {
-					SingleTon<PlayerMgr>.Instance.AddResource(2, (double)_RewardCount, true);
+					SingleTon<PlayerMgr>.Instance.AddResource(2, _RewardCount, true);
 				}
 				break;
 		}

@@ -163,7 +163,7 @@ public class HeroAndFairyMgr : NormalPopup<HeroAndFairyMgr>
                         
                         //요정 레벨에 따른 최대 스테이지 검사
                         maxStage = (SingleTon<PlayerMgr>.Instance.GetFairyLv() + 1) * 
-                            (int)(SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) + 1) / (SingleTon<TableMgr>.Instance.GetFairyMaxLv() + 1) - 1;
+                            (SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) + 1) / (SingleTon<TableMgr>.Instance.GetFairyMaxLv() + 1) - 1;
                         // The jump is clamped so the stage reached never goes past the fairy's
                         // current share of the best stage.
                         if(SingleTon<PlayerMgr>.Instance.GetStageFull() + totalItem > maxStage) totalItem = maxStage - SingleTon<PlayerMgr>.Instance.GetStageFull();

@@ -383,7 +383,7 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
 
         // Summoning only proceeds if the hero is unowned. The cost is spent inside the condition,
         // so the item is consumed only when the check passes.
-        if (SingleTon<PlayerMgr>.Instance.GetHeroLv(_HeroNum) < 0 && SingleTon<PlayerMgr>.Instance.UseResource(SingleTon<TableMgr>.Instance.GetAwakenItem(_HeroNum), (int)GetHeroSummonItem(_HeroNum)) == true)
+        if (SingleTon<PlayerMgr>.Instance.GetHeroLv(_HeroNum) < 0 && SingleTon<PlayerMgr>.Instance.UseResource(SingleTon<TableMgr>.Instance.GetAwakenItem(_HeroNum), GetHeroSummonItem(_HeroNum)) == true)
         {
             SingleTon<PlayerMgr>.Instance.AddHero(_HeroNum, 1, true);
             SingleTon<SummonEffectMgr>.Instance.Show(_HeroNum, false, false);
@@ -401,7 +401,7 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
         // items are spent last, only after the other checks pass.
         if (SingleTon<PlayerMgr>.Instance.GetHeroLv(_HeroNum) >= 0 &&
             SingleTon<PlayerMgr>.Instance.GetHeroAwaken(_HeroNum) < SingleTon<TableMgr>.Instance.GetHeroMaxAwaken(_HeroNum) &&
-            SingleTon<PlayerMgr>.Instance.UseResource(SingleTon<TableMgr>.Instance.GetAwakenItem(_HeroNum), (int)GetHeroAwakenItem(_HeroNum)) == true)
+            SingleTon<PlayerMgr>.Instance.UseResource(SingleTon<TableMgr>.Instance.GetAwakenItem(_HeroNum), GetHeroAwakenItem(_HeroNum)) == true)
         {
             SingleTon<PlayerMgr>.Instance.AddHeroAwaken(_HeroNum);
 
@@ -433,7 +433,7 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
 
         if (SingleTon<PlayerMgr>.Instance.GetHeroLv(_HeroNum) >= 0 &&
             SingleTon<PlayerMgr>.Instance.GetHeroGrade(_HeroNum) < SingleTon<TableMgr>.Instance.GetHeroMaxGrade(_HeroNum) &&
-            SingleTon<PlayerMgr>.Instance.UseResource(SingleTon<TableMgr>.Instance.GetUpgradeItem(_HeroNum), (int)GetHeroUpgradeItem(_HeroNum)) == true)
+            SingleTon<PlayerMgr>.Instance.UseResource(SingleTon<TableMgr>.Instance.GetUpgradeItem(_HeroNum), GetHeroUpgradeItem(_HeroNum)) == true)
         {
             SingleTon<PlayerMgr>.Instance.AddHeroGrade(_HeroNum);
 
