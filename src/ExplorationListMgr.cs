@@ -57,8 +57,7 @@ public class ExplorationListMgr : ScrollPopup<ExplorationListMgr> {
 
 		// Sorted by awaken then grade, both descending, so Click_Auto fills slots with the
 		// strongest heroes first.
-		HeroCompare _Compare = new HeroCompare();
-		_HeroList.Sort(_Compare);
+		_HeroList.Sort(new HeroCompare());
 
 		_DynamicScroll[0].SetCnt(_HeroList.Count);
 		_DynamicScroll[0].SetList();
