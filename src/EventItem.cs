@@ -165,7 +165,7 @@ public class EventItem : DynamicScrollItem
             // The reward is marked claimed before the popup shows, so a second click fails the
             // GetEventCheck test.
             SingleTon<PlayerMgr>.Instance.CompleteEventCheck(_EventIDX);
-            SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1642);
+            SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1642);
         }
     }
 }

@@ -130,7 +130,7 @@ public class ExplorationMgr : NormalPopup<ExplorationMgr> {
 			SingleTon<ExplorationListMgr>.Instance.Show(_Num);
 		}
 		else {
-			SingleTon<OneButtonMgr>.Instance.Show(null, 2, string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, new int[] {1633}), SingleTon<TableMgr>.Instance.GetExplorationStage(_Num)));
+			SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, new int[] {1633}), SingleTon<TableMgr>.Instance.GetExplorationStage(_Num)));
 		}
 	}
 }

@@ -213,6 +213,6 @@ public class MailItem : DynamicScrollItem
                 break;
         }
         // Also runs for -1, where nothing is granted.
-        SingleTon<OneButtonMgr>.Instance.Show(null, 2, 772, 1642, option, idx, value, 0);
+        SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 772, 1642, option, idx, value, 0);
     }
 }
