@@ -35,7 +35,7 @@ public class EventItem : DynamicScrollItem
         case 0:
             // Reward ID 2 goes through GetDoubleString and every other ID is printed as-is, so
             // only that resource's count gets the double-style formatting.
-            if(SingleTon<TableMgr>.Instance.GetEventRewardIDX(_EventIDX) == 2)
+            if(SingleTon<TableMgr>.Instance.GetEventRewardIDX(_EventIDX) == (int)ResourceID.Gold)
             {
                 _Labels[4].text = string.Format("x {0}", SingleTon<SystemMgr>.Instance.GetDoubleString(SingleTon<TableMgr>.Instance.GetEventRewardCount(_EventIDX)));
             }

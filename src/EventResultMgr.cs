@@ -139,13 +139,13 @@ public class EventResultMgr : NormalPopup<EventResultMgr>
             _Label[3].gameObject.SetActive(true);
 
             // Resource 2 keeps the double count. Other resources are cut to int.
-            if (_RewardID != 2)
+            if (_RewardID != (int)ResourceID.Gold)
             {
                 SingleTon<PlayerMgr>.Instance.AddResource(_RewardID, (int)_RewardCount, true);
             }
             else
             {
-                SingleTon<PlayerMgr>.Instance.AddResource(2, _RewardCount, true);
+                SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, _RewardCount, true);
             }
 
             break;

@@ -71,7 +71,7 @@ public class ExplorationResultMgr : NormalPopup<ExplorationResultMgr> {
 				break;
 			case 0:		// Item
 				// Resource 2 is kept as a double; other resources are truncated to int.
-				if(_RewardID == 2) {
+				if(_RewardID == (int)ResourceID.Gold) {
 					_Label[2].text = SingleTon<SystemMgr>.Instance.GetDoubleString(_RewardCount);
 				}
 				else {
@@ -85,11 +85,11 @@ public class ExplorationResultMgr : NormalPopup<ExplorationResultMgr> {
 		
 				_Textures.gameObject.SetActive(false);
 
-				if(_RewardID != 2) {
+				if(_RewardID != (int)ResourceID.Gold) {
 					SingleTon<PlayerMgr>.Instance.AddResource(_RewardID, (int)_RewardCount, true);
 				}
 				else {
-					SingleTon<PlayerMgr>.Instance.AddResource(2, _RewardCount, true);
+					SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, _RewardCount, true);
 				}
 				break;
 		}

@@ -174,7 +174,7 @@ public class HeroAndFairyMgr : NormalPopup<HeroAndFairyMgr>
                     {
                         SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 527, string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 528), 
                         SingleTon<SystemMgr>.Instance.GetDateTime(elapsedSec, 2), SingleTon<SystemMgr>.Instance.GetDoubleString(gold), 
-                        SingleTon<PlayerMgr>.Instance.GetStageFull() + 1, SingleTon<PlayerMgr>.Instance.GetStageFull() + 1 + totalItem), 0, 2, gold, 0);
+                        SingleTon<PlayerMgr>.Instance.GetStageFull() + 1, SingleTon<PlayerMgr>.Instance.GetStageFull() + 1 + totalItem), (int)E_ResourceType.Item, (int)E_Resource.Gold, gold, 0);
 
                         // Mails jump items, one per full 30 minutes away, counted up to 6 hours.
                         SingleTon<NetworkMgr>.Instance.InsertMail(0, 0, 
@@ -186,7 +186,7 @@ public class HeroAndFairyMgr : NormalPopup<HeroAndFairyMgr>
                     }
                     else SingleTon<OneButtonMgr>.Instance.Show(null, (int)E_OneButtonType.OneButton, 527, string.Format(SingleTon<TableMgr>.Instance.GetLanguage(null, 528), 
                         SingleTon<SystemMgr>.Instance.GetDateTime(elapsedSec, 2), SingleTon<SystemMgr>.Instance.GetDoubleString(gold), 
-                        SingleTon<PlayerMgr>.Instance.GetStageFull() + 1, SingleTon<PlayerMgr>.Instance.GetStageFull() + 1), 0, 2, gold, 0);           
+                        SingleTon<PlayerMgr>.Instance.GetStageFull() + 1, SingleTon<PlayerMgr>.Instance.GetStageFull() + 1), (int)E_ResourceType.Item, (int)E_Resource.Gold, gold, 0);           
                 }
 
                 // Marked as received even when the work time was 0, so the payout is attempted

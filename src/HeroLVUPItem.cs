@@ -57,7 +57,7 @@ public class HeroLVUPItem : MonoBehaviour
         double _Price = GetLvUpPrice(_HeroIDX, _HeroLv, SingleTon<HeroAndFairyMgr>.Instance.GetUp());
 
         // Resource 2 is the currency spent in Click_LvUp.
-        _LvUpButton.isEnabled = _Price <= SingleTon<PlayerMgr>.Instance.GetResource(2);
+        _LvUpButton.isEnabled = _Price <= SingleTon<PlayerMgr>.Instance.GetResource((int)ResourceID.Gold);
     }
 
     public void Click_Change()
@@ -85,7 +85,7 @@ public class HeroLVUPItem : MonoBehaviour
         {
             double _Price = GetLvUpPrice(_HeroIDX, _HeroLv, SingleTon<HeroAndFairyMgr>.Instance.GetUp());
 
-            if (SingleTon<PlayerMgr>.Instance.UseResource(2, _Price) == true)
+            if (SingleTon<PlayerMgr>.Instance.UseResource((int)ResourceID.Gold, _Price) == true)
             {
                 // The level added is the same step that was priced, so price and gain stay in
                 // step.

@@ -60,7 +60,7 @@ public class MailItem : DynamicScrollItem
                 _HeroTexture.mainTexture = null;
                 // Resource 2 is formatted with GetDoubleString; other resources show the raw
                 // value.
-                if (_ItemType == 0 && _ItemIDX == 2)
+                if (_ItemType == 0 && _ItemIDX == (int)ResourceID.Gold)
                 {
                     _ItemLabel.text = SingleTon<SystemMgr>.Instance.GetDoubleString(SingleTon<MailMgr>.Instance.GetMailItemValue(_Num));
                 }
@@ -135,10 +135,10 @@ public class MailItem : DynamicScrollItem
         switch (_ItemType)
         {
             case 0:
-                if (_ItemIDX == 2)
+                if (_ItemIDX == (int)ResourceID.Gold)
                 {
                     // Resource 2 is granted as a double; every other resource is truncated to int.
-                    SingleTon<PlayerMgr>.Instance.AddResource(2, _ItemValue, true);
+                    SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, _ItemValue, true);
                 }
                 else
                 {
@@ -184,9 +184,9 @@ public class MailItem : DynamicScrollItem
                         SingleTon<PlayerMgr>.Instance.AddHero(idx, 3, true);
                         break;
                     case 0:
-                        if (idx == 2)
+                        if (idx == (int)ResourceID.Gold)
                         {
-                            SingleTon<PlayerMgr>.Instance.AddResource(2, value, true);
+                            SingleTon<PlayerMgr>.Instance.AddResource((int)ResourceID.Gold, value, true);
                         }
                         else
                         {

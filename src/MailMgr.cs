@@ -233,9 +233,9 @@ public class MailMgr : ScrollPopup<MailMgr>
 			{
 			case 0:
 				// Resource 2 is passed as a double. Every other resource id is truncated to int.
-				if( _MailItemIDX[i] == 2)
+				if( _MailItemIDX[i] == (int)ResourceID.Gold)
 				{
-					SingleTon<PlayerMgr>.Instance.AddResource( 2, _MailItemValue[i], true);
+					SingleTon<PlayerMgr>.Instance.AddResource( (int)ResourceID.Gold, _MailItemValue[i], true);
 				}
 				else
 				{
@@ -281,9 +281,9 @@ public class MailMgr : ScrollPopup<MailMgr>
 						SingleTon<PlayerMgr>.Instance.AddHero(_ItemIDX, 3, true);
 						break;
 					case 0:
-						if( _ItemIDX == 2)
+						if( _ItemIDX == (int)ResourceID.Gold)
 						{
-							SingleTon<PlayerMgr>.Instance.AddResource( 2, _ItemValue, true);
+							SingleTon<PlayerMgr>.Instance.AddResource( (int)ResourceID.Gold, _ItemValue, true);
 						}
 						else
 						{
