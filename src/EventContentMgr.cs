@@ -25,7 +25,7 @@ public class EventContentMgr : ScrollPopup<EventContentMgr>
         _Labels[1].text = SingleTon<TableMgr>.Instance.GetLanguage(_Labels[1], 1803);
         // The first argument is the player's charged count of item 4, the second is a fixed 1, so
         // a format of "{0}/{1}" would show e.g. "0/1".
-        _Labels[2].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Labels[2], 886), SingleTon<PlayerMgr>.Instance.GetChargedItem(4), 1);
+        _Labels[2].text = string.Format(SingleTon<TableMgr>.Instance.GetLanguage(_Labels[2], 886), SingleTon<PlayerMgr>.Instance.GetChargedItem(SC_CHARGETYPE.EVENT_PLAY), 1);
         _Labels[3].text = SingleTon<TableMgr>.Instance.GetLanguage(_Labels[3], 890);
     }
 

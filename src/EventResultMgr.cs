@@ -152,7 +152,7 @@ public class EventResultMgr : NormalPopup<EventResultMgr>
         }
 
         // One charged item 4 is spent per box opened, which is the count shown in EventContentMgr.
-        SingleTon<PlayerMgr>.Instance.UseChargedItem(4);
+        SingleTon<PlayerMgr>.Instance.UseChargedItem(SC_CHARGETYPE.EVENT_PLAY);
         _CloseBtn.SetActive(true);
     }
 
