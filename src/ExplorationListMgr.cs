@@ -174,8 +174,8 @@ public class ExplorationListMgr : ScrollPopup<ExplorationListMgr> {
 
 					// Otherwise both show the wait until the charged item refills: its table
 					// cooldown plus the last use time minus now.
-					_Label[11].text = string.Format("{0}\n({1})", SingleTon<TableMgr>.Instance.GetLanguage(_Label[11], new int[] {2018}), SingleTon<SystemMgr>.Instance.GetDateTime(SingleTon<TableMgr>.Instance.GetChargedItemTime(5) + SingleTon<PlayerMgr>.Instance.GetChargedTime(5) - SingleTon<SystemMgr>.Instance.GetTimestamp(), 2));
-					_Label[16].text = string.Format("{0}\n({1})", SingleTon<TableMgr>.Instance.GetLanguage(_Label[16], new int[] {573}), SingleTon<SystemMgr>.Instance.GetDateTime(SingleTon<TableMgr>.Instance.GetChargedItemTime(5) + SingleTon<PlayerMgr>.Instance.GetChargedTime(5) - SingleTon<SystemMgr>.Instance.GetTimestamp(), 2));
+					_Label[11].text = string.Format("{0}\n({1})", SingleTon<TableMgr>.Instance.GetLanguage(_Label[11], new int[] {2018}), SingleTon<SystemMgr>.Instance.GetDateTime(SingleTon<TableMgr>.Instance.GetChargedItemTime(5) + SingleTon<PlayerMgr>.Instance.GetChargedTime(5) - SingleTon<SystemMgr>.Instance.GetTimestamp(), DateTimeType.CHARGE));
+					_Label[16].text = string.Format("{0}\n({1})", SingleTon<TableMgr>.Instance.GetLanguage(_Label[16], new int[] {573}), SingleTon<SystemMgr>.Instance.GetDateTime(SingleTon<TableMgr>.Instance.GetChargedItemTime(5) + SingleTon<PlayerMgr>.Instance.GetChargedTime(5) - SingleTon<SystemMgr>.Instance.GetTimestamp(), DateTimeType.CHARGE));
 				}
 
 				_Label[12].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[12], new int[] {2017});
@@ -382,7 +382,7 @@ public class ExplorationListMgr : ScrollPopup<ExplorationListMgr> {
 	}
 
 	private void ExplorationFinish() {
-		if(SingleTon<PlayerMgr>.Instance.UseResource(0, CalFinishDiamond())) {
+		if(SingleTon<PlayerMgr>.Instance.UseResource((int)ResourceID.Diamond, CalFinishDiamond())) {
 			SingleTon<PlayerMgr>.Instance.UseChargedItem(5);
 			// Setting the end time to now makes the expedition count as finished on the next
 			// frame.
