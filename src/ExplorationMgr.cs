@@ -33,7 +33,7 @@ public class ExplorationMgr : NormalPopup<ExplorationMgr> {
 			for(int i = 0;i < _ObjLocation.Length;i++) {
 				// A location marker shows only for unlocked sites with no expedition on record
 				// (time exactly -1).
-				_ObjLocation[i].SetActive(SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, 7) >= SingleTon<TableMgr>.Instance.GetExplorationStage(i) && SingleTon<PlayerMgr>.Instance.GetExplorationTime(i) == -1);
+				_ObjLocation[i].SetActive(SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) >= SingleTon<TableMgr>.Instance.GetExplorationStage(i) && SingleTon<PlayerMgr>.Instance.GetExplorationTime(i) == -1);
 			}
 		}
 	}
@@ -126,7 +126,7 @@ public class ExplorationMgr : NormalPopup<ExplorationMgr> {
 
 	private void ExplorationSubOpen(int _Num) {
 		// Locked sites show a message naming the stage needed instead of opening.
-		if(SingleTon<PlayerMgr>.Instance.GetAchievementValue(2, 7) >= SingleTon<TableMgr>.Instance.GetExplorationStage(_Num)) {
+		if(SingleTon<PlayerMgr>.Instance.GetAchievementValue((int)E_Achievement.Stage, 7) >= SingleTon<TableMgr>.Instance.GetExplorationStage(_Num)) {
 			SingleTon<ExplorationListMgr>.Instance.Show(_Num);
 		}
 		else {
