@@ -177,19 +177,19 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
             // Levels are stored from 0, so the shown level is one higher.
             _HeroName.text = string.Format("LV{0} {1}", SingleTon<PlayerMgr>.Instance.GetHeroLv(_HeroNum) + 1, SingleTon<TableMgr>.Instance.GetHeroName(_HeroName, _HeroNum));
 
-            double _ReqAwaken = SingleTon<PlayerMgr>.Instance.GetHeroAwakenItem(_HeroNum);
-            double _Awaken = GetHeroAwakenItem(_HeroNum);
+            double _HaveItem = SingleTon<PlayerMgr>.Instance.GetHeroAwakenItem(_HeroNum);
+            double _ReqItem = GetHeroAwakenItem(_HeroNum);
 
             int _Star = SingleTon<PlayerMgr>.Instance.GetHeroAwaken(_HeroNum);
             int _MaxStar = SingleTon<TableMgr>.Instance.GetHeroMaxAwaken(_HeroNum);
             // At max awaken the required count is replaced by "MAX".
             if (_Star < _MaxStar)
             {
-                _HeroAwaken.text = string.Format("{0}/{1}", _ReqAwaken, _Awaken);
+                _HeroAwaken.text = string.Format("{0}/{1}", _HaveItem, _ReqItem);
             }
             else
             {
-                _HeroAwaken.text = string.Format("{0}/{1}", _ReqAwaken, "MAX");
+                _HeroAwaken.text = string.Format("{0}/{1}", _HaveItem, "MAX");
             }
 
             SetHeroAwakenStar(_Star, _MaxStar, true);
@@ -206,7 +206,7 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
 
             // The awaken button needs enough items and an awaken count still below the table
             // maximum.
-            _Buttons[2].isEnabled = (_ReqAwaken >= _Awaken) && (_Star < _MaxStar);
+            _Buttons[2].isEnabled = (_HaveItem >= _ReqItem) && (_Star < _MaxStar);
 
             _UpgradeIconObject.SetActive(true);
         }
@@ -214,10 +214,10 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
         {
             _HeroName.text = SingleTon<TableMgr>.Instance.GetHeroName(_HeroName, _HeroNum);
 
-            double _ReqAwaken = SingleTon<PlayerMgr>.Instance.GetHeroAwakenItem(_HeroNum);
-            double _Awaken = GetHeroSummonItem(_HeroNum);
+            double _HaveItem = SingleTon<PlayerMgr>.Instance.GetHeroAwakenItem(_HeroNum);
+            double _ReqItem = GetHeroSummonItem(_HeroNum);
 
-            _HeroAwaken.text = string.Format("{0}/{1}", _ReqAwaken, _Awaken);
+            _HeroAwaken.text = string.Format("{0}/{1}", _HaveItem, _ReqItem);
 
             // Unowned heroes show the table's starting stars dimmed (the alpha is set in
             // SetHeroAwakenStar).
@@ -231,7 +231,7 @@ public class HeroInfoMgr : ScrollPopup<HeroInfoMgr>
             _Buttons[1].gameObject.SetActive(false);
             _Buttons[2].gameObject.SetActive(false);
 
-            _Buttons[0].isEnabled = (_ReqAwaken >= _Awaken);
+            _Buttons[0].isEnabled = (_HaveItem >= _ReqItem);
 
             _UpgradeIconObject.SetActive(false);
         }
