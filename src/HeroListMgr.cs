@@ -68,9 +68,9 @@ public class HeroListMgr : ScrollPopup<HeroListMgr> {
 	/// The comparer is rebuilt on every call, so it always uses the current _CheckSel.
 	/// </summary>
 	void Sorting() {
-		HeroCompare b = new HeroCompare();
-		b._Sorting = _CheckSel;
-		_HeroList.Sort( b );
+		HeroCompare _Compare = new HeroCompare();
+		_Compare._Sorting = _CheckSel;
+		_HeroList.Sort( _Compare );
 		
 		SetScreen();
 	}
