@@ -133,7 +133,6 @@ public class HeroAndFairyMgr : NormalPopup<HeroAndFairyMgr>
         double totalSec = SingleTon<PlayerMgr>.Instance.GetFairyTime();
 
         int totalItem = 0;   
-        int jumpStage = 0;  
         int maxStage = 0;
 
         if(!_OffineGoldReceived)
