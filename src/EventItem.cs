@@ -135,7 +135,7 @@ public class EventItem : DynamicScrollItem
 
         bool _EventCheck = SingleTon<PlayerMgr>.Instance.GetEventCheck(_EventIDX);
         _Labels[2].text = string.Format("{0} / {1}", _Cur, _AchivementValue);
-        _ProgressBar.value = (float)_Cur / (float)_AchivementValue;
+        _ProgressBar.value = (float)_Cur / _AchivementValue;
 
         // Once claimed, the button stays disabled whatever the progress. Until then it enables
         // only when the shown progress reaches the goal.

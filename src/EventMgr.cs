@@ -74,7 +74,7 @@ public class EventMgr : ScrollPopup<EventMgr>
         int _Cur = Mathf.Min(SingleTon<PlayerMgr>.Instance.GetEventValueFromIDX(_EventIDX), _AchivementValue);
 
         _Labels[9].text = string.Format("{0} / {1}", _Cur, _AchivementValue);
-        _ProgressBar.value = (float)_Cur / (float)_AchivementValue;
+        _ProgressBar.value = (float)_Cur / _AchivementValue;
 
         if(SingleTon<PlayerMgr>.Instance.GetEventCheck(_EventIDX))
         {
