@@ -27,7 +27,7 @@ public class BossMgr : BattleMgr<BossMgr>
 
         SingleTon<BottomUIMgr>.Instance.Show();
         // The phase chain starts only after the face fade ends.
-        MonoSingleton<InGameUIMgr>.Instance.FaceHide(0.3f, CheckPhase);
+        MonoSingleton<InGameUIMgr>.Instance.FadeHide(0.3f, CheckPhase);
     }
 
     private void SetStage(string _Type, int _Num)
@@ -171,7 +171,7 @@ public class BossMgr : BattleMgr<BossMgr>
         }
 
         // The scene change waits for the face fade to finish.
-        MonoSingleton<InGameUIMgr>.Instance.FaceShow(0.3f, MoveStageScene);
+        MonoSingleton<InGameUIMgr>.Instance.FadeShow(0.3f, MoveStageScene);
     }
 
     public void MoveStageScene()

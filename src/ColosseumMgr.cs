@@ -35,7 +35,7 @@ public class ColosseumMgr : BattleMgr<ColosseumMgr>
 
 		SingleTon<BottomUIMgr>.Instance.Show();
 		// The phase chain starts only after the face fade ends.
-		MonoSingleton<InGameUIMgr>.Instance.FaceHide(0.3f, CheckPhase);
+		MonoSingleton<InGameUIMgr>.Instance.FadeHide(0.3f, CheckPhase);
 	}
 
 	/// <summary>
@@ -115,7 +115,7 @@ public class ColosseumMgr : BattleMgr<ColosseumMgr>
 	{
 		SingleTon<ColosseumResultMgr>.Instance.Close();
 		// The scene change waits for the face fade to finish.
-		MonoSingleton<InGameUIMgr>.Instance.FaceShow(0.3f, MoveStageScene);
+		MonoSingleton<InGameUIMgr>.Instance.FadeShow(0.3f, MoveStageScene);
 	}
 
 	public void MoveStageScene()

@@ -36,7 +36,7 @@ public class ContentBattleMgr<T> : BattleMgr<T>
 
 		SingleTon<BottomUIMgr>.Instance.Show();
 		// The phase chain starts only after the face fade ends.
-		MonoSingleton<InGameUIMgr>.Instance.FaceHide(0.3f, CheckPhase);
+		MonoSingleton<InGameUIMgr>.Instance.FadeHide(0.3f, CheckPhase);
 	}
 
 	/// <summary>
@@ -100,7 +100,7 @@ public class ContentBattleMgr<T> : BattleMgr<T>
 	/// </summary>
 	public void Next()
 	{
-		MonoSingleton<InGameUIMgr>.Instance.FaceShow(0.3f, MoveStageScene);
+		MonoSingleton<InGameUIMgr>.Instance.FadeShow(0.3f, MoveStageScene);
 	}
 
 	public void MoveStageScene()

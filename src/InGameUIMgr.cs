@@ -17,7 +17,7 @@ public class InGameUIMgr : MonoSingleton<InGameUIMgr> {
     SingleTon<BottomUIMgr>.Instance.Click_Close();
   }
 
-  public void FaceShow(float _Duration, System.Action _OnFinished) {
+  public void FadeShow(float _Duration, System.Action _OnFinished) {
     // Only one callback is kept; starting another fade before this one ends replaces it.
     this._OnFinished = _OnFinished;
     _Fade.duration = _Duration;
@@ -25,7 +25,7 @@ public class InGameUIMgr : MonoSingleton<InGameUIMgr> {
     _Fade.PlayReverse();
   }
 
-  public void FaceHide(float _Duration, System.Action _OnFinished) {
+  public void FadeHide(float _Duration, System.Action _OnFinished) {
     this._OnFinished = _OnFinished;
     _Fade.duration = _Duration;
     _Fade.PlayForward();

@@ -42,7 +42,7 @@ public class StageMgr : BattleMgr<StageMgr>
 		Time.timeScale = (SingleTon<TutorialMgr>.Instance._Visible[0].activeSelf ? 0 : SingleTon<PlayerMgr>.Instance.GetPlaySpeed());
 
 		// The phase chain starts only after the face fade ends.
-		MonoSingleton<InGameUIMgr>.Instance.FaceHide(0.3f, CheckPhase);
+		MonoSingleton<InGameUIMgr>.Instance.FadeHide(0.3f, CheckPhase);
 	}
 
 	/// <summary>
@@ -186,7 +186,7 @@ public class StageMgr : BattleMgr<StageMgr>
 		}
 
 		// The scene change waits for the face fade to finish.
-		MonoSingleton<InGameUIMgr>.Instance.FaceShow(0.3f, MoveStageScene);
+		MonoSingleton<InGameUIMgr>.Instance.FadeShow(0.3f, MoveStageScene);
 	}
 
 	/// <summary>
