@@ -156,7 +156,7 @@ public class HeroTests : System.IDisposable
 		Harness.Tap("HeroAndFairyMgr 1 Click_Add");
 		Harness.Tap("HeroListMgr 3 Click_Change");
 		Harness.Tap("PartyMgr Click_Apply");
-		Assert.True(Player.GetTeamColor().Contains(0));
+		Assert.Contains(0, Player.GetTeamColor());
 
 		Harness.Tap("StageUIMgr Click_Connection");
 		Harness.Tap("TeamColorMgr Tab_Race");
